@@ -350,7 +350,7 @@ namespace CursorStudioComplete
                                 double across = hzny * hzs * (0.12 + s * 0.75 + Math.Sin(s * 2.4) * 0.15);
                                 return hzcy + hzuy * hzs * along + across;
                             };
-                            CxCurve(g, altColor, fade * 0.9, 0.55, 10, isLineTo: false, wingX, wingY);
+                            CxCurve(g, altColor, fade * 0.9, 0.55, 10, false, wingX, wingY);
                             // This places eight tick pairs at t = 1/9 through 8/9. vx and vy
                             // repeat the wingX and wingY formulas, so any change must be made to
                             // both. The ticks point backward and shorten toward the outer end,
@@ -442,7 +442,7 @@ namespace CursorStudioComplete
                                 double across = hzny * hzs * (-1.0 * (0.12 + s * 0.75 + Math.Sin(s * 2.4) * 0.15));
                                 return hzcy + hzuy * hzs * along + across;
                             };
-                            CxCurve(g, altColor, fade * 0.9, 0.55, 10, isLineTo: false, wingX2, wingY2);
+                            CxCurve(g, altColor, fade * 0.9, 0.55, 10, false, wingX2, wingY2);
                             // The tick offsets have their normal terms flipped by -1, so the
                             // outward tick still points away from the body.
                             for (int k = 1; k < 9; k++)

@@ -9,7 +9,7 @@ namespace CursorStudioComplete
     internal sealed partial class Overlay : Form
     {
         void DrawTrailList_17(Graphics g,List<PointAge> history){
-  var frame=new Overlay.fj();
+  var frame=new Overlay.BodyClock();
   string mode=Settings.Trail;
   if(mode=="none" || IsParticleTrail(mode) || history.Count<2)return;
   long now=Stopwatch.GetTimestamp();
@@ -30,7 +30,7 @@ namespace CursorStudioComplete
   // The loop walks from the oldest pair toward index 0, the head, so newer pieces overdraw older
   // ones.
   for(int i=history.Count-1;i>0;i--){
-    var seg=new Overlay.fk();
+    var seg=new Overlay.BodyOrigin();
     PointAge a=history[i],b=history[i-1];
     // Age is in ms, taken from Stopwatch ticks. With Frequency 10,000,000, a difference of
     // 2,500,000 ticks is 250 ms.
@@ -74,8 +74,8 @@ namespace CursorStudioComplete
         double headGap=(Settings.Width*0.45+5)*1.55*1.75;
         if(hd>headGap){
           // plasma band arc along the trail
-          var arc=new Overlay.fm();
-          arc.ams=seg; arc.amt=frame;
+          var arc=new Overlay.BodyStroke();
+          arc.Origin=seg; arc.Frame=frame;
           // fall ramps the band in from 0 at the gap edge to 1 at 12 px past it, so the band has
           // no hard start.
           double fall=Math.Min(1,(hd-headGap)/12.0);
@@ -106,48 +106,48 @@ namespace CursorStudioComplete
           // Sparks use N%6==1 and flames use N%6==0, so the two never land on the same sample.
           if(b.N%6==1){
             // spark shard off the band
-            var spark=new Overlay.fn();
-            spark.amw=arc; spark.amx=seg; spark.amy=frame;
+            var spark=new Overlay.FlareCurve();
+            spark.Stroke=arc; spark.Origin=seg; spark.Frame=frame;
             // sin(af·π) peaks at af = 0.5, so shards are longest mid-trail. dzfl runs from about
             // 0.25 to 1.04.
             spark.dzfl=0.6*(0.35+1.1*Math.Sin(af*3.1416))*1.2;
-            CxCurve(g,neon,arcA*0.2,3.1,10,false,new Func<double,double>(spark.amz),new Func<double,double>(spark.ana));
-            CxCurve(g,Mix(neon,gold,0.45),arcA*0.95,0.75,10,false,new Func<double,double>(spark.anb),new Func<double,double>(spark.anc));
+            CxCurve(g,neon,arcA*0.2,3.1,10,false,new Func<double,double>(spark.X),new Func<double,double>(spark.Y));
+            CxCurve(g,Mix(neon,gold,0.45),arcA*0.95,0.75,10,false,new Func<double,double>(spark.X2),new Func<double,double>(spark.Y2));
             double tipX=arc.dzx1+arc.dznx*arc.dzbw*(0.8+spark.dzfl)-arc.dzux*arc.dzbw*spark.dzfl*1.15;
             double tipY=arc.dzy1+arc.dzny*arc.dzbw*(0.8+spark.dzfl)-arc.dzuy*arc.dzbw*spark.dzfl*1.15;
             CxSeg(g,Mix(neon,gold,0.3),arcA*0.5,0.5,arc.dzx1+arc.dznx*arc.dzbw*0.8,arc.dzy1+arc.dzny*arc.dzbw*0.8,tipX,tipY);
           }
           if(b.N%6==0){
             // flame tongue off the band
-            var flame=new Overlay.fo();
-            flame.ane=arc; flame.anf=seg; flame.anh=frame;
+            var flame=new Overlay.FlameCurve();
+            flame.Stroke=arc; flame.Origin=seg; flame.Frame=frame;
             // The (1-af) term makes flames grow taller as the trail fades toward its tail.
             flame.fzh=(5+Settings.Width*0.5)*(0.5+(1-af)*1.4)*(0.85+0.15*Math.Sin(clock*0.02+b.N));
             flame.fzx=arc.dzx1+nx*arc.dzbw*0.9+Math.Sin(b.N*1.7+clock*0.01)*2.0*1.0;
             flame.fzy=arc.dzy1+ny*arc.dzbw*0.9;
             flame.fzw=Math.Sin(clock*0.02+b.N);
-            CxFCurve(g,flameRed,arcA*0.16,20,new Func<double,double>(flame.ani),new Func<double,double>(flame.anj));
-            CxCurve(g,flameRed,arcA*0.3,2.4,20,true,new Func<double,double>(flame.ank),new Func<double,double>(flame.anl));
-            CxCurve(g,flameOrange,arcA*0.95,0.7,20,true,new Func<double,double>(flame.anm),new Func<double,double>(flame.ann));
-            CxCurve(g,flameCream,arcA*0.8,0.55,14,true,new Func<double,double>(flame.ano),new Func<double,double>(flame.anp));
+            CxFCurve(g,flameRed,arcA*0.16,20,new Func<double,double>(flame.X),new Func<double,double>(flame.Y));
+            CxCurve(g,flameRed,arcA*0.3,2.4,20,true,new Func<double,double>(flame.X2),new Func<double,double>(flame.Y2));
+            CxCurve(g,flameOrange,arcA*0.95,0.7,20,true,new Func<double,double>(flame.X3),new Func<double,double>(flame.Y3));
+            CxCurve(g,flameCream,arcA*0.8,0.55,14,true,new Func<double,double>(flame.InnerX),new Func<double,double>(flame.InnerY));
           }
         }
         // The tail fan is drawn on the first iteration only, the oldest pair, so later segments
         // paint over it.
         if(i==history.Count-1 && !headPass){
           // spiked fan at the trail's tail end
-          var tail=new Overlay.fp();
+          var tail=new Overlay.TailAxes();
           double tdx=x1-seg.x0, tdy=y1-seg.y0, tlen=Math.Sqrt(tdx*tdx+tdy*tdy)+0.001;
           tail.tzux=tdx/tlen; tail.tzuy=tdy/tlen;
           tail.tzs=(Settings.Width*0.5+4)*1.2;
           // The tail stays fully opaque until af drops below 1/3, so it outlives the fading
           // segments around it.
           double tailA=Math.Min(1,af*3);
-          var fork=new Overlay.fr();
-          fork.anq=tail; fork.anr=seg; fork.ans=frame;
+          var fork=new Overlay.TailCurve();
+          fork.Axes=tail; fork.Origin=seg; fork.Frame=frame;
           for(fork.tzk=-1;fork.tzk<=1;fork.tzk++){
-            CxCurve(g,fork.tzk==0?gold:trB,tailA*0.25,2.3,12,false,new Func<double,double>(fork.ant),new Func<double,double>(fork.anu));
-            CxCurve(g,fork.tzk==0?gold:trB,tailA*0.85,0.7,12,false,new Func<double,double>(fork.anv),new Func<double,double>(fork.anw));
+            CxCurve(g,fork.tzk==0?gold:trB,tailA*0.25,2.3,12,false,new Func<double,double>(fork.X),new Func<double,double>(fork.Y));
+            CxCurve(g,fork.tzk==0?gold:trB,tailA*0.85,0.7,12,false,new Func<double,double>(fork.X2),new Func<double,double>(fork.Y2));
           }
           // back points opposite the travel direction. Five spokes fan out 0.34 rad apart (±0.68
           // rad), and the middle one is 0.5·tzs longer. For Width 10, tzs is 10.8, giving spokes
@@ -167,8 +167,8 @@ namespace CursorStudioComplete
         // The head is drawn on the last iteration (i==1), so it sits above every trail segment.
         if(i==1 && !noHead){
           // winged jewel at the head
-          var head=new Overlay.fs();
-          head.anx=seg; head.any=frame;
+          var head=new Overlay.HairCurves();
+          head.Origin=seg; head.Frame=frame;
           // The heading blends 55% of the vector to the sample 7 back with 45% of the vector to
           // the sample 17 back. It is scaled to length 20 so the hlen test below passes. If either
           // vector is 2 px or shorter, the 7-back vector is used as is.
@@ -229,7 +229,7 @@ namespace CursorStudioComplete
           bl=Math.Sqrt(head.hwbx*head.hwbx+head.hwby*head.hwby)+0.001;
           head.hwbx/=bl; head.hwby/=bl;
 
-          var wing=new Overlay.ft();
+          var wing=new Overlay.HairStep();
           // hws is -1 and then 1, mirroring each wing across the heading.
           for(wing.hws=-1;wing.hws<=1;wing.hws+=2){
             var wp=new Overlay.fu();
@@ -280,7 +280,7 @@ namespace CursorStudioComplete
               CxTri(g,dark,ha*0.25,wp.hwwx,wp.hwwy,petal.htx,petal.hty,petal.hnx2,petal.hny2);
               CxCurve(g,pc,ha*0.25,1.8,12,false,new Func<double,double>(petal.apo),new Func<double,double>(petal.app));
               CxCurve(g,Mix(pc,Color.White,0.2),ha*0.9,0.7,12,false,new Func<double,double>(petal.apq),new Func<double,double>(petal.apr));
-              var vein=new Overlay.fw();
+              var vein=new Overlay.VeinSide();
               for(vein.hvv=1;vein.hvv<3;vein.hvv++){
                 var vp=new Overlay.fz();
                 vp.aps=vein; vp.apt=petal; vp.apu=wp; vp.apv=wing; vp.apw=head; vp.apx=seg; vp.apy=frame;
@@ -326,12 +326,12 @@ namespace CursorStudioComplete
           CxNeon(g,trA,ha,0.85,hpx(-0.8,0.38),hpy(-0.8,0.38),hpx(-2.0,0.42),hpy(-2.0,0.42));
           CxNeon(g,trA,ha,0.85,hpx(-0.8,-0.38),hpy(-0.8,-0.38),hpx(-2.0,-0.42),hpy(-2.0,-0.42));
           Func<double,double>[] vines={
-            head.anz,head.aoa,head.aob,head.aoc,
-            head.aod,head.aoe,head.aof,head.aog,
-            head.aoh,head.aoi,head.aoj,head.aok,
-            head.aol,head.aom,head.aon,head.aoo,
-            head.aop,head.aoq,head.aor,head.aos,
-            head.aot,head.aou,head.aov,head.aow };
+            head.RightStrand1X,head.RightStrand1Y,head.RightStrand1X2,head.RightStrand1Y2,
+            head.RightStrand2X,head.RightStrand2Y,head.RightStrand2X2,head.RightStrand2Y2,
+            head.RightStrand3X,head.RightStrand3Y,head.RightStrand3X2,head.RightStrand3Y2,
+            head.LeftStrand1X,head.LeftStrand1Y,head.LeftStrand1X2,head.LeftStrand1Y2,
+            head.LeftStrand2X,head.LeftStrand2Y,head.LeftStrand2X2,head.LeftStrand2Y2,
+            head.LeftStrand3X,head.LeftStrand3Y,head.LeftStrand3X2,head.LeftStrand3Y2 };
           for(int v=0;v<6;v++){
             Color vc=Mix(trA,gold,(v%3)*0.5);
             CxCurve(g,vc,ha*0.22,1.9,12,false,vines[v*4],vines[v*4+1]);
@@ -372,8 +372,8 @@ namespace CursorStudioComplete
             CxDisc(g,Color.White,ha,hpx(-2.0,1.15*s),hpy(-2.0,1.15*s),0.65);
             CxDisc(g,Color.White,ha*0.8,hpx(-1.45,1.35*s),hpy(-1.45,1.35*s),0.5);
             CxCurve(g,gold,ha*0.8,0.55,14,false,
-              s>0?new Func<double,double>(head.aox):new Func<double,double>(head.aoz),
-              s>0?new Func<double,double>(head.aoy):new Func<double,double>(head.apa));
+              s>0?new Func<double,double>(head.RightSweepX):new Func<double,double>(head.LeftSweepX),
+              s>0?new Func<double,double>(head.RightSweepY):new Func<double,double>(head.LeftSweepY));
             CxDisc(g,gold,ha*0.3,hpx(0.3,0.34*s),hpy(0.3,0.34*s),head.hzs*0.3);
             CxEllF(g,gold,ha,hpx(0.3,0.34*s),hpy(0.3,0.34*s),faceAng+0.25*s,head.hzs*0.24+0.3,head.hzs*0.09+0.2);
             CxDisc(g,Color.White,ha,hpx(0.36,0.34*s),hpy(0.36,0.34*s),head.hzs*0.04+0.2);
@@ -411,7 +411,7 @@ namespace CursorStudioComplete
           // BreathClock later than clock clamps to 0.
           double burst=Math.Min(1,Math.Max(0,sinceBreath)/70.0)*Math.Max(0,Math.Min(1,(1100-sinceBreath)/380.0));
           if(burst>0.01){
-            var flare=new Overlay.ga();
+            var flare=new Overlay.SegmentFrame();
             // The flare length grows from 35% to full over the first 200 ms of the burst.
             double grow=0.35+0.65*Math.Min(1,Math.Max(0,sinceBreath)/200.0);
             flare.bzmx=hpx(1.7,0);
@@ -449,7 +449,7 @@ namespace CursorStudioComplete
                 }
               }
             }
-            var wisp=new Overlay.gc();
+            var wisp=new Overlay.StrandIndex();
             for(wisp.bzt=0;wisp.bzt<5;wisp.bzt++){
               var strand=new Overlay.gd();
               strand.aql=wisp; strand.aqm=flare; strand.aqn=head; strand.aqo=seg; strand.aqp=frame;

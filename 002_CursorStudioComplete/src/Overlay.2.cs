@@ -286,7 +286,7 @@ sealed partial class Overlay:Form{
   ripples.RemoveAll(r=>r.Age>45.0*rdur*(
    r.Type=="sniperfire"?2.2:r.Type=="meteorimpact"?1.7:r.Type=="cowabduct"?2.8:
    r.Type=="wingguns"?1.5:r.Type=="firebombs"?2.3:r.Type=="lasercharge"?1.6:
-   r.Type=="rocketlaunch"?1.9:1));
+   r.Type=="rocketlaunch"?1.9:r.Type=="missiles"?2.6:1));
   if(!StaticIdle(use))Render();
  }
  protected override CreateParams CreateParams{get{CreateParams cp=base.CreateParams;

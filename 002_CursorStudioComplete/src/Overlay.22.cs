@@ -8,7 +8,7 @@ namespace CursorStudioComplete {
     internal sealed partial class Overlay : Form {
         // ---------------- Trail ----------------
         private void DrawTrailList_20(Graphics g, List<PointAge> history) {
-            var frame = new hj();
+            var frame = new ClockState();
             double back = TrailBack(Settings.Shape);
             var mode = Settings.Trail;
             if (mode == "none" || IsParticleTrail(mode) || history.Count < 2) return;
@@ -27,7 +27,7 @@ namespace CursorStudioComplete {
             // nearer segments, the fangs and finally the head are painted over the earlier
             // strokes. p0 is the farther point of the pair and p1 the nearer one.
             for (int i = history.Count - 1; i > 0; i--) {
-                var seg = new hk();
+                var seg = new Origin();
                 PointAge p0 = history[i], p1 = history[i - 1];
                 // Age is taken from the nearer point p1, converted from Stopwatch ticks to
                 // milliseconds. Time must therefore be a Stopwatch timestamp. `now` is read once,
@@ -76,9 +76,9 @@ namespace CursorStudioComplete {
                 // head size from hzs times 1.75. With Width 8 that is 8.6 * 1.55 * 1.75, about
                 // 23.3 px. dzfade then ramps to full over the next 12 px.
                 if (dzlen > dzT) {
-                    var shadow = new hl();
-                    shadow.awx = seg;
-                    shadow.awy = frame;
+                    var shadow = new LeftWing();
+                    shadow.Start = seg;
+                    shadow.Clock = frame;
                     double dzfade = Math.Min(1, (dzlen - dzT) / 12.0);
                     // Tangent from four points further back (index clamped to the list end)
                     // smooths out jitter. If that span is under 1.5 px, the segment's own
@@ -113,15 +113,15 @@ namespace CursorStudioComplete {
 
                     // WEBBING
                     if (p1.N % 6 == 1) {
-                        var web = new hm();
-                        web.axd = shadow;
-                        web.axe = seg;
-                        web.axf = frame;
+                        var web = new RightWing();
+                        web.Left = shadow;
+                        web.Start = seg;
+                        web.Clock = frame;
                         // Peaks when op = 0.5: 0.6 * 1.45 * 1.3 gives about 1.13. At op 0 or 1 it
                         // is 0.27.
                         web.dzfl = 0.6 * (0.35 + 1.1 * Math.Sin(op * 3.1416)) * 1.3;
-                        CxCurve(g, dzart, dzop * 0.2, 3.0999999999999996, 10, false, web.axg, web.axh);
-                        CxCurve(g, Mix(dzart, rose, 0.45), dzop * 0.95, 0.75, 10, false, web.axi, web.axj);
+                        CxCurve(g, dzart, dzop * 0.2, 3.0999999999999996, 10, false, web.EdgeX1, web.EdgeY1);
+                        CxCurve(g, Mix(dzart, rose, 0.45), dzop * 0.95, 0.75, 10, false, web.EdgeX2, web.EdgeY2);
                         double dzax = shadow.dzx1 + shadow.dznx * shadow.dzbw * (0.8 + web.dzfl) - shadow.dzux * shadow.dzbw * web.dzfl * 1.15;
                         double dzay = shadow.dzy1 + shadow.dzny * shadow.dzbw * (0.8 + web.dzfl) - shadow.dzuy * shadow.dzbw * web.dzfl * 1.15;
                         CxSeg(g, Mix(dzart, rose, 0.3), dzop * 0.5, 0.5, shadow.dzx1 + shadow.dznx * shadow.dzbw * 0.8, shadow.dzy1 + shadow.dzny * shadow.dzbw * 0.8, dzax, dzay);
@@ -149,7 +149,7 @@ namespace CursorStudioComplete {
                 }
                 // FANGS
                 if (i == history.Count - 1 && !headPass) {
-                    var fang = new hn();
+                    var fang = new TailAxis();
                     double fgux = nx - px, fguy = ny - py;
                     double fgfa = Math.Sqrt(fgux * fgux + fguy * fguy) + 0.001;
                     fang.tzux = fgux / fgfa;
@@ -158,17 +158,17 @@ namespace CursorStudioComplete {
                     // Fangs stay at full strength until op drops below 1/3. hop below does the
                     // same under 2/3.
                     double fgact = Math.Min(1, op * 3);
-                    var tooth = new ho();
-                    tooth.axk = fang;
-                    tooth.axl = seg;
-                    tooth.axm = frame;
+                    var tooth = new TailStrand();
+                    tooth.Axis = fang;
+                    tooth.Start = seg;
+                    tooth.Clock = frame;
                     // The shared tooth object is reused for the passes tzk = -1, 0 and 1, and only
                     // the middle pass is rose.
                     tooth.tzk = -1;
                     while (tooth.tzk <= 1) {
                         Color fc = tooth.tzk == 0 ? rose : c2;
-                        CxCurve(g, fc, fgact * 0.25, 2.3, 12, false, tooth.axn, tooth.axo);
-                        CxCurve(g, fc, fgact * 0.85, 0.7, 12, false, tooth.axp, tooth.axq);
+                        CxCurve(g, fc, fgact * 0.25, 2.3, 12, false, tooth.TailX1, tooth.TailY1);
+                        CxCurve(g, fc, fgact * 0.85, 0.7, 12, false, tooth.TailX2, tooth.TailY2);
                         tooth.tzk++;
                     }
                     // Claws point away from the trail: the direction is reversed from px,py toward
@@ -191,9 +191,9 @@ namespace CursorStudioComplete {
                 }
                 // HEAD
                 if (i == 1 && !noHead) {
-                    var head = new hp();
-                    head.axr = seg;
-                    head.axs = frame;
+                    var head = new HeadShape();
+                    head.Start = seg;
+                    head.Clock = frame;
                     // Heading blends unit vectors toward points 7 and 17 back (55% / 45%) and
                     // scales the blend by 20 so it clears the length check below. The blend is
                     // used only when both spans exceed 2 px. Otherwise the raw vector toward point
@@ -272,15 +272,15 @@ namespace CursorStudioComplete {
                     // bat wings
                     double spread = 0.52 + 0.32 * pulse;
                     double swell = 0.85 + 0.15 * pulse;
-                    var arm = new hq();
+                    var arm = new WingSide();
                     // Goes -1 then +1, stepping by 2, to mirror the two wings.
                     arm.hws = -1;
                     while (arm.hws <= 1) {
-                        var wing = new hr();
-                        wing.ayv = arm;
-                        wing.ayw = head;
-                        wing.ayx = seg;
-                        wing.ayy = frame;
+                        var wing = new WingPath();
+                        wing.Side = arm;
+                        wing.Head = head;
+                        wing.Start = seg;
+                        wing.Clock = frame;
                         wing.hwsx = headX(-1.9, 0.3 * arm.hws);
                         wing.hwsy = headY(-1.9, 0.3 * arm.hws);
                         double side = arm.hws;
@@ -311,14 +311,14 @@ namespace CursorStudioComplete {
                         double elbowX = boneX(1.25, 0.2), elbowY = boneY(1.25, 0.2);
                         wing.hwax = wing.hwsx + head.hwbx * hzs * 3.3 + head.hznx * arm.hws * hzs * 0.2;
                         wing.hway = wing.hwsy + head.hwby * hzs * 3.3 + head.hzny * arm.hws * hzs * 0.2;
-                        CxCurve(g, c2, hop * 0.16, 2.1, 16, false, wing.ayz, wing.aza);
+                        CxCurve(g, c2, hop * 0.16, 2.1, 16, false, wing.SpanX, wing.SpanY);
                         for (int k = 0; k < 4; k++) {
-                            var rib = new hs();
-                            rib.azd = wing;
-                            rib.aze = arm;
-                            rib.azf = head;
-                            rib.azg = seg;
-                            rib.azh = frame;
+                            var rib = new WingRib();
+                            rib.Wing = wing;
+                            rib.Side = arm;
+                            rib.Head = head;
+                            rib.Start = seg;
+                            rib.Clock = frame;
                             // Finger tips sit at tt = 1, 0.73, 0.46 and 0.19. Each panel runs to
                             // the next tip, and the fourth closes onto the anchor hwax instead of
                             // tt = -0.08.
@@ -339,26 +339,26 @@ namespace CursorStudioComplete {
                             CxTri(g, ribCol, hop * 0.13, wing.hwwx, wing.hwwy, rib.htx, rib.hty, bulgeX, bulgeY);
                             CxTri(g, ribCol, hop * 0.13, wing.hwwx, wing.hwwy, bulgeX, bulgeY, rib.hnx2, rib.hny2);
                             CxTri(g, ink, hop * 0.25, wing.hwwx, wing.hwwy, rib.htx, rib.hty, rib.hnx2, rib.hny2);
-                            CxCurve(g, ribCol, hop * 0.25, 1.7999999999999998, 12, false, rib.azi, rib.azj);
-                            CxCurve(g, Mix(ribCol, Color.White, 0.2), hop * 0.9, 0.7, 12, false, rib.azk, rib.azl);
-                            var vein = new ht();
+                            CxCurve(g, ribCol, hop * 0.25, 1.7999999999999998, 12, false, rib.RibX1, rib.RibY1);
+                            CxCurve(g, Mix(ribCol, Color.White, 0.2), hop * 0.9, 0.7, 12, false, rib.RibX2, rib.RibY2);
+                            var vein = new VeinSide();
                             vein.hvv = 1;
                             while (vein.hvv < 3) {
-                                var strand = new hu();
-                                strand.azm = vein;
-                                strand.azn = rib;
-                                strand.azo = wing;
-                                strand.azp = arm;
-                                strand.azq = head;
-                                strand.azr = seg;
-                                strand.azs = frame;
+                                var strand = new VeinPath();
+                                strand.Sign = vein;
+                                strand.Rib = rib;
+                                strand.Wing = wing;
+                                strand.Side = arm;
+                                strand.Head = head;
+                                strand.Start = seg;
+                                strand.Clock = frame;
                                 double vf = vein.hvv / 3.0;
                                 // Veins sit at 1/3 and 2/3 along the edge. They are pushed toward
                                 // the wrist by 0.3 * sin(60°), about 0.26, which tracks the
                                 // scallop.
                                 strand.hvx = rib.htx + (rib.hnx2 - rib.htx) * vf + (wing.hwwx - rib.hmx) * 0.3 * Math.Sin(vf * 3.1416);
                                 strand.hvy = rib.hty + (rib.hny2 - rib.hty) * vf + (wing.hwwy - rib.hmy) * 0.3 * Math.Sin(vf * 3.1416);
-                                CxCurve(g, ribCol, hop * 0.35, 0.42, 6, false, strand.azt, strand.azu);
+                                CxCurve(g, ribCol, hop * 0.35, 0.42, 6, false, strand.VeinX, strand.VeinY);
                                 vein.hvv++;
                             }
                             CxNeon(g, ribCol, hop, 1.05, wing.hwwx, wing.hwwy, rib.htx, rib.hty);
@@ -393,7 +393,7 @@ namespace CursorStudioComplete {
                         double clx = wing.hwwx - elbowX, cly = wing.hwwy - elbowY;
                         double cll = Math.Sqrt(clx * clx + cly * cly) + 0.001;
                         CxNeonTri(g, rose, hop, 0.65, wing.hwwx, wing.hwwy, wing.hwwx + clx / cll * hzs * 0.25 + head.hzux * hzs * 0.35, wing.hwwy + cly / cll * hzs * 0.25 + head.hzuy * hzs * 0.35, wing.hwwx + head.hzux * hzs * 0.15, wing.hwwy + head.hzuy * hzs * 0.15);
-                        CxCurve(g, c2, hop * 0.7, 0.65, 10, false, wing.azb, wing.azc);
+                        CxCurve(g, c2, hop * 0.7, 0.65, 10, false, wing.ArmX, wing.ArmY);
                         CxTri(g, c2, hop * 0.1, wing.hwsx, wing.hwsy, wing.hwwx, wing.hwwy, wing.hwax, wing.hway);
                         arm.hws += 2;
                     }
@@ -407,12 +407,12 @@ namespace CursorStudioComplete {
                     // wide faint pass and another for a thin bright pass, so the array length must
                     // stay 6 * 4.
                     var neck = new Func<double, double>[] {
-                        head.axt, head.axu, head.axv, head.axw,
-                        head.axx, head.axy, head.axz, head.aya,
-                        head.ayb, head.ayc, head.ayd, head.aye,
-                        head.ayf, head.ayg, head.ayh, head.ayi,
-                        head.ayj, head.ayk, head.ayl, head.aym,
-                        head.ayn, head.ayo, head.ayp, head.ayq
+                        head.PlusFirstX1, head.PlusFirstY1, head.PlusFirstX2, head.PlusFirstY2,
+                        head.PlusSecondX1, head.PlusSecondY1, head.PlusSecondX2, head.PlusSecondY2,
+                        head.PlusThirdX1, head.PlusThirdY1, head.PlusThirdX2, head.PlusThirdY2,
+                        head.MinusFirstX1, head.MinusFirstY1, head.MinusFirstX2, head.MinusFirstY2,
+                        head.MinusSecondX1, head.MinusSecondY1, head.MinusSecondX2, head.MinusSecondY2,
+                        head.MinusThirdX1, head.MinusThirdY1, head.MinusThirdX2, head.MinusThirdY2
                     };
                     for (int q = 0; q < 6; q++) {
                         Color nc = Mix(c1, rose, (q % 3) * 0.5);
@@ -456,8 +456,8 @@ namespace CursorStudioComplete {
                         CxNeon(g, rose, hop, 0.65, headX(-1.65, 0.98 * hs), headY(-1.65, 0.98 * hs), headX(-2.05, 0.7 * hs), headY(-2.05, 0.7 * hs));
                         CxDisc(g, Color.White, hop, headX(-2, 1.15 * hs), headY(-2, 1.15 * hs), 0.65);
                         CxDisc(g, Color.White, hop * 0.8, headX(-1.45, 1.35 * hs), headY(-1.45, 1.35 * hs), 0.5);
-                        Func<double, double> curlX = hs > 0 ? new Func<double, double>(head.ayr) : new Func<double, double>(head.ayt);
-                        Func<double, double> curlY = hs > 0 ? new Func<double, double>(head.ays) : new Func<double, double>(head.ayu);
+                        Func<double, double> curlX = hs > 0 ? new Func<double, double>(head.PlusHornX) : new Func<double, double>(head.MinusHornX);
+                        Func<double, double> curlY = hs > 0 ? new Func<double, double>(head.PlusHornY) : new Func<double, double>(head.MinusHornY);
                         CxCurve(g, rose, hop * 0.8, 0.55, 14, false, curlX, curlY);
                         CxDisc(g, rose, hop * 0.3, headX(0.3, 0.34 * hs), headY(0.3, 0.34 * hs), hzs * 0.3);
                         CxEllF(g, rose, hop, headX(0.3, 0.34 * hs), headY(0.3, 0.34 * hs), headAng + 0.25 * hs, hzs * 0.24 + 0.3, hzs * 0.09 + 0.2);
@@ -504,7 +504,7 @@ namespace CursorStudioComplete {
                     double hzb0 = clock - BreathClock;
                     double hzho = Math.Min(1, Math.Max(0, hzb0) / 70.0) * Math.Max(0, Math.Min(1, (1100 - hzb0) / 380.0));
                     if (hzho > 0.01) {
-                        var breath = new hv();
+                        var breath = new SegmentFrame();
                         // The flame grows from 35% to full length over the first 200 ms.
                         double grow = 0.35 + 0.65 * Math.Min(1, Math.Max(0, hzb0) / 200.0);
                         breath.bzmx = headX(1.7, 0);
@@ -524,11 +524,11 @@ namespace CursorStudioComplete {
                         for (int k = 0; k < 3; k++) {
                             Color flameCol = k == 0 ? Color.FromArgb(147, 51, 234) : (k == 1 ? rose : Color.FromArgb(253, 186, 205));
                             for (int s2 = -1; s2 <= 1; s2++) {
-                                var flame = new hw();
-                                flame.azv = breath;
-                                flame.azw = head;
-                                flame.azx = seg;
-                                flame.azy = frame;
+                                var flame = new LoopPath();
+                                flame.Frame = breath;
+                                flame.SegmentScope = head;
+                                flame.ShapeScope = seg;
+                                flame.ClockScope = frame;
                                 // Three layers of three tongues, except the innermost layer, which
                                 // keeps only the centre tongue, for seven tongues in all.
                                 if (k != 2 || s2 == 0) {
@@ -543,25 +543,25 @@ namespace CursorStudioComplete {
                                     flame.bzw = 0.36;
                                     flame.bzln = breath.bzL * fscale;
                                     flame.bzfl = clock * 0.03 + k * 1.3 + s2 * 2.2 + breathPhase;
-                                    CxFCurve(g, flameCol, bop * (0.1 + k * 0.13), 30, flame.azz, flame.baa);
-                                    CxCurve(g, flameCol, bop * 0.25, 4, 30, true, flame.bab, flame.bac);
-                                    CxCurve(g, Mix(flameCol, Color.White, 0.2 + k * 0.2), bop, 1.2, 30, true, flame.bad, flame.bae);
+                                    CxFCurve(g, flameCol, bop * (0.1 + k * 0.13), 30, flame.LoopX1, flame.LoopY1);
+                                    CxCurve(g, flameCol, bop * 0.25, 4, 30, true, flame.LoopX2, flame.LoopY2);
+                                    CxCurve(g, Mix(flameCol, Color.White, 0.2 + k * 0.2), bop, 1.2, 30, true, flame.LoopX3, flame.LoopY3);
                                 }
                             }
                         }
                         // ember ribs
-                        var ribRow = new ia();
+                        var ribRow = new StrandIndex();
                         ribRow.bzt = 0;
                         while (ribRow.bzt < 5) {
-                            var ember = new ib();
-                            ember.baf = ribRow;
-                            ember.bag = breath;
-                            ember.bah = head;
-                            ember.bai = seg;
-                            ember.baj = frame;
+                            var ember = new StrandPath();
+                            ember.Index = ribRow;
+                            ember.Frame = breath;
+                            ember.SegmentScope = head;
+                            ember.ShapeScope = seg;
+                            ember.ClockScope = frame;
                             ember.bzo = (ribRow.bzt - 2) * 0.15;
                             ember.bzr = 0.95 + 0.12 * Math.Sin(ribRow.bzt * 2.1 + clock * 0.01);
-                            CxCurve(g, rose, bop * 0.75, 0.65, 14, false, ember.bak, ember.bal);
+                            CxCurve(g, rose, bop * 0.75, 0.65, 14, false, ember.StrandX, ember.StrandY);
                             ribRow.bzt++;
                         }
                         // burning sparks

@@ -18,7 +18,7 @@ namespace CursorStudioComplete
         {
             Color cream = Color.FromArgb(255, 251, 235);
             Color ink = Color.FromArgb(12, 10, 24);
-            Overlay.ko timing = new Overlay.ko();
+            Overlay.lf timing = new Overlay.lf();
             TrailBack(Settings.Shape);
             string trail = Settings.Trail;
             // At least two samples are needed, because every draw below works on a pair of points.
@@ -44,7 +44,7 @@ namespace CursorStudioComplete
             // the older point and prev the newer one.
             for (int i = history.Count - 1; i > 0; i--)
             {
-                Overlay.kp anchor = new Overlay.kp();
+                Overlay.lg anchor = new Overlay.lg();
                 Overlay.PointAge cur = history[i];
                 Overlay.PointAge prev = history[i - 1];
                 // Stopwatch ticks converted to milliseconds: ticks * 1000 / Frequency. Age is
@@ -102,9 +102,9 @@ namespace CursorStudioComplete
                                 double reach = (Settings.Width * 0.45 + 5.0) * 1.55 * 1.75;
                                 if (toHead > reach)
                                 {
-                                    Overlay.kq body = new Overlay.kq();
-                                    body.bnq = anchor;
-                                    body.bnr = timing;
+                                    Overlay.lh body = new Overlay.lh();
+                                    body.bre = anchor;
+                                    body.brf = timing;
                                     // The rails fade in across the 12 px beyond reach instead of
                                     // popping in at the ring edge.
                                     double grow = Math.Min(1.0, (toHead - reach) / 12.0);
@@ -154,17 +154,17 @@ namespace CursorStudioComplete
                                     // A wing flourish is attached to one point in every six.
                                     if (prev.N % 6 == 1)
                                     {
-                                        Overlay.kr wing = new Overlay.kr();
-                                        wing.bnu = body;
-                                        wing.bnv = anchor;
-                                        wing.bnw = timing;
+                                        Overlay.li wing = new Overlay.li();
+                                        wing.bri = body;
+                                        wing.brj = anchor;
+                                        wing.brk = timing;
                                         // sin(alpha * pi) peaks at alpha 0.5, so wings are largest
                                         // mid-fade and small both when fresh and when nearly gone.
                                         wing.dzfl = 0.6 * (0.35 + 1.1 * Math.Sin(alpha * 3.1416)) * 1.1;
                                         // Each curve is drawn twice: a wide, faint pass for the
                                         // halo, then a thin, bright pass for the core.
-                                        CxCurve(g, bodyColor, bodyAlpha * 0.2, 3.0999999999999996, 10, false, wing.bnx, wing.bny);
-                                        CxCurve(g, Mix(bodyColor, cream, 0.45), bodyAlpha * 0.95, 0.75, 10, false, wing.bnz, wing.boa);
+                                        CxCurve(g, bodyColor, bodyAlpha * 0.2, 3.0999999999999996, 10, false, wing.brl, wing.brm);
+                                        CxCurve(g, Mix(bodyColor, cream, 0.45), bodyAlpha * 0.95, 0.75, 10, false, wing.brn, wing.bro);
                                         double tipX = body.dzx1 + body.dznx * body.dzbw * (0.8 + wing.dzfl) - body.dzux * body.dzbw * wing.dzfl * 1.15;
                                         double tipY = body.dzy1 + body.dzny * body.dzbw * (0.8 + wing.dzfl) - body.dzuy * body.dzbw * wing.dzfl * 1.15;
                                         CxSeg(g, Mix(bodyColor, cream, 0.3), bodyAlpha * 0.5, 0.5, body.dzx1 + body.dznx * body.dzbw * 0.8, body.dzy1 + body.dzny * body.dzbw * 0.8, tipX, tipY);
@@ -176,7 +176,7 @@ namespace CursorStudioComplete
                                 // headPass is set.
                                 if (i == history.Count - 1 && !headPass)
                                 {
-                                    Overlay.kt tip = new Overlay.kt();
+                                    Overlay.lj tip = new Overlay.lj();
                                     double tipDx = prevX - anchor.x0;
                                     double tipDy = prevY - anchor.y0;
                                     double tipLen = Math.Sqrt(tipDx * tipDx + tipDy * tipDy) + 0.001;
@@ -228,9 +228,9 @@ namespace CursorStudioComplete
                                 {
                                     break;
                                 }
-                                Overlay.kv spider = new Overlay.kv();
-                                spider.boi = anchor;
-                                spider.boj = timing;
+                                Overlay.ll spider = new Overlay.ll();
+                                spider.brw = anchor;
+                                spider.brx = timing;
                                 // HX/HY map creature-local coordinates to screen space. The first
                                 // argument is distance along the heading and the second is
                                 // distance along the normal, both in units of spider.hzs. They
@@ -335,7 +335,7 @@ namespace CursorStudioComplete
                                 // time. They must only be called after blade is assigned inside
                                 // the loop below; calling them earlier is a definite-assignment
                                 // error.
-                                Overlay.kw wingSide = new Overlay.kw();
+                                Overlay.lm wingSide = new Overlay.lm();
                                 Overlay.kx blade;
                                 double WingX(double q, double f)
                                 {
@@ -471,18 +471,18 @@ namespace CursorStudioComplete
                                 CxSeg(g, ink, sa * 0.6, spider.hzs * 0.75, HX(-0.8, 0.0), HY(-0.8, 0.0), HX(-1.9, 0.0), HY(-1.9, 0.0));
                                 CxNeon(g, color, sa, 0.85, HX(-0.8, 0.38), HY(-0.8, 0.38), HX(-2.0, 0.42), HY(-2.0, 0.42));
                                 CxNeon(g, color, sa, 0.85, HX(-0.8, -0.38), HY(-0.8, -0.38), HX(-2.0, -0.42), HY(-2.0, -0.42));
-                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.22, 1.9, 12, false, spider.bok, spider.bol);
-                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.85, 0.65, 12, false, spider.bom, spider.bon);
-                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.22, 1.9, 12, false, spider.boo, spider.bop);
-                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.85, 0.65, 12, false, spider.boq, spider.bor);
-                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.22, 1.9, 12, false, spider.bos, spider.bot);
-                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.85, 0.65, 12, false, spider.bou, spider.bov);
-                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.22, 1.9, 12, false, spider.bow, spider.box);
-                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.85, 0.65, 12, false, spider.boy, spider.boz);
-                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.22, 1.9, 12, false, spider.bpa, spider.bpb);
-                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.85, 0.65, 12, false, spider.bpc, spider.bpd);
-                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.22, 1.9, 12, false, spider.bpe, spider.bpf);
-                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.85, 0.65, 12, false, spider.bpg, spider.bph);
+                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.22, 1.9, 12, false, spider.bry, spider.brz);
+                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.85, 0.65, 12, false, spider.bsa, spider.bsb);
+                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.22, 1.9, 12, false, spider.bsc, spider.bsd);
+                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.85, 0.65, 12, false, spider.bse, spider.bsf);
+                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.22, 1.9, 12, false, spider.bsg, spider.bsh);
+                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.85, 0.65, 12, false, spider.bsi, spider.bsj);
+                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.22, 1.9, 12, false, spider.bsk, spider.bsl);
+                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.85, 0.65, 12, false, spider.bsm, spider.bsn);
+                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.22, 1.9, 12, false, spider.bso, spider.bsp);
+                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.85, 0.65, 12, false, spider.bsq, spider.bsr);
+                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.22, 1.9, 12, false, spider.bss, spider.bst);
+                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.85, 0.65, 12, false, spider.bsu, spider.bsw);
                                 CxDisc(g, color, sa * 0.18, HX(0.1, 0.0), HY(0.1, 0.0), spider.hzs * 1.15);
                                 // Octagon outline in scale units. The nose is at 1.625 ahead and
                                 // the tail at -1.3125, and the shape is symmetric across the
@@ -524,7 +524,7 @@ namespace CursorStudioComplete
                                     CxNeon(g, cream, sa, 0.65, HX(-1.65, 0.98 * side), HY(-1.65, 0.98 * side), HX(-2.05, 0.7 * side), HY(-2.05, 0.7 * side));
                                     CxDisc(g, Color.White, sa, HX(-2.0, 1.15 * side), HY(-2.0, 1.15 * side), 0.65);
                                     CxDisc(g, Color.White, sa * 0.8, HX(-1.45, 1.35 * side), HY(-1.45, 1.35 * side), 0.5);
-                                    CxCurve(g, cream, sa * 0.8, 0.55, 14, false, (side > 0) ? new Func<double, double>(spider.bpi) : spider.bpk, (side > 0) ? new Func<double, double>(spider.bpj) : spider.bpl);
+                                    CxCurve(g, cream, sa * 0.8, 0.55, 14, false, (side > 0) ? new Func<double, double>(spider.bsz) : spider.btb, (side > 0) ? new Func<double, double>(spider.bta) : spider.btc);
                                     CxDisc(g, cream, sa * 0.3, HX(0.3, 0.34 * side), HY(0.3, 0.34 * side), spider.hzs * 0.3);
                                     // Eye oriented along the heading and tilted 0.25 rad outward
                                     // per side. The added constants keep a minimum size at small

@@ -35,7 +35,7 @@ namespace CursorStudioComplete
             double maxOpacity = Settings.TrailOpacity / 100.0;
             double glow = Settings.Glow / 100.0;
             float hue = Settings.TrailColor.GetHue();
-            float easedSpeed = Settings.EffSpeed();
+            double easedSpeed = Settings.EffSpeed();
             Color ca = CycCol(Settings.TrailColor, trailNow);
             Color cb = CycCol(Settings.TrailColor2, trailNow);
             double rainbowHue = Settings.ColorSpeed / 100.0;

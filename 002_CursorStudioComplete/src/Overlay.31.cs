@@ -14,7 +14,7 @@ namespace CursorStudioComplete
         /// are written for t from 0 to 1, and most sizes shrink with 1 - t. fade scales alpha for
         /// most cases. An fx that matches no case draws nothing.
         /// </summary>
-        private void ClickFx(Graphics g, string fx, double t, double seed, double age, double fade)
+        private void ClickFx_0(Graphics g, string fx, double t, double seed, double age, double fade)
         {
             // Colour time runs from born, not from this effect's age. Every live effect therefore
             // shifts hue together, and a new click starts partway through the cycle.

@@ -84,8 +84,8 @@ namespace CursorStudioComplete
         /// </summary>
         private sealed class SpinningRose
         {
-            public CursorStudioComplete.Overlay.en Anchor;
-            public CursorStudioComplete.Overlay.em Frame;
+            public CursorStudioComplete.Overlay.TrailPoint Anchor;
+            public CursorStudioComplete.Overlay.FrameClock Frame;
             public double qS;
 
             public SpinningRose()
@@ -108,8 +108,8 @@ namespace CursorStudioComplete
 
         private sealed class Rose
         {
-            public CursorStudioComplete.Overlay.en Anchor;
-            public CursorStudioComplete.Overlay.em Frame;
+            public CursorStudioComplete.Overlay.TrailPoint Anchor;
+            public CursorStudioComplete.Overlay.FrameClock Frame;
             public double qS;
 
             public Rose()
@@ -173,8 +173,8 @@ namespace CursorStudioComplete
         {
             public CursorStudioComplete.Overlay.WingLength Length;
             public CursorStudioComplete.Overlay.WingAxes Axes;
-            public CursorStudioComplete.Overlay.en Anchor;
-            public CursorStudioComplete.Overlay.em Frame;
+            public CursorStudioComplete.Overlay.TrailPoint Anchor;
+            public CursorStudioComplete.Overlay.FrameClock Frame;
             public int qsd;
 
             public WingCurve()

@@ -19,9 +19,9 @@ namespace CursorStudioComplete
         private sealed class LoopPath
         {
             public SegmentFrame Frame;
-            public hp SegmentScope;
-            public hk ShapeScope;
-            public hj ClockScope;
+            public HeadShape SegmentScope;
+            public Origin ShapeScope;
+            public ClockState ClockScope;
             public double bzvx, bzvy, bzwx, bzwy, bzw, bzln, bzfl;
             /// <summary>
             /// u runs 0..1, and both the (1 - cos) and sin terms are zero at the ends, so the loop
@@ -72,9 +72,9 @@ namespace CursorStudioComplete
         {
             public StrandIndex Index;
             public SegmentFrame Frame;
-            public hp SegmentScope;
-            public hk ShapeScope;
-            public hj ClockScope;
+            public HeadShape SegmentScope;
+            public Origin ShapeScope;
+            public ClockState ClockScope;
             public double bzo, bzr;
             /// <summary>
             /// The root starts 0.15·bzL out from the frame point and the tip reaches (0.15 +

@@ -105,8 +105,8 @@ namespace CursorStudioComplete
         {
             public Overlay.jb bfo;
             public Overlay.ja bfp;
-            public Overlay.iv bfq;
-            public Overlay.iu bfr;
+            public Overlay.Anchor bfq;
+            public Overlay.TickState bfr;
             public double hwsx;
             public double hwsy;
             public double hwwx;
@@ -151,8 +151,8 @@ namespace CursorStudioComplete
             public Overlay.jc bfw;
             public Overlay.jb bfx;
             public Overlay.ja bfy;
-            public Overlay.iv bfz;
-            public Overlay.iu bga;
+            public Overlay.Anchor bfz;
+            public Overlay.TickState bga;
             public double htx;
             public double hty;
             public double hnx2;
@@ -195,8 +195,8 @@ namespace CursorStudioComplete
             public Overlay.jc bgi;
             public Overlay.jb bgj;
             public Overlay.ja bgl;
-            public Overlay.iv bgm;
-            public Overlay.iu bgn;
+            public Overlay.Anchor bgm;
+            public Overlay.TickState bgn;
             public double hvx;
             public double hvy;
             public double bgo(double u)
@@ -229,8 +229,8 @@ namespace CursorStudioComplete
         {
             public Overlay.jg bgq;
             public Overlay.ja bgr;
-            public Overlay.iv bgs;
-            public Overlay.iu bgt;
+            public Overlay.Anchor bgs;
+            public Overlay.TickState bgt;
             public double bzvx;
             public double bzvy;
             public double bzwx;
@@ -286,8 +286,8 @@ namespace CursorStudioComplete
             public Overlay.ji bhd;
             public Overlay.jg bhe;
             public Overlay.ja bhf;
-            public Overlay.iv bhg;
-            public Overlay.iu bhh;
+            public Overlay.Anchor bhg;
+            public Overlay.TickState bhh;
             public double bzo;
             public double bzr;
             public double bhi(double u)

@@ -129,7 +129,7 @@ internal sealed partial class Overlay : Form {
     public double qR;
   }
 
-  private sealed class TiltedRing {
+  private sealed class TiltedRingFx {
     public Overlay.RadiusScope radius;
     public Overlay.TimeSeed timing;
     public double qtp;

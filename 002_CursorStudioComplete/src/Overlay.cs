@@ -65,7 +65,7 @@ namespace CursorStudioComplete
         [DllImport("user32.dll", EntryPoint="GetWindowThreadProcessId")] private static extern uint FsPid(nint h, out uint pid);
         [DllImport("user32.dll")] private static extern nint OpenInputDesktop(uint f, bool inherit, uint access);
         [DllImport("user32.dll")] private static extern bool CloseDesktop(nint h);
-        [DllImport("user32.dll", CharSet=CharSet.Unicode)] private static extern bool GetUserObjectInformation(nint h, int idx, StringBuilder buf, int len, out int need);
+        [DllImport("user32.dll", CharSet=CharSet.Unicode)] private static extern bool GetUserObjectInformation(nint h, int idx, StringBuilder buf, uint len, out int need);
         [DllImport("user32.dll")] private static extern bool GetGUIThreadInfo(uint threadId, ref GuiThreadInfo info);
         public Config Settings;
         public System.Action ForegroundChanged;
@@ -696,15 +696,40 @@ namespace CursorStudioComplete
         private long fT0;
         private static GraphicsPath heartShape;
         /// <summary>
-        /// Keys carry surrounding commas to match whole entries in comma-delimited trail lists.
+        /// Trail name -> the DrawTrailList_N chunk whose code draws it. Keys are bare names, as
+        /// DrawTrailList looks them up; names not listed (line, rainbow, dash, inf_*, ...) fall to chunk 0.
         /// </summary>
         private static readonly Dictionary<string, int> DrawTrailListChunk = new Dictionary<string, int>
         {
-            { ",chummer,", 6 }, { ",copperant,", 7 },
-            { ",cmoth,", 4 },    { ",cdfly,", 6 },    { ",cseadragon,", 7 },
-            { ",dfire,", 6 },    { ",dfrost,", 7 },   { ",dstorm,", 7 },   { ",dshadow,", 8 },
-            { ",dfairy,", 6 },   { ",dvenom,", 7 },   { ",dvoid,", 7 },    { ",dcrystal,", 8 },
-            { ",dsolar,", 7 },   { ",dcosmic,", 7 },  { ",dholo,", 6 }
+            { "starsaber", 1 }, { "halorings", 1 }, { "warpstars", 1 }, { "plasmaarc", 1 }, { "nebulacloud", 1 }, { "solarsystem", 1 }, { "lightningdash", 1 }, { "prismtrail", 1 }, { "slicetrail", 1 }, { "bladetrail", 1 }, { "aztserpent", 1 }, { "aztsun", 1 },
+            { "azteagle", 2 },
+            { "aztmoth", 3 },
+            { "cphoenix", 4 },
+            { "ckitsune", 5 }, { "ckoi", 5 },
+            { "cmanta", 6 }, { "cjelly", 6 },
+            { "cdfly", 7 },
+            { "cmoth", 8 },
+            { "cseadragon", 9 }, { "chummer", 9 }, { "ccentipede", 9 },
+            { "cmilli", 10 }, { "awhale", 10 }, { "asquid", 10 },
+            { "ascorp", 11 }, { "awraith", 11 }, { "awasp", 11 },
+            { "aseraph", 12 }, { "aufo", 12 }, { "atrilo", 12 }, { "anaut", 12 }, { "aeye", 12 }, { "bkraken", 12 },
+            { "bviper", 13 }, { "bturtle", 13 }, { "baxo", 13 },
+            { "bangler", 14 }, { "bhydra", 14 }, { "bbat", 14 }, { "bworm", 14 },
+            { "bowl", 15 }, { "blion", 15 },
+            { "zbolt", 16 }, { "zcircr", 16 }, { "zgear", 16 }, { "zsnow", 16 }, { "zmobr", 16 }, { "zaurr", 16 }, { "zstar", 16 }, { "zhole", 16 }, { "zwormr", 16 }, { "zplasma", 16 }, { "zhex", 16 }, { "sgolden", 16 }, { "sflower", 16 }, { "smetatron", 16 }, { "syantra", 16 }, { "storus", 16 }, { "snautilus", 16 }, { "svesica", 16 }, { "smerkaba", 16 }, { "schakra", 16 }, { "sphyllo", 16 }, { "meteorstorm", 16 },
+            { "dfire", 17 },
+            { "dfrost", 18 },
+            { "dstorm", 19 },
+            { "dshadow", 20 },
+            { "dfairy", 21 },
+            { "dvenom", 22 },
+            { "dvoid", 23 },
+            { "dcrystal", 24 },
+            { "dsolar", 25 },
+            { "dcosmic", 26 },
+            { "jadeserpent", 27 }, { "moonserpent", 27 }, { "embernaga", 27 },
+            { "dholo", 28 }, { "globeorbit", 28 }, { "babysteps", 28 }, { "stroll", 28 }, { "compass", 28 }, { "blaze", 28 }, { "finishline", 28 },
+            { "globes", 29 }, { "tiretracks", 29 }, { "mountains", 29 }, { "orbitring", 29 }, { "legend", 29 }, { "pixelsnake", 29 }, { "mazerunner", 29 }, { "echo", 29 }, { "dots", 29 }
         };
         private double[] mzD;
         private long mzStamp;
@@ -713,10 +738,15 @@ namespace CursorStudioComplete
         private Point spLastP;
         private bool spHas;
         private double SnL, SnT, SnR, SnB;
+        // Click effect name -> the ClickFx_N chunk that draws it; names not listed fall to chunk 0.
         private static readonly Dictionary<string, int> ClickFxChunk = new Dictionary<string, int>
         {
-            { ",fxpop,", 6 },  { ",fxspin,", 6 },  { ",fxrain,", 10 }, { ",fxblast,", 13 },
-            { ",fxribbon,", 15 }, { ",fxcorona,", 15 }, { ",fxroulette,", 17 }
+            { "shotblast", 1 }, { "rocketfire", 1 }, { "sniperfire", 1 }, { "laserpew", 1 }, { "synthsun", 1 }, { "neonheart", 1 }, { "shatter", 1 }, { "gridwarp", 1 }, { "photonburst", 1 }, { "tractorbeam", 1 }, { "hyperjump", 1 }, { "saberclash", 1 }, { "bigbang", 1 }, { "starbirth", 1 }, { "thunderclap", 1 }, { "flamethrower", 1 },
+            { "uzi", 2 }, { "crossbow", 2 }, { "bowshot", 2 }, { "katanaslash", 2 }, { "crossslash", 2 }, { "katanathrow", 2 }, { "shurikenthrow", 2 }, { "frostnova", 2 }, { "shadowrift", 2 }, { "fairyburst", 2 }, { "venomburst", 2 }, { "runesigil", 2 }, { "grenade", 2 },
+            { "prismburst", 3 }, { "phoenixrise", 3 }, { "foxfire", 3 }, { "koiripple", 3 }, { "bioglow", 3 }, { "sunstone", 3 },
+            { "pyramidpulse", 4 }, { "ktess", 4 }, { "kknot35", 4 }, { "kspiro4", 4 }, { "kkal6", 4 }, { "kattr1", 4 }, { "kbolt", 4 }, { "kmand2", 4 }, { "kmand3", 4 }, { "kwave", 4 }, { "kgal2", 4 }, { "kworm2", 4 }, { "kfil2", 4 }, { "kgear", 4 }, { "ksnow", 4 }, { "kcirc2", 4 }, { "khole", 4 },
+            { "kepi2", 5 }, { "kmob", 5 }, { "kaur", 5 }, { "khex2", 5 }, { "cflower", 5 }, { "cmetatron", 5 }, { "cyantra", 5 }, { "cgolden", 5 }, { "cphyllo", 5 }, { "ctorus", 5 }, { "cmerkaba", 5 }, { "cvesica", 5 }, { "clotus", 5 }, { "cseed", 5 }, { "meteorimpact", 5 }, { "cowabduct", 5 }, { "rocketlaunch", 5 }, { "bulletholes", 5 }, { "vinesprout", 5 }, { "cashburst", 5 },
+            { "lavasplash", 6 }, { "wormhole", 6 }, { "blackhole", 6 }, { "galaxy", 6 }, { "supernova", 6 }, { "pulsar", 6 }, { "eclipse", 6 }, { "warp", 6 }, { "portal", 6 }, { "atom", 6 }, { "meteors", 6 }, { "hexwave", 6 }, { "trispin", 6 }, { "squares", 6 }, { "kaleido", 6 }, { "starline", 6 }, { "mandala", 6 }, { "target", 6 }, { "radar", 6 }, { "prism", 6 }, { "pixelblast", 6 }, { "flame", 6 }, { "snowflake", 6 }, { "splash", 6 }, { "bloom", 6 }, { "sunrays", 6 }, { "vortex", 6 }, { "notes", 6 }, { "coins", 6 }, { "pop", 6 }, { "glitch", 6 }
         };
         private readonly System.Collections.Generic.List<PointAge> thinHist = new System.Collections.Generic.List<PointAge>();
         private double[] trArc = new double[0];

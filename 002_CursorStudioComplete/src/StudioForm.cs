@@ -125,6 +125,7 @@ internal sealed class StudioForm : Form {
       Text = "Cool Cursors: Trails and Mouse Effects", Visible = true
     };
     trayIcon.ContextMenuStrip = trayMenu;
+    toast = new AchievementToast();
     trayIcon.MouseUp += HandleTrayMouseUp;
     trayIcon.MouseDoubleClick += HandleTrayMouseDoubleClick;
     FormClosing += HandleFormClosing;

@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("Microsoft.Web.WebView2.WinForms")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+999bc852bbfd781fd1a3c0e0677c3c7cfee63fed")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+ca41ce7afd8be7151850a426c9bab894e33cf8c9")]
 [assembly: System.Reflection.AssemblyProductAttribute("Microsoft.Web.WebView2.WinForms")]
 [assembly: System.Reflection.AssemblyTitleAttribute("Microsoft.Web.WebView2.WinForms")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
