@@ -236,7 +236,7 @@ sealed partial class Overlay:Form{
      if(Settings.Spacing<=0||spAcc>=Settings.Spacing*DrawScale){spAcc=0;
       SpawnParticles(Settings.Trail,use,Amt(ParticleCount(Settings.Trail)),now);}}}}
   if(!saverActive)FaceTrack(use);
-  ClassicExtras(cur&&!down);
+  ClassicExtras(cur&&edge);
   TrimHistory(now);
   // Cursor re-application is throttled to 240 per second except on a press edge. Cycling redraws
   // on every third sample.

@@ -129,6 +129,7 @@ namespace CursorStudioComplete
                 DropSharp();
                 if (!nativeShown || Native.ClassicImages != null)
                 {
+                    ForgetClassic();
                     Native.RestoreSystemCursors();
                     classicKey = null;
                     nativeShown = true;
@@ -224,6 +225,73 @@ namespace CursorStudioComplete
         private static Color HueTurn(Color c, double deg)
         {
             return Color.FromArgb(c.A, Hsl(c.GetHue() + deg, c.GetSaturation(), c.GetBrightness()));
+        }
+
+        /// <summary>
+        /// Classic cursors: builds the set for every standard cursor but the arrow when its key
+        /// changes, and hands it to Native, which installs it beside the arrow art on the next
+        /// SetSystemCursorImage.
+        /// </summary>
+        private void ApplyClassic(Config s)
+        {
+            string key = ClassicCursorArt.Key(s);
+            if (key == null)
+            {
+                // Classic cursors off: every cursor takes the art again.
+                if (Native.ClassicImages != null)
+                {
+                    ForgetClassic();
+                    Native.ClassicImages = null;
+                    Native.ClassicHots = null;
+                }
+                classicKey = null;
+                return;
+            }
+            if (key == classicKey && Native.ClassicImages != null) return;
+            Dictionary<uint, Point> hots;
+            Dictionary<uint, Bitmap> map = ClassicCursorArt.Build(s.CursorCycle ? CycledLook(s) : s, out hots);
+            ForgetClassic();
+            Native.ClassicImages = map;
+            Native.ClassicHots = hots;
+            classicKey = key;
+        }
+
+        /// <summary>
+        /// Redraws the busy cursors (WAIT, APPSTART) with the current ring angle.
+        /// </summary>
+        private void SpinClassic(Config s)
+        {
+            Dictionary<uint, Bitmap> map = Native.ClassicImages;
+            Dictionary<uint, Point> hots = Native.ClassicHots;
+            if (map == null || hots == null) return;
+            Config look = s.CursorCycle ? CycledLook(s) : s;
+            foreach (uint id in new[] { ClassicCursorArt.WAIT, ClassicCursorArt.APPSTART })
+            {
+                Point h;
+                Bitmap b = ClassicCursorArt.BuildOne(look, id, out h);
+                Bitmap old;
+                if (map.TryGetValue(id, out old) && old != null) old.Dispose();
+                map[id] = b;
+                hots[id] = h;
+            }
+        }
+
+        private static void ForgetClassic()
+        {
+            Dictionary<uint, Bitmap> old = Native.ClassicImages;
+            if (old != null) foreach (Bitmap b in old.Values) if (b != null) b.Dispose();
+        }
+
+        /// <summary>
+        /// A copy of the look with its cursor colours turned to the cycle's current hue.
+        /// </summary>
+        private Config CycledLook(Config s)
+        {
+            Config c = s.Clone();
+            double deg = CycleDeg(s);
+            c.CursorColor = HueTurn(s.CursorColor, deg);
+            c.CursorColor2 = HueTurn(s.CursorColor2, deg);
+            return c;
         }
 
         private void DropSharp()
@@ -338,24 +406,41 @@ namespace CursorStudioComplete
 
         private static Bitmap HueArt(Bitmap src, double deg)
         {
-            // Hue rotation about the luminance axis (the feColorMatrix hueRotate matrix), laid out
-            // for GDI+, where row i holds what input channel i adds to each output channel.
+            // Hue rotation about the luminance axis (the feColorMatrix hueRotate matrix), worked
+            // out per pixel and clamped to 0..255.
             double r = deg * Math.PI / 180, c = Math.Cos(r), s = Math.Sin(r);
             const double lr = 0.213, lg = 0.715, lb = 0.072;
-            var cm = new ColorMatrix(new[] {
-                new[] { (float)(lr + c * (1 - lr) - s * lr), (float)(lr - c * lr + s * 0.143), (float)(lr - c * lr - s * (1 - lr)), 0f, 0f },
-                new[] { (float)(lg - c * lg - s * lg), (float)(lg + c * (1 - lg) + s * 0.140), (float)(lg - c * lg + s * lg), 0f, 0f },
-                new[] { (float)(lb - c * lb + s * (1 - lb)), (float)(lb - c * lb - s * 0.283), (float)(lb + c * (1 - lb) + s * lb), 0f, 0f },
-                new[] { 0f, 0f, 0f, 1f, 0f },
-                new[] { 0f, 0f, 0f, 0f, 1f } });
-            Graphics g;
-            Bitmap b = NewArt(src.Width, src.Height, out g);
-            using (g)
-            using (var ia = new ImageAttributes())
+            double rr = lr + c * (1 - lr) - s * lr, rg = lg - c * lg - s * lg, rb = lb - c * lb + s * (1 - lb);
+            double gr = lr - c * lr + s * 0.143, gg = lg + c * (1 - lg) + s * 0.140, gb = lb - c * lb - s * 0.283;
+            double br = lr - c * lr - s * (1 - lr), bg = lg - c * lg + s * lg, bb = lb + c * (1 - lb) + s * lb;
+            var b = new Bitmap(src.Width, src.Height, PixelFormat.Format32bppArgb);
+            using (Graphics g = Graphics.FromImage(b))
             {
-                ia.SetColorMatrix(cm);
-                g.DrawImage(src, new Rectangle(0, 0, src.Width, src.Height), 0, 0, src.Width, src.Height, GraphicsUnit.Pixel, ia);
+                g.Clear(Color.Transparent);
+                g.CompositingMode = CompositingMode.SourceCopy;
+                g.DrawImage(src, new Rectangle(0, 0, src.Width, src.Height));
             }
+            Rectangle all = new Rectangle(0, 0, b.Width, b.Height);
+            BitmapData d = b.LockBits(all, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+            try
+            {
+                // Rows of BGRA bytes, not premultiplied.
+                byte[] row = new byte[b.Width * 4];
+                for (int y = 0; y < b.Height; y++)
+                {
+                    IntPtr line = IntPtr.Add(d.Scan0, y * d.Stride);
+                    Marshal.Copy(line, row, 0, row.Length);
+                    for (int x = 0; x < row.Length; x += 4)
+                    {
+                        double B = row[x], G = row[x + 1], R = row[x + 2];
+                        row[x] = (byte)Cl(br * R + bg * G + bb * B);
+                        row[x + 1] = (byte)Cl(gr * R + gg * G + gb * B);
+                        row[x + 2] = (byte)Cl(rr * R + rg * G + rb * B);
+                    }
+                    Marshal.Copy(row, 0, line, row.Length);
+                }
+            }
+            finally { b.UnlockBits(d); }
             return b;
         }
 
@@ -536,7 +621,8 @@ namespace CursorStudioComplete
         private void ClassicExtras(bool pressEdge)
         {
             Config s = Settings;
-            if (!s.ClassicCursors || s.NativeCursor || saverActive || fsPaused || Native.ClassicImages == null)
+            // Nothing to do while the classic set is not showing (off, or every cursor blank).
+            if (!s.ClassicCursors || s.NativeCursor || saverActive || fsPaused || Native.ClassicImages == null || Native.PointerHidden)
             {
                 fingerClicks = 0;
                 return;
