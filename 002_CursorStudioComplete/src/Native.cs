@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
-using System.Windows.Forms;
 
 namespace CursorStudioComplete
 {
@@ -251,7 +250,9 @@ namespace CursorStudioComplete
             watchdogStarted = true;
             try
             {
-                string exe = Application.ExecutablePath;
+                // This program's own exe (the same as Application.ExecutablePath when the app runs
+                // by itself; under a test host it is still the app).
+                string exe = typeof(Native).Assembly.Location;
                 string args = "--cursor-restore-watchdog " + Process.GetCurrentProcess().Id;
                 ProcessStartInfo si = Type.GetType("Mono.Runtime") != null
                     ? new ProcessStartInfo("mono", "\"" + exe + "\" " + args)

@@ -6,5 +6,5 @@
 set -e
 cd "$(dirname "$0")"
 mkdir -p bin
-gcc -shared -fPIC -O2 -Wall -fvisibility=hidden -o bin/libwin32stub.so win32.c -lXss -lXext -lX11 -lpthread
+gcc -shared -fPIC -O2 -Wall -fvisibility=hidden -o bin/libwin32stub.so win32.c -lXss -lXext -lX11 -lpthread -ldl
 for d in user32 gdi32 dwmapi winmm shcore; do ln -sf libwin32stub.so "bin/lib$d.so"; done

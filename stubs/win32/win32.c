@@ -4,18 +4,21 @@
  * On Windows the app and the setup call user32, gdi32, dwmapi, winmm, shcore and kernel32 through
  * DllImport. On Linux, under Mono, this one small library takes their place: it exports exactly the
  * functions that the project's own DllImports name, no others. Mono finds it for each DLL name as
- * libuser32.so, libgdi32.so, libdwmapi.so, libwinmm.so and libshcore.so on LD_LIBRARY_PATH (all the
- * same file), and for kernel32.dll through the <dllmap> in "Cool Cursors.exe.config" (dllmap.config
- * beside this file), because Mono binds kernel32.dll to itself.
+ * libuser32.so, libdwmapi.so, libwinmm.so and libshcore.so on LD_LIBRARY_PATH (all the same file),
+ * and for kernel32.dll and gdi32.dll through the <dllmap> in "Cool Cursors.exe.config"
+ * (dllmap.config beside this file), because Mono's own config binds kernel32.dll to Mono itself and
+ * gdi32.dll to libgdiplus.
  *
  * Most functions only return what Windows returns on success. Real where the app's jobs depend on it:
- *  - GetAsyncKeyState: the mouse buttons from the X pointer (XQueryPointer).
+ *  - GetAsyncKeyState: the mouse buttons from the X pointer (XQueryPointer), and presses from the
+ *    XInput 2 raw events, so that a click shorter than a frame is still seen.
  *  - GetLastInputInfo: the real idle time (MIT-SCREEN-SAVER), on the same millisecond clock as
  *    Mono's Environment.TickCount (CLOCK_MONOTONIC_COARSE).
  *  - DCs, DIB sections, bitmaps: real handles and real pixel memory.
  *  - UpdateLayeredWindow(Indirect): the pixels of the DIB selected into the source DC go onto the X
- *    window that is the HWND (under Mono, Control.Handle is the X window id), shaped to the drawn
- *    pixels, with an empty input shape so that clicks pass through (as WS_EX_TRANSPARENT does).
+ *    window that is the HWND (under Mono, Control.Handle is the X window id; drawn on a child window
+ *    of this library's own that covers it), its top-level window shaped to the drawn pixels, with
+ *    an empty input shape so that clicks pass through (as WS_EX_TRANSPARENT does).
  *  - DwmFlush: paces at about 60 Hz.
  *  - Cursors: CreateIconIndirect, CopyIcon, LoadCursor, LoadImage, GetIconInfo, SetSystemCursor,
  *    SystemParametersInfo(SPI_SETCURSORS) keep real handles and the bitmaps they were given, so
@@ -24,10 +27,11 @@
  * The X display is opened on first need (XOpenDisplay(NULL)); with no display every function gives
  * the plain success value.
  *
- * Build (from the repository root):
- *   gcc -shared -fPIC -O2 -fvisibility=hidden -o stubs/win32/libwin32stub.so stubs/win32/win32.c \
- *       -lXss -lXext -lX11 -lpthread
- * then the per-DLL names: see stubs/win32/build.sh.
+ * Build (stubs/win32/build.sh, from the repository root):
+ *   mkdir -p stubs/win32/bin
+ *   gcc -shared -fPIC -O2 -Wall -fvisibility=hidden -o stubs/win32/bin/libwin32stub.so \
+ *       stubs/win32/win32.c -lXss -lXext -lX11 -lpthread -ldl
+ *   for d in user32 gdi32 dwmapi winmm shcore; do ln -sf libwin32stub.so stubs/win32/bin/lib$d.so; done
  */
 #define _GNU_SOURCE
 #include <stdint.h>
@@ -36,6 +40,7 @@
 #include <time.h>
 #include <errno.h>
 #include <unistd.h>
+#include <dlfcn.h>
 #include <pthread.h>
 #include <X11/Xlib.h>
 #include <X11/Xlibint.h>
@@ -468,8 +473,8 @@ static void *sys_handle[NSYS];
 /* The default arrow, on a 32 px grid: 'B' black edge, 'W' white fill. */
 static const char *const arrow_pix[] = {
     "B", "BB", "BWB", "BWWB", "BWWWB", "BWWWWB", "BWWWWWB", "BWWWWWWB", "BWWWWWWWB", "BWWWWWWWWB",
-    "BWWWWWWWWWB", "BWWWWWWWWWWB", "BWWWWWWWWWWWB", "BWWWWWWBBBBBB", "BWWWBWWB", "BWWB BWWB",
-    "BWB  BWWB", "BB    BWWB", "B     BWWB", "       BWWB", "       BBB",
+    "BWWWWWWWWWB", "BWWWWWWBBBBB", "BWWWBWWB", "BWWBBWWB", "BWB  BWWB", "BB   BWWB", "B     BWWB",
+    "      BWWB", "       BWWB", "       BWWB", "        BB",
 };
 
 /* a cursor image: 32 bpp colour with alpha plus a 1 bpp mask, both top-down */
@@ -681,6 +686,8 @@ API BOOL SystemParametersInfoW(UINT action, UINT param, void *pv, UINT winini)
     return TRUE;
 }
 
+API BOOL SystemParametersInfoA(UINT action, UINT param, void *pv, UINT winini) { return SystemParametersInfoW(action, param, pv, winini); }
+
 API BOOL GetCursorPos(POINT *p)
 {
     Window r, c;
@@ -702,18 +709,77 @@ API BOOL SetCursorPos(int x, int y)
 
 /* ---------------------------------------------------------------- input */
 
+/* The app polls the buttons once a frame (60 Hz), while a click made by a program (xdotool click)
+ * holds the button for no time at all. So a thread of this library's own listens for the button
+ * presses (XInput 2 raw events, libXi loaded when there), and a press counts as down for HOLD_MS
+ * after it: the next polls then see the press and, after it, the release. */
+#define HOLD_MS 40
+static volatile DWORD seen_down[3];
+static int watcher;
+
+typedef struct { int deviceid; int mask_len; unsigned char *mask; } XIEventMask_;
+typedef struct { int mask_len; unsigned char *mask; double *values; } XIValuatorState_;
+typedef struct {
+    int type; unsigned long serial; Bool send_event; Display *display; int extension; int evtype; Time time;
+    int deviceid, sourceid, detail, flags; XIValuatorState_ valuators; double *raw_values;
+} XIRawEvent_;
+#define XI_RawButtonPress_ 15
+
+static void *button_watch(void *arg)
+{
+    Display *d = arg;
+    int opcode, ev, er, major = 2, minor = 0;
+    void *xi = dlopen("libXi.so.6", RTLD_NOW | RTLD_LOCAL);
+    int (*query)(Display *, int *, int *) = xi ? (int (*)(Display *, int *, int *))dlsym(xi, "XIQueryVersion") : NULL;
+    int (*select)(Display *, Window, XIEventMask_ *, int) = xi ? (int (*)(Display *, Window, XIEventMask_ *, int))dlsym(xi, "XISelectEvents") : NULL;
+    unsigned char bits[4] = { 0 };
+    XIEventMask_ m = { 0 /* XIAllDevices */, sizeof bits, bits };
+    if (!query || !select || !XQueryExtension(d, "XInputExtension", &opcode, &ev, &er) || query(d, &major, &minor) != Success) {
+        XCloseDisplay(d);
+        return NULL;
+    }
+    bits[XI_RawButtonPress_ >> 3] |= 1 << (XI_RawButtonPress_ & 7);
+    select(d, DefaultRootWindow(d), &m, 1);
+    XSync(d, False);
+    for (;;) {
+        XEvent e;
+        XNextEvent(d, &e);
+        if (e.xcookie.type == GenericEvent && e.xcookie.extension == opcode && XGetEventData(d, &e.xcookie)) {
+            if (e.xcookie.evtype == XI_RawButtonPress_) {
+                int b = ((XIRawEvent_ *)e.xcookie.data)->detail;
+                if (b >= 1 && b <= 3) seen_down[b == 1 ? 0 : b == 3 ? 1 : 2] = tick_ms();
+            }
+            XFreeEventData(d, &e.xcookie);
+        }
+    }
+    return NULL;
+}
+
+static int button_index(unsigned int mask) { return mask == Button1Mask ? 0 : mask == Button3Mask ? 1 : 2; }
+
 API SHORT GetAsyncKeyState(int vk)
 {
     Window r, c;
-    int rx, ry, wx, wy;
+    int rx, ry, wx, wy, down = 0;
     unsigned int m = 0, bit = 0;
     if (vk == 1) bit = Button1Mask;        /* VK_LBUTTON */
     else if (vk == 2) bit = Button3Mask;   /* VK_RBUTTON */
     else if (vk == 4) bit = Button2Mask;   /* VK_MBUTTON */
     if (!bit) return 0;
-    if (xbegin()) XQueryPointer(dpy, xroot(), &r, &c, &rx, &ry, &wx, &wy, &m);
+    if (xbegin()) {
+        DWORD now = tick_ms();
+        if (!watcher) {
+            pthread_t t;
+            Display *d = XOpenDisplay(NULL);
+            watcher = 1;
+            if (d && pthread_create(&t, NULL, button_watch, d) == 0) pthread_detach(t);
+            else if (d) XCloseDisplay(d);
+        }
+        if (XQueryPointer(dpy, xroot(), &r, &c, &rx, &ry, &wx, &wy, &m) && (m & bit)) seen_down[button_index(bit)] = now;
+        down = seen_down[button_index(bit)] != 0 && now - seen_down[button_index(bit)] < HOLD_MS;
+    }
     xend();
-    return (m & bit) ? (SHORT)0x8000 : 0;
+    return down ? (SHORT)0x8000 : 0;
 }
 
 API BOOL GetLastInputInfo(LASTINPUTINFO *li)
@@ -984,6 +1050,38 @@ static GC gc_for(Window w, int depth)
 static int mask_shift(unsigned long m) { int s = 0; if (!m) return 0; while (!(m & 1)) { m >>= 1; s++; } return s; }
 static int mask_bits(unsigned long m) { int n = 0; while (m) { n += m & 1; m >>= 1; } return n; }
 
+/* The pixels go onto a child window of this library's own that covers the HWND's window: the X
+ * server shows it inside the HWND's shape, and the toolkit that owns the HWND never gets an Expose
+ * for it, so it never paints over the pushed frame (a layered window gets no WM_PAINT either). */
+typedef struct { Window hwnd, surf; } Surf;
+static Surf surfs[8];
+static int nsurfs;
+
+static Window surface_for(Window w, const XWindowAttributes *a)
+{
+    XWindowAttributes ca;
+    int i;
+    for (i = 0; i < nsurfs; i++) if (surfs[i].hwnd == w) break;
+    if (i < nsurfs) {
+        x_err = 0;
+        if (XGetWindowAttributes(dpy, surfs[i].surf, &ca) && !x_err) {
+            if (ca.width != a->width || ca.height != a->height) XResizeWindow(dpy, surfs[i].surf, (unsigned)a->width, (unsigned)a->height);
+            return surfs[i].surf;
+        }
+        x_err = 0;
+    } else if (nsurfs < 8) i = nsurfs++;
+    else i = 0;
+    XSetWindowAttributes sa;
+    sa.background_pixmap = None;
+    sa.border_pixel = 0;
+    surfs[i].hwnd = w;
+    surfs[i].surf = XCreateWindow(dpy, w, 0, 0, (unsigned)a->width, (unsigned)a->height, 0, a->depth, InputOutput, a->visual,
+                                  CWBackPixmap | CWBorderPixel, &sa);
+    if (have_shape) XShapeCombineRectangles(dpy, surfs[i].surf, ShapeInput, 0, 0, NULL, 0, ShapeSet, Unsorted);
+    XMapWindow(dpy, surfs[i].surf);
+    return surfs[i].surf;
+}
+
 static Window input_cleared;
 
 /* Puts (ux,uy,uw,uh) of the source bitmap (from sx,sy) onto window w at (ux,uy) of the window and
@@ -1008,14 +1106,11 @@ static BOOL layered_push(HWND hwnd, const Bmp *src, int sx, int sy, int ux, int 
     if (sx + uw > src->w) uw = src->w - sx;
     if (sy + uh > src->h) uh = src->h - sy;
     if (input_cleared != w) {
-        /* input passes through to the windows beneath; no background is painted by the server,
-         * like a layered window, whose pixels are only the ones pushed */
+        /* input passes through to the windows beneath */
         if (have_shape) {
             XShapeCombineRectangles(dpy, top, ShapeInput, 0, 0, NULL, 0, ShapeSet, Unsorted);
             if (top != w) XShapeCombineRectangles(dpy, w, ShapeInput, 0, 0, NULL, 0, ShapeSet, Unsorted);
         }
-        XSetWindowBackgroundPixmap(dpy, w, None);
-        if (top != w) XSetWindowBackgroundPixmap(dpy, top, None);
         input_cleared = w;
     }
     if (uw > 0 && uh > 0) {
@@ -1061,7 +1156,8 @@ static BOOL layered_push(HWND hwnd, const Bmp *src, int sx, int sy, int ux, int 
                 if (nr) XShapeCombineRectangles(dpy, top, ShapeBounding, 0, 0, rects, nr, ShapeUnion, YXSorted);
             }
         }
-        XPutImage(dpy, w, gc_for(w, a.depth), img, 0, 0, ux, uy, (unsigned)uw, (unsigned)uh);
+        Window surf = surface_for(w, &a);
+        XPutImage(dpy, surf, gc_for(surf, a.depth), img, 0, 0, ux, uy, (unsigned)uw, (unsigned)uh);
         XDestroyImage(img);
         free(rects);
     }
@@ -1144,6 +1240,7 @@ API HRESULT GetDpiForMonitor(HMONITOR m, int type, UINT *dx, UINT *dy)
 
 API HRESULT SetProcessDpiAwareness(int v) { (void)v; return S_OK; }
 API BOOL SetProcessDpiAwarenessContext(HANDLE ctx) { (void)ctx; return TRUE; }
+API BOOL SetProcessDPIAware(void) { return TRUE; }
 
 /* ---------------------------------------------------------------- kernel32 */
 
