@@ -28,10 +28,7 @@ public class DispatchTests
         using (var h = new OverlayHarness(c))
         {
             h.Pos = new Point(100, 240); h.Tick();
-            // Mono cascades a form's place when it is first shown; put it back where the harness
-            // set it, so frames of two runs line up.
-            h.Overlay.Bounds = new Rectangle(0, 0, 640, 480);
-            // Drops the point seeded at the real pointer, so the trail starts at (100, 240).
+            // Drops the first point, so the trail starts at (100, 240).
             h.Overlay.ClearTrail();
             drive(h);
             return h.Alpha();
@@ -139,7 +136,6 @@ public class DispatchTests
         using (var h = new OverlayHarness(Look("none", "missiles")))
         {
             h.Pos = new Point(320, 240); h.Tick();
-            h.Overlay.Bounds = new Rectangle(0, 0, 640, 480);
             h.Click();
             var sw = Stopwatch.StartNew();
             while (sw.ElapsedMilliseconds < 1200) h.Tick();

@@ -23,8 +23,11 @@ sealed class OverlayHarness : IDisposable
         Overlay.TestBtn = k => k == 1 ? Left : k == 2 && Right;
         Overlay.TestLog = m => { };
         Overlay = new Overlay(c);
-        Overlay.Bounds = new Rectangle(0, 0, 640, 480);
         Overlay.BeginEffect();
+        // Mono cascades a form's place when its handle is made; put it at the origin, so frames of
+        // two runs line up, and drop the point seeded at the real pointer.
+        Overlay.Bounds = new Rectangle(0, 0, 640, 480);
+        Overlay.ClearTrail();
     }
 
     internal void Tick(int n = 1)

@@ -46,6 +46,11 @@ namespace CoolCursorsSetup
             report(30, "Copying Cool Cursors...");
             string exe = Path.Combine(dir, Program.AppExe);
             WritePayload(exe);
+            // The exe's config from the app's build output, when the setup carries one (under Mono it
+            // binds the app's kernel32 and gdi32 calls).
+            using (Stream config = typeof(Installer).Assembly.GetManifestResourceStream(Program.AppExe + ".config"))
+                if (config != null)
+                    using (FileStream dst = File.Create(exe + ".config")) config.CopyTo(dst);
 
             report(45, "Adding the uninstaller...");
             string uninstaller = Path.Combine(dir, Program.SetupExe);
@@ -130,6 +135,7 @@ namespace CoolCursorsSetup
             if (dir != null && Directory.Exists(dir))
             {
                 DeleteFile(Path.Combine(dir, Program.AppExe), left);
+                DeleteFile(Path.Combine(dir, Program.AppExe + ".config"), left);
                 DeleteFile(Path.Combine(dir, Program.SetupExe), left);
                 // Staged copies an interrupted install or update left behind.
                 try { foreach (string f in Directory.GetFiles(dir, Program.AppExe + ".*.new")) DeleteFile(f, left); } catch { }

@@ -166,8 +166,9 @@ namespace CursorStudioComplete
         /// <summary>
         /// Makes img, with its hotspot, the system cursor for every standard cursor id. Ids with a
         /// classic image (ClassicImages) get that one. visible false installs a fully transparent
-        /// cursor for every id and marks the pointer hidden. The first call starts the watchdog that
-        /// restores the cursors if this process dies.
+        /// cursor for every id, the classic ones too (the overlay then paints the art wherever the
+        /// pointer is, so a classic cursor would show beside it), and marks the pointer hidden. The
+        /// first call starts the watchdog that restores the cursors if this process dies.
         /// </summary>
         public static void SetSystemCursorImage(Bitmap img, Point hot, bool visible = true)
         {
@@ -205,8 +206,9 @@ namespace CursorStudioComplete
         }
 
         /// <summary>
-        /// A cursor from a bitmap: a 32 bpp top-down colour DIB with the alpha channel, and an
-        /// all-zero monochrome mask (the alpha decides what shows).
+        /// A cursor from a bitmap: a 32 bpp top-down colour DIB with the alpha channel, and a
+        /// monochrome mask set where the alpha is 0. Windows goes by the alpha, unless it is 0 all
+        /// over (the transparent cursor): then by the mask, which leaves the screen as it is.
         /// </summary>
         private static IntPtr CreateCursor(Bitmap img, Point hot)
         {
@@ -214,10 +216,13 @@ namespace CursorStudioComplete
             var bi = new BITMAPINFOHEADER { biSize = (uint)Marshal.SizeOf(typeof(BITMAPINFOHEADER)), biWidth = w, biHeight = -h, biPlanes = 1, biBitCount = 32 };
             IntPtr bits;
             IntPtr color = CreateDIBSection(IntPtr.Zero, ref bi, 0, out bits, IntPtr.Zero, 0);
-            IntPtr mask = CreateBitmap(w, h, 1, 1, new byte[(w + 15) / 16 * 2 * h]);
+            // Mask rows are whole 16-bit words.
+            int maskStride = (w + 15) / 16 * 2;
+            byte[] maskBits = new byte[maskStride * h];
+            IntPtr mask = IntPtr.Zero;
             try
             {
-                if (color == IntPtr.Zero || bits == IntPtr.Zero || mask == IntPtr.Zero) return IntPtr.Zero;
+                if (color == IntPtr.Zero || bits == IntPtr.Zero) return IntPtr.Zero;
                 BitmapData d = img.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
                 try
                 {
@@ -226,9 +231,13 @@ namespace CursorStudioComplete
                     {
                         Marshal.Copy(IntPtr.Add(d.Scan0, y * d.Stride), row, 0, row.Length);
                         Marshal.Copy(row, 0, IntPtr.Add(bits, y * w * 4), row.Length);
+                        for (int x = 0; x < w; x++)
+                            if (row[x * 4 + 3] == 0) maskBits[y * maskStride + x / 8] |= (byte)(0x80 >> (x % 8));
                     }
                 }
                 finally { img.UnlockBits(d); }
+                mask = CreateBitmap(w, h, 1, 1, maskBits);
+                if (mask == IntPtr.Zero) return IntPtr.Zero;
                 var ii = new ICONINFO { fIcon = false, xHotspot = hot.X, yHotspot = hot.Y, hbmMask = mask, hbmColor = color };
                 return CreateIconIndirect(ref ii);
             }

@@ -446,14 +446,15 @@ namespace CursorStudioComplete
 
         /// <summary>
         /// The art the overlay paints in place of the (transparent) system pointer, at the pointer,
-        /// sharpK times smaller than the bitmap.
+        /// sharpK times smaller than the bitmap. Once the pointer is the user's again (stop, quit,
+        /// crash), the art is not painted beside it.
         /// </summary>
         private void DrawSharpCursor(Graphics g)
         {
             lock (curLock)
             {
                 Bitmap img = sharpImg;
-                if (img == null || Paused || fsPaused || !OverlayCursor()) return;
+                if (img == null || Paused || fsPaused || !Native.PointerHidden || !OverlayCursor()) return;
                 Point p = CurPos();
                 int k = Math.Max(1, sharpK);
                 GraphicsState gs = g.Save();

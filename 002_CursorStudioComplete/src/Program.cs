@@ -23,7 +23,7 @@ namespace CursorStudioComplete {
             if (args != null && args.Length == 2 && args[0] == "--cursor-restore-watchdog") {
                 int appPid;
                 if (int.TryParse(args[1], out appPid)) {
-                    try { Process.GetProcessById(appPid).WaitForExit(); }
+                    try { WaitForExit(Process.GetProcessById(appPid), int.MaxValue); }
                     catch { }
                 }
                 Native.ReloadCursorScheme();
@@ -36,7 +36,7 @@ namespace CursorStudioComplete {
             if (args != null && args.Length == 2 && args[0] == "--after-crash" &&
                 int.TryParse(args[1], out priorPid)) {
                 // The wait is capped at 10 seconds, after which the relaunch continues anyway.
-                try { Process.GetProcessById(priorPid).WaitForExit(10000); } catch { }
+                try { WaitForExit(Process.GetProcessById(priorPid), 10000); } catch { }
             }
             Native.UsePerMonitorDpi();
             ClassicCursorArt.MeasureWindowsArrow();
@@ -88,7 +88,7 @@ namespace CursorStudioComplete {
             Native.SetDllDirectory(Path.GetDirectoryName(loader));
             WinForms.Application.EnableVisualStyles();
             WinForms.Application.SetCompatibleTextRenderingDefault(false);
-            WinForms.Application.Run(new StudioForm(data));
+            RunStudio(data);
             } catch (Exception ex) {
                 ShowCrash(ex, true);
             }
@@ -147,7 +147,7 @@ namespace CursorStudioComplete {
                 // A missing process makes GetProcessById throw ArgumentException, which counts as
                 // already exited. A process still running after 15 seconds aborts the update, so
                 // the executable is never replaced while it is in use.
-                if (parent != null) using (parent) if (!parent.WaitForExit(15000)) throw new IOException("Cool Cursors did not quit in time.");
+                if (parent != null) using (parent) if (!WaitForExit(parent, 15000)) throw new IOException("Cool Cursors did not quit in time.");
                 // This is set only after the old process is gone. The restart in the finally block
                 // therefore never starts a second copy beside one that failed to quit.
                 original = true;
@@ -361,6 +361,26 @@ namespace CursorStudioComplete {
                     return Assembly.Load(m.ToArray());
                 }
             }
+        }
+
+        // The window is made in a method of its own: Mono loads the types of StudioForm's fields (the
+        // WebView2 control, resolved from the resources) when it compiles the method that creates it,
+        // and that must come after Main has registered Resolve.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void RunStudio(string data) {
+            WinForms.Application.Run(new StudioForm(data));
+        }
+
+        // Under Mono, Process.WaitForExit returns at once for a process that is not a child of this one
+        // (the watchdog, the restart after a crash and the update helper all wait for such a process),
+        // so the exit is polled, with the same cap.
+        static bool WaitForExit(Process p, int ms) {
+            Stopwatch waited = Stopwatch.StartNew();
+            while (!p.HasExited) {
+                if (waited.ElapsedMilliseconds >= ms) return false;
+                Thread.Sleep(100);
+            }
+            return true;
         }
     }
 }

@@ -21,7 +21,8 @@ internal sealed class StudioForm : Form {
   private const int HotkeyId = 0xC0C0;
   private const string RunKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
   private const string RunName = "Cool Cursors";
-  private const string UpdateOrigin = "https://updates.example";
+  // COOL_CURSORS_UPDATE_ORIGIN points the update check at another site (the local stand-in in stubs/UpdateSite).
+  private static readonly string UpdateOrigin = Environment.GetEnvironmentVariable("COOL_CURSORS_UPDATE_ORIGIN") ?? "https://updates.example";
   private const string UpdatePackagePath = "/Cool-Cursors-Update.exe.gz";
   WebView2 web;
   readonly Overlay overlay;

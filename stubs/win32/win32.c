@@ -22,7 +22,9 @@
  *  - DwmFlush: paces at about 60 Hz.
  *  - Cursors: CreateIconIndirect, CopyIcon, LoadCursor, LoadImage, GetIconInfo, SetSystemCursor,
  *    SystemParametersInfo(SPI_SETCURSORS) keep real handles and the bitmaps they were given, so
- *    what the app sets can be read back.
+ *    what the app sets can be read back. The system cursors are the session's, as in Windows: kept
+ *    as properties of the X root window, so another process (the app's watchdog, a test) reads and
+ *    resets them.
  *  - Windows by point, ancestor, rectangle, class, title, process, foreground: the X windows.
  * The X display is opened on first need (XOpenDisplay(NULL)); with no display every function gives
  * the plain success value.
@@ -35,6 +37,7 @@
  */
 #define _GNU_SOURCE
 #include <stdint.h>
+#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <time.h>
@@ -602,10 +605,54 @@ API BOOL GetIconInfo(HICON h, ICONINFO *ii)
     return r;
 }
 
+/* The system cursors belong to the session, as in Windows: what one process sets with
+ * SetSystemCursor, every process reads back with LoadCursor, and SPI_SETCURSORS from any process
+ * puts the defaults back (as the app's watchdog does after the app has died). Each replaced cursor
+ * is a property of the X root window, WIN32_SYSTEM_CURSOR_<id> (CARDINAL: hotspot x and y, width,
+ * height, then the pixels as 0xAARRGGBB, top row first); a default cursor has none. Without a
+ * display they stay in this process. Called with the X lock held. */
+static Atom sys_atom(int i)
+{
+    static Atom atoms[NSYS];
+    char name[40];
+    if (!atoms[i]) {
+        snprintf(name, sizeof name, "WIN32_SYSTEM_CURSOR_%u", sys_ids[i]);
+        atoms[i] = XInternAtom(dpy, name, False);
+    }
+    return atoms[i];
+}
+
+/* What the cursor shows, as Windows draws it: a colour bitmap with alpha shows by its alpha; one
+ * without any alpha, or a monochrome cursor (AND mask over XOR mask), shows where the AND mask is 0. */
+static long *cur_record(const Cur *c, unsigned long *n)
+{
+    const Bmp *m = c->mask, *col = c->color;
+    int w, h, alpha = 0;
+    long *r;
+    if (!m) return NULL;
+    w = col ? col->w : m->w; h = col ? col->h : m->h / 2;
+    if (col) for (int y = 0; y < h && !alpha; y++) for (int x = 0; x < w; x++) if (bmp_get(col, x, y) >> 24) { alpha = 1; break; }
+    r = malloc(sizeof(long) * (4 + (size_t)w * h));
+    if (!r) return NULL;
+    r[0] = c->hx; r[1] = c->hy; r[2] = w; r[3] = h;
+    for (int y = 0; y < h; y++) for (int x = 0; x < w; x++) {
+        uint32_t v;
+        if (col && alpha) v = bmp_get(col, x, y);
+        else if (y < m->h && bmp_get(m, x, y)) v = 0;
+        else if (col) v = 0xFF000000u | bmp_get(col, x, y);
+        else v = bmp_get(m, x, y + h) ? 0xFFFFFFFFu : 0xFF000000u;
+        r[4 + (size_t)y * w + x] = (long)v;
+    }
+    *n = 4 + (unsigned long)w * h;
+    return r;
+}
+
 /* SetSystemCursor: the system cursor id takes the image, and the handle given is destroyed */
 API BOOL SetSystemCursor(HCURSOR hc, DWORD id)
 {
     BOOL r = FALSE;
+    long *rec = NULL;
+    unsigned long n = 0;
     pthread_mutex_lock(&glock);
     int i = sys_index(id);
     Obj *o = get_obj(hc, T_CUR);
@@ -617,10 +664,14 @@ API BOOL SetSystemCursor(HCURSOR hc, DWORD id)
             s->u.c.hx = o->u.c.hx; s->u.c.hy = o->u.c.hy; s->u.c.icon = 0;
             o->u.c.mask = o->u.c.color = NULL;
             free_obj(hc);
+            rec = cur_record(&s->u.c, &n);
             r = TRUE;
         }
     }
     pthread_mutex_unlock(&glock);
+    if (rec && xbegin()) XChangeProperty(dpy, xroot(), sys_atom(i), XA_CARDINAL, 32, PropModeReplace, (unsigned char *)rec, (int)n);
+    if (rec) xend();
+    free(rec);
     return r;
 }
 
@@ -632,6 +683,50 @@ static void reset_system_cursors(void)
         if (s) { cur_clear(&s->u.c); default_cursor(&s->u.c, 32); }
     }
     pthread_mutex_unlock(&glock);
+    if (xbegin()) for (int i = 0; i < NSYS; i++) XDeleteProperty(dpy, xroot(), sys_atom(i));
+    xend();
+}
+
+/* The system cursors as the session has them now (see sys_atom). */
+static void sys_sync(void)
+{
+    unsigned char *rec[NSYS] = { 0 };
+    unsigned long n[NSYS] = { 0 };
+    int have = 0;
+    if (xbegin()) {
+        have = 1;
+        for (int i = 0; i < NSYS; i++) {
+            Atom at;
+            int fmt;
+            unsigned long after;
+            if (XGetWindowProperty(dpy, xroot(), sys_atom(i), 0, 1 << 24, False, XA_CARDINAL, &at, &fmt, &n[i], &after, &rec[i]) != Success
+                || fmt != 32 || n[i] < 4) {
+                if (rec[i]) XFree(rec[i]);
+                rec[i] = NULL;
+            }
+        }
+    }
+    xend();
+    if (!have) return;
+    pthread_mutex_lock(&glock);
+    for (int i = 0; i < NSYS; i++) {
+        Obj *s = get_obj(sys_cursor(i), T_CUR);
+        const long *r = (const long *)rec[i];
+        int done = 0;
+        if (!s) continue;
+        cur_clear(&s->u.c);
+        if (r && r[2] > 0 && r[3] > 0 && n[i] >= 4 + (unsigned long)(r[2] * r[3])) {
+            uint32_t *px = malloc(sizeof(uint32_t) * (size_t)(r[2] * r[3]));
+            if (px) {
+                for (long k = 0; k < r[2] * r[3]; k++) px[k] = (uint32_t)r[4 + k];
+                done = cur_from_argb(&s->u.c, (int)r[2], (int)r[3], px, (int)r[0], (int)r[1]);
+                free(px);
+            }
+        }
+        if (!done) { cur_clear(&s->u.c); default_cursor(&s->u.c, 32); }
+    }
+    pthread_mutex_unlock(&glock);
+    for (int i = 0; i < NSYS; i++) if (rec[i]) XFree(rec[i]);
 }
 
 API HCURSOR LoadCursorA(HINSTANCE inst, const char *name)
@@ -639,6 +734,7 @@ API HCURSOR LoadCursorA(HINSTANCE inst, const char *name)
     void *h = NULL;
     /* only the system cursors (hInstance NULL, an IDC_ id) */
     if (inst || (uintptr_t)name >= 0x10000) return NULL;
+    sys_sync();
     pthread_mutex_lock(&glock);
     int i = sys_index((UINT)(uintptr_t)name);
     if (i >= 0) h = sys_cursor(i);
