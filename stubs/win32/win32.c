@@ -1248,8 +1248,29 @@ static BOOL layered_push(HWND hwnd, const Bmp *src, int sx, int sy, int ux, int 
             if (full) XShapeCombineRectangles(dpy, top, ShapeBounding, 0, 0, rects, nr, ShapeSet, YXSorted);
             else {
                 XRectangle area = { (short)(offx + ux), (short)(offy + uy), (unsigned short)uw, (unsigned short)uh };
-                XShapeCombineRectangles(dpy, top, ShapeBounding, 0, 0, &area, 1, ShapeSubtract, Unsorted);
-                if (nr) XShapeCombineRectangles(dpy, top, ShapeBounding, 0, 0, rects, nr, ShapeUnion, YXSorted);
+                /* one ShapeSet of the old shape outside the area plus the new pixels: a Subtract then a
+                 * Union would expose the whole area to the windows beneath in between, and the server
+                 * paints their background there (a light rectangle until they repaint) */
+                int no = 0, n = 0, ord;
+                XRectangle *old = XShapeGetRectangles(dpy, top, ShapeBounding, &no, &ord);
+                XRectangle *all = malloc(sizeof(XRectangle) * ((size_t)no * 4 + nr + 1));
+                if (all) {
+                    int ax2 = area.x + area.width, ay2 = area.y + area.height;
+                    for (int i = 0; i < no; i++) {
+                        XRectangle r = old[i];
+                        int x2 = r.x + r.width, y2 = r.y + r.height;
+                        if (x2 <= area.x || r.x >= ax2 || y2 <= area.y || r.y >= ay2) { all[n++] = r; continue; }
+                        int t = r.y > area.y ? r.y : area.y, b = y2 < ay2 ? y2 : ay2;
+                        if (r.y < t) all[n++] = (XRectangle){ r.x, r.y, r.width, (unsigned short)(t - r.y) };
+                        if (b < y2) all[n++] = (XRectangle){ r.x, (short)b, r.width, (unsigned short)(y2 - b) };
+                        if (r.x < area.x) all[n++] = (XRectangle){ r.x, (short)t, (unsigned short)(area.x - r.x), (unsigned short)(b - t) };
+                        if (ax2 < x2) all[n++] = (XRectangle){ (short)ax2, (short)t, (unsigned short)(x2 - ax2), (unsigned short)(b - t) };
+                    }
+                    if (nr) memcpy(all + n, rects, sizeof(XRectangle) * nr);
+                    XShapeCombineRectangles(dpy, top, ShapeBounding, 0, 0, all, n + nr, ShapeSet, Unsorted);
+                    free(all);
+                }
+                if (old) XFree(old);
             }
         }
         Window surf = surface_for(w, &a);
