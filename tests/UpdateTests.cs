@@ -1,15 +1,11 @@
 using System;
 using System.CodeDom.Compiler;
-using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using System.Net.WebSockets;
 using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Web.Script.Serialization;
 using CoolCursorsSetup;
@@ -118,23 +114,10 @@ public class UpdateTests : IDisposable
         app.EnvironmentVariables["COOL_CURSORS_UPDATE_ORIGIN"] = origin;
         Process p = Process.Start(app);
         started.Add(p);
-        var page = new RemotePage(userData, p);
-        browser.AddRange(Children(p.Id));
-        Until(() => page.Eval("typeof studio") == "object", "the page's script");
+        var page = new RemotePage(userData);
+        Until(() => { Assert.False(p.HasExited, "the app ended"); return page.Eval("typeof studio") == "\"object\""; }, "the app's page", 60000);
+        browser.AddRange(ChildProcesses.Descendants(p.Id));
         return page;
-    }
-
-    static IEnumerable<int> Children(int parent)
-    {
-        foreach (string d in Directory.GetDirectories("/proc"))
-        {
-            int pid;
-            string stat;
-            if (!int.TryParse(Path.GetFileName(d), out pid)) continue;
-            try { stat = File.ReadAllText(Path.Combine(d, "stat")); } catch (IOException) { continue; }
-            string[] rest = stat.Substring(stat.LastIndexOf(')') + 2).Split(' ');
-            if (rest[1] == parent.ToString()) yield return pid;
-        }
     }
 
     /// <summary>Clicks "Check for updates" and returns the status line once the check has answered.</summary>
@@ -142,7 +125,7 @@ public class UpdateTests : IDisposable
     {
         page.Eval(Status + " = ''; document.getElementById('checkUpdate').click()");
         string s = null;
-        Until(() => { s = page.Eval(Status); return s != "" && !s.StartsWith("Checking"); }, "the update check");
+        Until(() => { string v = page.Eval(Status); s = v == null ? "" : new JavaScriptSerializer().Deserialize<string>(v); return s != "" && !s.StartsWith("Checking"); }, "the update check");
         return s;
     }
 
@@ -219,52 +202,9 @@ public class UpdateTests : IDisposable
     /// <summary>The app's page in chromium, reached over the DevTools port chromium writes into the app's user-data folder.</summary>
     sealed class RemotePage
     {
-        readonly ClientWebSocket socket = new ClientWebSocket();
-        readonly JavaScriptSerializer json = new JavaScriptSerializer();
-        int next;
-
-        internal RemotePage(string userData, Process app)
-        {
-            string url = null;
-            Until(() => {
-                Assert.False(app.HasExited, "the app ended");
-                try
-                {
-                    string port = File.ReadAllLines(Path.Combine(userData, "DevToolsActivePort"))[0];
-                    using (var web = new WebClient())
-                        foreach (Dictionary<string, object> t in json.Deserialize<ArrayList>(web.DownloadString("http://127.0.0.1:" + port + "/json/list")))
-                            if ((string)t["type"] == "page" && ((string)t["url"]).EndsWith(".html")) url = (string)t["webSocketDebuggerUrl"];
-                }
-                catch (Exception e) when (e is IOException || e is WebException || e is IndexOutOfRangeException) { }
-                return url != null;
-            }, "the app's page", 60000);
-            socket.ConnectAsync(new Uri(url), CancellationToken.None).Wait(10000);
-        }
-
-        /// <summary>Runs a script in the page; a string result as it is, anything else as JSON.</summary>
-        internal string Eval(string script)
-        {
-            int id = ++next;
-            byte[] send = Encoding.UTF8.GetBytes(json.Serialize(new { id = id, method = "Runtime.evaluate", @params = new { expression = script, returnByValue = true } }));
-            socket.SendAsync(new ArraySegment<byte>(send), WebSocketMessageType.Text, true, CancellationToken.None).Wait(10000);
-            byte[] buffer = new byte[65536];
-            using (var cancel = new CancellationTokenSource(10000))
-                while (true)
-                {
-                    var message = new MemoryStream();
-                    WebSocketReceiveResult r;
-                    do
-                    {
-                        r = socket.ReceiveAsync(new ArraySegment<byte>(buffer), cancel.Token).GetAwaiter().GetResult();
-                        message.Write(buffer, 0, r.Count);
-                    } while (!r.EndOfMessage);
-                    var reply = json.Deserialize<Dictionary<string, object>>(Encoding.UTF8.GetString(message.ToArray()));
-                    if (!reply.ContainsKey("id") || Convert.ToInt32(reply["id"]) != id) continue;
-                    var result = (Dictionary<string, object>)((Dictionary<string, object>)reply["result"])["result"];
-                    object value;
-                    result.TryGetValue("value", out value);
-                    return value as string ?? json.Serialize(value);
-                }
-        }
+        readonly string userData;
+        internal RemotePage(string userData) { this.userData = userData; }
+        /// <summary>Runs a script in the page; its result as JSON, null until it can.</summary>
+        internal string Eval(string script) { return ChildProcesses.Eval(userData, script); }
     }
 }
