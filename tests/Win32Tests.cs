@@ -71,7 +71,7 @@ public class Win32Tests
     }
 
     /// <summary>Runs xdotool with the X display of the test, pumping the UI thread meanwhile.</summary>
-    static void Xdo(string args)
+    internal static void Xdo(string args)
     {
         using (Process p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
         {

@@ -80,16 +80,26 @@ public class WindowTests
     {
         using (var h = new StudioHarness())
         {
-            // The page's app settings (hotkey on) register Ctrl+Alt+C.
-            h.Until(() => h.Get<bool>("hotkeyOn"), 10000, "the hotkey registered");
-            Message m = Message.Create(h.Form.Handle, 0x0312 /* WM_HOTKEY */, (IntPtr)h.Get<int>("HotkeyId"), IntPtr.Zero);
-            MethodInfo wndProc = typeof(StudioForm).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-            wndProc.Invoke(h.Form, new object[] { m });
-            Assert.True(h.Get<bool>("active"));
-            h.Until(() => PageEffect(h), 10000, "the page shows the effect on");
-            wndProc.Invoke(h.Form, new object[] { m });
-            Assert.False(h.Get<bool>("active"));
-            h.Until(() => !PageEffect(h), 10000, "the page shows the effect off");
+            try
+            {
+                // The page's app settings (hotkey on) register Ctrl+Alt+C; the keys typed on the X
+                // display reach the window as WM_HOTKEY.
+                h.Until(() => h.Get<bool>("hotkeyOn"), 10000, "the hotkey registered");
+                Win32Tests.Xdo("key ctrl+alt+c");
+                h.Until(() => h.Get<bool>("active"), 10000, "the effect on");
+                h.Until(() => PageEffect(h), 10000, "the page shows the effect on");
+                Win32Tests.Xdo("key ctrl+alt+c");
+                h.Until(() => !h.Get<bool>("active"), 10000, "the effect off");
+                h.Until(() => !PageEffect(h), 10000, "the page shows the effect off");
+
+                // With the page's hotkey setting off, the keys do nothing.
+                h.Eval("studio.set('hotkey', false)");
+                h.Until(() => !h.Get<bool>("hotkeyOn"), 10000, "the hotkey released");
+                Win32Tests.Xdo("key ctrl+alt+c");
+                h.Pump(1000);
+                Assert.False(h.Get<bool>("active"));
+            }
+            finally { h.Eval("localStorage.clear()"); }
         }
     }
 

@@ -144,8 +144,10 @@ public class CoreWebView2 {
     browser.ErrorDataReceived += KeepOutput;
     browser.Exited += BrowserExited;
     browser.Start();
-    // chromium ends with this process, as WebView2's browser process does with its host.
+    // chromium ends with this process however it ends, as WebView2's browser process does with its
+    // host: on a clean exit here, on any other (kill -9, a crash of the runtime) through a watcher.
     AppDomain.CurrentDomain.ProcessExit += HostExiting;
+    Watch(browser.Id);
     browser.BeginOutputReadLine();
     browser.BeginErrorReadLine();
 
@@ -231,6 +233,16 @@ public class CoreWebView2 {
 
   void OnUiThread(MethodInvoker work) {
     try { if (!owner.IsDisposed && owner.IsHandleCreated) owner.BeginInvoke(work); } catch (InvalidOperationException) {}
+  }
+
+  // A shell loop that outlives this process: while it is still this process's child and chromium
+  // runs, it waits; once this process is gone (the loop's parent changes), it ends chromium.
+  static void Watch(int chromium) {
+    string c = chromium.ToString(CultureInfo.InvariantCulture);
+    string script = "exec </dev/null >/dev/null 2>&1; while read -r _ _ _ p _ </proc/$$/stat && [ $p = " +
+      Process.GetCurrentProcess().Id.ToString(CultureInfo.InvariantCulture) + " ] && kill -0 " + c + "; do sleep 1; done; " +
+      "kill " + c + " && sleep 3 && kill -9 " + c;
+    try { using (Process.Start(new ProcessStartInfo("/bin/sh", "-c \"" + script + "\"") { UseShellExecute = false })) {} } catch (Exception) {}
   }
 
   void HostExiting(object sender, EventArgs e) {

@@ -26,6 +26,8 @@
  *    as properties of the X root window, so another process (the app's watchdog, a test) reads and
  *    resets them.
  *  - Windows by point, ancestor, rectangle, class, title, process, foreground: the X windows.
+ *  - RegisterHotKey: the combination grabbed on the X root window; a press of it posts WM_HOTKEY
+ *    to the window that registered it.
  * The X display is opened on first need (XOpenDisplay(NULL)); with no display every function gives
  * the plain success value.
  *
@@ -45,10 +47,13 @@
 #include <unistd.h>
 #include <dlfcn.h>
 #include <pthread.h>
+#include <poll.h>
 #include <X11/Xlib.h>
 #include <X11/Xlibint.h>
 #include <X11/Xutil.h>
 #include <X11/Xatom.h>
+#include <X11/XKBlib.h>
+#include <X11/keysym.h>
 #include <X11/extensions/shape.h>
 #include <X11/extensions/scrnsaver.h>
 
@@ -894,8 +899,133 @@ API BOOL GetLastInputInfo(LASTINPUTINFO *li)
     return TRUE;
 }
 
-API BOOL RegisterHotKey(HWND w, int id, UINT mods, UINT vk) { note_own(w); (void)id; (void)mods; (void)vk; return TRUE; }
-API BOOL UnregisterHotKey(HWND w, int id) { (void)w; (void)id; return TRUE; }
+/* ---------------------------------------------------------------- hotkeys */
+
+/* RegisterHotKey grabs the key on the X root window on this library's connection, once for each
+ * CapsLock / NumLock variant. A thread of its own reads that connection and, for a press of a
+ * registered combination, posts WM_HOTKEY to the window that registered it: Mono's X11 driver
+ * turns a ClientMessage of type _SWF_PostMessageAtom carrying (hwnd, message, wParam, lParam) into
+ * a posted message, which its message loop hands to the window's WndProc. */
+typedef struct { HWND w; int id; UINT mods, vk; KeyCode code; unsigned int xmods; int down; } HotKey;
+static HotKey hotkeys[16];
+static int nhotkeys, hotkey_thread;
+
+static KeySym vk_keysym(UINT vk)
+{
+    if (vk >= 'A' && vk <= 'Z') return XK_a + (vk - 'A');
+    if (vk >= '0' && vk <= '9') return XK_0 + (vk - '0');
+    if (vk >= 0x70 && vk <= 0x87) return XK_F1 + (vk - 0x70);   /* VK_F1..VK_F24 */
+    return vk == 0x20 ? XK_space : NoSymbol;
+}
+
+/* The modifier bit NumLock is on (Mod2 on most keymaps). */
+static unsigned int numlock_mask(void)
+{
+    unsigned int mask = 0;
+    KeyCode nl = XKeysymToKeycode(dpy, XK_Num_Lock);
+    XModifierKeymap *map = XGetModifierMapping(dpy);
+    if (!map) return 0;
+    for (int i = 0; nl && i < 8 * map->max_keypermod; i++)
+        if (map->modifiermap[i] == nl) mask = 1u << (i / map->max_keypermod);
+    XFreeModifiermap(map);
+    return mask;
+}
+
+static void grab_hotkey(const HotKey *k, int grab)
+{
+    unsigned int nl = numlock_mask(), locks[4] = { 0, LockMask, nl, LockMask | nl };
+    for (int i = 0; i < (nl ? 4 : 2); i++) {
+        if (grab) XGrabKey(dpy, k->code, k->xmods | locks[i], xroot(), False, GrabModeAsync, GrabModeAsync);
+        else XUngrabKey(dpy, k->code, k->xmods | locks[i], xroot());
+    }
+}
+
+static void hotkey_event(const XKeyEvent *e)
+{
+    unsigned int mods = e->state & (ShiftMask | ControlMask | Mod1Mask | Mod4Mask);
+    for (int i = 0; i < nhotkeys; i++) {
+        HotKey *k = &hotkeys[i];
+        XEvent m;
+        if (k->code != e->keycode) continue;
+        if (e->type == KeyRelease) { k->down = 0; continue; }
+        if (k->xmods != mods || (k->down && (k->mods & 0x4000 /* MOD_NOREPEAT */))) continue;
+        k->down = 1;
+        memset(&m, 0, sizeof m);
+        m.xclient.type = ClientMessage;
+        m.xclient.window = (Window)(uintptr_t)k->w;
+        m.xclient.message_type = XInternAtom(dpy, "_SWF_PostMessageAtom", False);
+        m.xclient.format = 32;
+        m.xclient.data.l[0] = (long)(uintptr_t)k->w;
+        m.xclient.data.l[1] = 0x0312;   /* WM_HOTKEY */
+        m.xclient.data.l[2] = k->id;
+        m.xclient.data.l[3] = (long)((k->mods & 0xF) | (k->vk << 16));
+        XSendEvent(dpy, m.xclient.window, False, NoEventMask, &m);
+    }
+}
+
+static void *hotkey_watch(void *arg)
+{
+    struct pollfd p = { (int)(intptr_t)arg, POLLIN, 0 };
+    for (;;) {
+        poll(&p, 1, 50);
+        xbegin();
+        while (XPending(dpy)) {
+            XEvent e;
+            XNextEvent(dpy, &e);
+            if (e.type == KeyPress || e.type == KeyRelease) hotkey_event(&e.xkey);
+        }
+        xend();
+    }
+    return NULL;
+}
+
+/* FALSE when another X client holds the grab (BadAccess), as Windows fails when another app holds
+ * the combination. */
+API BOOL RegisterHotKey(HWND w, int id, UINT mods, UINT vk)
+{
+    BOOL ok = TRUE;
+    note_own(w);
+    if (xbegin()) {
+        HotKey *k = &hotkeys[nhotkeys];
+        KeySym sym = vk_keysym(vk);
+        ok = FALSE;
+        if (sym != NoSymbol && nhotkeys < (int)(sizeof hotkeys / sizeof *hotkeys)) {
+            k->w = w; k->id = id; k->mods = mods; k->vk = vk; k->down = 0;
+            k->code = XKeysymToKeycode(dpy, sym);
+            k->xmods = (mods & 1 ? Mod1Mask : 0) | (mods & 2 ? ControlMask : 0) | (mods & 4 ? ShiftMask : 0) | (mods & 8 ? Mod4Mask : 0);
+            /* a held key repeats as presses alone, so MOD_NOREPEAT can tell a repeat from a new press */
+            XkbSetDetectableAutoRepeat(dpy, True, NULL);
+            grab_hotkey(k, 1);
+            XSync(dpy, False);
+            if (k->code && !x_err) { nhotkeys++; ok = TRUE; }
+            else grab_hotkey(k, 0);
+            if (ok && !hotkey_thread) {
+                pthread_t t;
+                hotkey_thread = 1;
+                if (pthread_create(&t, NULL, hotkey_watch, (void *)(intptr_t)ConnectionNumber(dpy)) == 0) pthread_detach(t);
+            }
+        }
+    }
+    if (!xend()) ok = FALSE;
+    return ok;
+}
+
+API BOOL UnregisterHotKey(HWND w, int id)
+{
+    BOOL ok = TRUE;
+    if (xbegin()) {
+        ok = FALSE;
+        for (int i = 0; i < nhotkeys; i++) {
+            if (hotkeys[i].w != w || hotkeys[i].id != id) continue;
+            grab_hotkey(&hotkeys[i], 0);
+            hotkeys[i] = hotkeys[--nhotkeys];
+            ok = TRUE;
+            break;
+        }
+    }
+    xend();
+    return ok;
+}
 
 /* ---------------------------------------------------------------- windows */
 
