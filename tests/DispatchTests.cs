@@ -76,6 +76,28 @@ public class DispatchTests
         Assert.True(own > 100, fx + ": " + own + " pixels");
     }
 
+    // A frame drawn between samples (the page's preview hover, a new look) can find the oldest
+    // points expired and the newest still fresh: the fresh part and the head are still drawn.
+    [Fact]
+    public void TrailDrawsItsFreshPartPastExpiredPoints()
+    {
+        var c = Look("cphoenix");
+        c.Update(new Dictionary<string, object> { { "length", 30 } });
+        using (var h = new OverlayHarness(c))
+        {
+            // Length 30 gives a life of 540 ms; the stroke lasts longer than that.
+            h.Pos = new Point(100, 240); h.Tick();
+            h.MoveTo(400, 240, 40);
+            System.Threading.Thread.Sleep(270);
+            h.Overlay.RefreshFrame();
+            byte[] halfSpent = h.Alpha();
+            System.Threading.Thread.Sleep(600);
+            h.Overlay.RefreshFrame();
+            int own = Own(halfSpent, h.Alpha());
+            Assert.True(own > 100, own + " pixels of the fresh part");
+        }
+    }
+
     [Fact]
     public void ParticleTrailDrawsParticles()
     {

@@ -45,7 +45,7 @@ namespace CursorStudioComplete
                 // lf runs from 1 for a fresh point down to 0 at lifeMs. At 130 ms of 260, lf is
                 // 0.5.
                 double lf = 1 - (age / lifeMs);
-                if (lf <= 0) break;
+                if (lf <= 0) continue;
                 // The pattern trails skip segments by the point's serial N. For example, dash
                 // draws three, skips three; morse draws only N % 6 == 3 or 5.
                 if (tr == "dash" && (n.N / 3) % 2 == 1) continue;
