@@ -101,9 +101,9 @@ namespace CursorStudioComplete
         // Six palette slots, the hues 60° apart; any index wraps onto them.
         private static Color ClickPalette(int i) { return Hsv(i * 60, 0.85, 1.0); }
 
-        // ---------- parametric curves of the s-style trails (overlay-3.cs) ----------
+        // ---------- parametric curves of the s-style trails (Overlay.GeometryAndSacredTrails.cs) ----------
         // u runs 0..1 and (x1,y1) is the anchor point. The formulas are those of the closure
-        // classes in Overlay.39.cs named beside each.
+        // classes in Overlay.DfireAndSacredCurves.cs named beside each.
 
         // storus head loop (TiltedRing): a circle of 0.45·qR centred qR out along angle phase,
         // seen at a tilt that sways between 0.85 and 1.35 rad with the clock.

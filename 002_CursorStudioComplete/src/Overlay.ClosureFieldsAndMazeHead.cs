@@ -5,11 +5,12 @@ namespace CursorStudioComplete
 {
     sealed partial class Overlay : Form
     {
-        // Closure fields and methods that the partial classes of Overlay.39/41/42/43.cs read but do
-        // not declare, and the closures of the "mazerunner" head in Overlay.29.cs.
-        // DrawTrailList_21 (Overlay.DrawTrailList.cs) uses the jk..jx classes of Overlay.41.cs;
-        // DrawTrailList_24 (CursorStudio_v0.0.6.0_Full.cs) uses lf..lt of Overlay.42.cs, and
-        // DrawTrailList_25 (Overlay.25.cs) uses lf..lm there with ku and its own kx..le.
+        // Closure fields and methods that the partial classes of Overlay.DfireAndSacredCurves.cs, Overlay.DfairyClosures.cs,
+        // Overlay.DfrostDcrystalDsolarClosures.cs and Overlay.ClickCurvesAndWin32Structs.cs read but do
+        // not declare, and the closures of the "mazerunner" head in Overlay.RewardAndArcadeTrails.cs.
+        // DrawTrailList_21 (Overlay.DfairyTrail.cs) uses the jk..jx classes of Overlay.DfairyClosures.cs;
+        // DrawTrailList_24 (Overlay.DcrystalTrail.cs) uses lf..lt of Overlay.DfrostDcrystalDsolarClosures.cs, and
+        // DrawTrailList_25 (Overlay.DsolarTrail.cs) uses lf..lm there with ku and its own kx..le.
 
         /// <summary>
         /// Fields of the wing blade of DrawTrailList_25, as in ln: bpr/bps read the side, head and
@@ -70,7 +71,7 @@ namespace CursorStudioComplete
         }
 
         /// <summary>
-        /// Loop index i and time t shared by the click-effect curves of Overlay.43.cs.
+        /// Loop index i and time t shared by the click-effect curves of Overlay.ClickCurvesAndWin32Structs.cs.
         /// </summary>
         private sealed class od {
           public int i;

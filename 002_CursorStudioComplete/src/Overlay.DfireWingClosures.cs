@@ -5,11 +5,11 @@ namespace CursorStudioComplete
 {
     sealed partial class Overlay : Form
     {
-        // Closures of DrawTrailList_17 (Overlay.19.cs) past the head: wing, petal, vein and breath.
+        // Closures of DrawTrailList_17 (Overlay.DfireTrail.cs) past the head: wing, petal, vein and breath.
         // Its clock, origin, band, flare, flame, tail, head and wing side are the Body/Flare/Flame/
-        // Tail/Hair classes of Overlay.39.cs, and its vein side, breath frame and wisp index are
-        // VeinSide, SegmentFrame and StrandIndex of Overlay.40.cs. The formulas are those of the
-        // Overlay.40.cs classes named in each summary.
+        // Tail/Hair classes of Overlay.DfireAndSacredCurves.cs, and its vein side, breath frame and wisp index are
+        // VeinSide, SegmentFrame and StrandIndex of Overlay.DshadowClosures.cs. The formulas are those of the
+        // Overlay.DshadowClosures.cs classes named in each summary.
 
         /// <summary>
         /// Wing of the jewel head in DrawTrailList_17. Same formulas as WingPath: apf/apg run the
