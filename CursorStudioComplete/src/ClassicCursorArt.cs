@@ -40,14 +40,14 @@ namespace CursorStudioComplete
         [DllImport("user32.dll")]
         private static extern bool DestroyCursor(IntPtr h);
         [StructLayout(LayoutKind.Sequential)]
-        private struct WBITMAP
+        private struct BITMAP
         {
             public int bmType, bmWidth, bmHeight, bmWidthBytes;
             public ushort bmPlanes, bmBitsPixel;
             public IntPtr bmBits;
         }
         [StructLayout(LayoutKind.Sequential)]
-        private struct WBMI
+        private struct BITMAPINFO
         {
             public uint biSize;
             public int biWidth, biHeight;
@@ -61,7 +61,7 @@ namespace CursorStudioComplete
             public uint biClrUsed, biClrImportant, c0, c1;
         }
         [StructLayout(LayoutKind.Sequential)]
-        private struct WICONINFO
+        private struct ICONINFO
         {
             /// <summary>
             /// A C# bool marshals as a 4-byte BOOL by default, which keeps the hotspot fields at
@@ -72,13 +72,13 @@ namespace CursorStudioComplete
             public IntPtr hbmMask, hbmColor;
         }
         [DllImport("user32.dll")]
-        private static extern bool GetIconInfo(IntPtr h, out WICONINFO info);
+        private static extern bool GetIconInfo(IntPtr h, out ICONINFO info);
         [DllImport("gdi32.dll")]
         private static extern bool DeleteObject(IntPtr h);
         [DllImport("gdi32.dll")]
-        private static extern int GetObject(IntPtr h, int size, ref WBITMAP bm);
+        private static extern int GetObject(IntPtr h, int size, ref BITMAP bm);
         [DllImport("gdi32.dll")]
-        private static extern int GetDIBits(IntPtr hdc, IntPtr bmp, uint start, uint lines, byte[] bits, ref WBMI bmi, uint usage);
+        private static extern int GetDIBits(IntPtr hdc, IntPtr bmp, uint start, uint lines, byte[] bits, ref BITMAPINFO bmi, uint usage);
         [DllImport("user32.dll")]
         private static extern IntPtr GetDC(IntPtr h);
         [DllImport("user32.dll")]
@@ -265,7 +265,7 @@ namespace CursorStudioComplete
         private static byte[] Bits(IntPtr hbm, int w, int h, ushort bpp)
         {
             // A negative height asks for top-down rows, so row 0 is the top scan line.
-            var bmi = new WBMI { biSize = 40, biWidth = w, biHeight = -h, biPlanes = 1, biBitCount = bpp };
+            var bmi = new BITMAPINFO { biSize = 40, biWidth = w, biHeight = -h, biPlanes = 1, biBitCount = bpp };
             // Rows are padded to 32 bits. A 32 px wide 1 bpp mask gives (32+31)/32*4 = 4 bytes per
             // row, and 32 bpp gives 128.
             int stride = (w * bpp + 31) / 32 * 4;
@@ -364,8 +364,8 @@ namespace CursorStudioComplete
                     // Only the mask width is read: the system arrow's real image width against req
                     // gives NativeRatio. For example, a 64-wide mask against req 48 gives 1.333,
                     // clamped to 0.4..2.5. Both bitmaps GetIconInfo created are deleted.
-                    WICONINFO wi; if (shc != IntPtr.Zero && GetIconInfo(shc, out wi)) { WBITMAP bm0 = new WBITMAP();
-                        GetObject(wi.hbmMask, Marshal.SizeOf(typeof(WBITMAP)), ref bm0); int iw = bm0.bmWidth;
+                    ICONINFO wi; if (shc != IntPtr.Zero && GetIconInfo(shc, out wi)) { BITMAP bm0 = new BITMAP();
+                        GetObject(wi.hbmMask, Marshal.SizeOf(typeof(BITMAP)), ref bm0); int iw = bm0.bmWidth;
                         if (wi.hbmMask != IntPtr.Zero) DeleteObject(wi.hbmMask); if (wi.hbmColor != IntPtr.Zero) DeleteObject(wi.hbmColor);
                         if (iw >= 16 && iw <= 128 && req > 0) NativeRatio = Math.Max(0.4, Math.Min(2.5, (double)iw / req)); } } catch { }
                 // The file arrow is then requested at the calibrated size, so its measurement
@@ -469,11 +469,11 @@ namespace CursorStudioComplete
 
         private static Bitmap FromHandle(Config s, IntPtr hc, Color edge, bool tint, out Point hot)
         {
-            hot = Point.Empty; WICONINFO ii;
+            hot = Point.Empty; ICONINFO ii;
             if (!GetIconInfo(hc, out ii)) return null;
             try
             {
-                WBITMAP bm = new WBITMAP(); GetObject(ii.hbmMask, Marshal.SizeOf(typeof(WBITMAP)), ref bm);
+                BITMAP bm = new BITMAP(); GetObject(ii.hbmMask, Marshal.SizeOf(typeof(BITMAP)), ref bm);
                 // With no color bitmap the cursor is monochrome, and the mask holds the AND plane
                 // on top and the XOR plane below, so it is twice the image height.
                 int w = bm.bmWidth, hgt = ii.hbmColor == IntPtr.Zero ? bm.bmHeight / 2 : bm.bmHeight;

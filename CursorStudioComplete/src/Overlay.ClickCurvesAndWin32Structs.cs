@@ -242,14 +242,14 @@ internal sealed partial class Overlay : Form {
   /// This layout is marshalled byte for byte, so keep the field order and the packing.
   /// </summary>
   [StructLayout(LayoutKind.Sequential, Pack = 1)]
-  private struct BLEND {
+  private struct BLENDFUNCTION {
     public byte Op;
     public byte Flags;
     public byte Alpha;
     public byte Format;
   }
 
-  private struct FsRect {
+  private struct RECT {
     public int L;
     public int T;
     public int R;
@@ -265,10 +265,10 @@ internal sealed partial class Overlay : Form {
     public IntPtr MenuOwner;
     public IntPtr MoveSize;
     public IntPtr Caret;
-    public Overlay.FsRect CaretRect;
+    public Overlay.RECT CaretRect;
   }
 
-  private struct INFO {
+  private struct BITMAPINFOHEADER {
     public uint Size;
     public int W;
     public int H;
@@ -310,7 +310,7 @@ internal sealed partial class Overlay : Form {
   /// <summary>
   /// Size has to hold the struct's byte size before the struct is passed.
   /// </summary>
-  private struct ULWINFO {
+  private struct UPDATELAYEREDWINDOWINFO {
     public uint Size;
     public IntPtr DstDc;
     public IntPtr PDst;

@@ -82,7 +82,7 @@ namespace CursorStudioComplete
             SIZE size = new SIZE(w, h);
             // Format 1 is AC_SRC_ALPHA, which expects premultiplied pixels; this matches
             // Format32bppPArgb. Alpha 255 leaves per-pixel alpha as the only transparency.
-            BLEND blend = new BLEND { Op = 0, Flags = 0, Alpha = 255, Format = 1 };
+            BLENDFUNCTION blend = new BLENDFUNCTION { Op = 0, Flags = 0, Alpha = 255, Format = 1 };
             try
             {
                 // Drawing must finish before the pixels are read or pushed.

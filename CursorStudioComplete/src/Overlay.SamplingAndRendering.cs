@@ -44,8 +44,8 @@ sealed partial class Overlay:Form{
   }catch{return false;}}
  bool ShellUiForeground(){
   try{
-   IntPtr hw=FsForeground();if(hw==IntPtr.Zero)return false;
-   uint pid;FsPid(hw,out pid);
+   IntPtr hw=GetForegroundWindow();if(hw==IntPtr.Zero)return false;
+   uint pid;GetWindowThreadProcessId(hw,out pid);
    // The name is cached per pid. A failed lookup stays cached as empty until the foreground pid
    // changes.
    if(pid!=shPidLast){shPidLast=pid;
@@ -66,17 +66,17 @@ sealed partial class Overlay:Form{
   return GetGUIThreadInfo(0,ref gti)&&(gti.Flags&0x1C)!=0;}
  bool ForegroundIsFullscreen(){
   try{
-   IntPtr fg=FsForeground();
+   IntPtr fg=GetForegroundWindow();
    // The overlay itself covers the screen, so its own window and process are excluded.
    if(fg==IntPtr.Zero||fg==Handle)return false;
-   uint pid;FsPid(fg,out pid);
+   uint pid;GetWindowThreadProcessId(fg,out pid);
    if((int)pid==Process.GetCurrentProcess().Id)return false;
-   var cls=new System.Text.StringBuilder(64);FsClass(fg,cls,64);
+   var cls=new System.Text.StringBuilder(64);GetClassName(fg,cls,64);
    string cs=cls.ToString();
    // Desktop and taskbar windows fill a monitor but are not fullscreen apps.
    if(cs=="Progman"||cs=="WorkerW"||cs=="Shell_TrayWnd"
     ||cs=="Shell_SecondaryTrayWnd")return false;
-   FsRect fr;if(!FsWindowRect(fg,out fr))return false;
+   RECT fr;if(!GetWindowRect(fg,out fr))return false;
    Rectangle sc=Screen.FromHandle(fg).Bounds;
    // The rect may overhang the monitor, as maximized windows do, but must cover all of it.
    if(fr.L>sc.Left||fr.T>sc.Top||fr.R<sc.Right||fr.B<sc.Bottom)return false;
@@ -88,7 +88,7 @@ sealed partial class Overlay:Form{
     catch{fsPidName="";}}
    if(Array.IndexOf(FsBrowsers,fsPidName)<0)return true;
    var ttl=new System.Text.StringBuilder(256);
-   FsTitle(fg,ttl,256);
+   GetWindowText(fg,ttl,256);
    // The leading space lets keywords that begin with a space match at the start of the title.
    string t=" "+ttl.ToString().ToLowerInvariant();
    foreach(string kw in FsVideoWords)if(t.Contains(kw))return true;
@@ -368,7 +368,7 @@ sealed partial class Overlay:Form{
    memDc=CreateCompatibleDC(screenDc);
    // Negative height makes a top-down DIB, with row 0 at the top. At 1920x1080 the 32-bit image is
    // 8,294,400 bytes.
-   INFO b=new INFO();b.Size=(uint)Marshal.SizeOf(typeof(INFO));b.W=w;b.H=-h;
+   BITMAPINFOHEADER b=new BITMAPINFOHEADER();b.Size=(uint)Marshal.SizeOf(typeof(BITMAPINFOHEADER));b.W=w;b.H=-h;
    b.Planes=1;b.Bits=32;b.Compression=0;b.ImageSize=(uint)(w*h*4);
    dib=CreateDIBSection(screenDc,ref b,0,out dibBits,IntPtr.Zero,0);
    if(screenDc==IntPtr.Zero||memDc==IntPtr.Zero||dib==IntPtr.Zero||dibBits==IntPtr.Zero)
@@ -416,7 +416,7 @@ sealed partial class Overlay:Form{
    if(!have)return Rectangle.Empty;
    return Rectangle.Intersect(all,Rectangle.FromLTRB(minX,minY,maxX,maxY));
  }
- bool PushDirty(POINT dst,SIZE sz,POINT src,BLEND blend,Rectangle upd,int w,int h)
+ bool PushDirty(POINT dst,SIZE sz,POINT src,BLENDFUNCTION blend,Rectangle upd,int w,int h)
  {
    // Native partial layered update of just the dirty rectangle.  An empty
    // or full-size rectangle, or an earlier failure, leaves the present to
@@ -431,7 +431,7 @@ sealed partial class Overlay:Form{
     Marshal.StructureToPtr(src,pSrc,false);Marshal.StructureToPtr(blend,pBlend,false);
     RECTI r=new RECTI();r.L=upd.Left;r.T=upd.Top;r.R=upd.Right;r.B=upd.Bottom;
     Marshal.StructureToPtr(r,pDirty,false);
-    ULWINFO info=new ULWINFO();info.Size=(uint)Marshal.SizeOf(typeof(ULWINFO));
+    UPDATELAYEREDWINDOWINFO info=new UPDATELAYEREDWINDOWINFO();info.Size=(uint)Marshal.SizeOf(typeof(UPDATELAYEREDWINDOWINFO));
     info.DstDc=screenDc;info.PDst=pDst;info.PSize=pSize;info.SrcDc=memDc;
     // Flags 2 is ULW_ALPHA, which blends with the DIB's per-pixel alpha.
     info.PSrc=pSrc;info.Key=0;info.PBlend=pBlend;info.Flags=2;info.PDirty=pDirty;

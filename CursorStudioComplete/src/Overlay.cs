@@ -46,23 +46,23 @@ namespace CursorStudioComplete
         [DllImport("user32.dll")] private static extern short GetAsyncKeyState(int key);
         [DllImport("user32.dll")] private static extern nint GetDC(nint hwnd);
         [DllImport("user32.dll")] private static extern int ReleaseDC(nint hwnd, nint dc);
-        [DllImport("user32.dll", SetLastError=true)] private static extern bool UpdateLayeredWindow(nint hwnd, nint dstDC, ref POINT dst, ref SIZE size, nint srcDC, ref POINT src, int key, ref BLEND blend, int flags);
+        [DllImport("user32.dll", SetLastError=true)] private static extern bool UpdateLayeredWindow(nint hwnd, nint dstDC, ref POINT dst, ref SIZE size, nint srcDC, ref POINT src, int key, ref BLENDFUNCTION blend, int flags);
         [DllImport("user32.dll", SetLastError=true)] private static extern bool SetWindowPos(nint hwnd, nint after, int x, int y, int cx, int cy, uint flags);
         [DllImport("gdi32.dll", SetLastError=true)] private static extern nint CreateCompatibleDC(nint dc);
-        [DllImport("gdi32.dll", SetLastError=true)] private static extern nint CreateDIBSection(nint dc, ref INFO info, uint usage, out nint bits, nint section, uint offset);
+        [DllImport("gdi32.dll", SetLastError=true)] private static extern nint CreateDIBSection(nint dc, ref BITMAPINFOHEADER info, uint usage, out nint bits, nint section, uint offset);
         [DllImport("gdi32.dll", SetLastError=true)] private static extern nint SelectObject(nint dc, nint obj);
         [DllImport("gdi32.dll", SetLastError=true)] private static extern bool DeleteObject(nint obj);
         [DllImport("gdi32.dll", SetLastError=true)] private static extern bool DeleteDC(nint dc);
-        [DllImport("user32.dll", SetLastError=true)] private static extern bool UpdateLayeredWindowIndirect(nint hwnd, ref ULWINFO info);
+        [DllImport("user32.dll", SetLastError=true)] private static extern bool UpdateLayeredWindowIndirect(nint hwnd, ref UPDATELAYEREDWINDOWINFO info);
         [DllImport("dwmapi.dll")] private static extern int DwmFlush();
         [DllImport("winmm.dll")] private static extern int timeBeginPeriod(int ms);
         [DllImport("user32.dll")] private static extern nint WindowFromPoint(Point p);
         [DllImport("user32.dll")] private static extern bool GetLastInputInfo(ref LASTINPUTINFO info);
-        [DllImport("user32.dll", EntryPoint="GetForegroundWindow")] private static extern nint FsForeground();
-        [DllImport("user32.dll", EntryPoint="GetWindowRect")] private static extern bool FsWindowRect(nint h, out FsRect r);
-        [DllImport("user32.dll", EntryPoint="GetClassNameW", CharSet=CharSet.Unicode)] private static extern int FsClass(nint h, StringBuilder s, int n);
-        [DllImport("user32.dll", EntryPoint="GetWindowTextW", CharSet=CharSet.Unicode)] private static extern int FsTitle(nint h, StringBuilder s, int n);
-        [DllImport("user32.dll", EntryPoint="GetWindowThreadProcessId")] private static extern uint FsPid(nint h, out uint pid);
+        [DllImport("user32.dll", EntryPoint="GetForegroundWindow")] private static extern nint GetForegroundWindow();
+        [DllImport("user32.dll", EntryPoint="GetWindowRect")] private static extern bool GetWindowRect(nint h, out RECT r);
+        [DllImport("user32.dll", EntryPoint="GetClassNameW", CharSet=CharSet.Unicode)] private static extern int GetClassName(nint h, StringBuilder s, int n);
+        [DllImport("user32.dll", EntryPoint="GetWindowTextW", CharSet=CharSet.Unicode)] private static extern int GetWindowText(nint h, StringBuilder s, int n);
+        [DllImport("user32.dll", EntryPoint="GetWindowThreadProcessId")] private static extern uint GetWindowThreadProcessId(nint h, out uint pid);
         [DllImport("user32.dll")] private static extern nint OpenInputDesktop(uint f, bool inherit, uint access);
         [DllImport("user32.dll")] private static extern bool CloseDesktop(nint h);
         [DllImport("user32.dll", CharSet=CharSet.Unicode)] private static extern bool GetUserObjectInformation(nint h, int idx, StringBuilder buf, uint len, out int need);
@@ -652,7 +652,7 @@ namespace CursorStudioComplete
                 nint root = Native.GetAncestor(window, 2u);
                 if (root != IntPtr.Zero) window = root;
                 uint pid;
-                FsPid(window, out pid);
+                GetWindowThreadProcessId(window, out pid);
                 return (int)pid == System.Diagnostics.Process.GetCurrentProcess().Id;
             }
             catch { return false; }
