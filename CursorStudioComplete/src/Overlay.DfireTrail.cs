@@ -232,8 +232,8 @@ namespace CursorStudioComplete
           var wing=new Overlay.HairStep();
           // hws is -1 and then 1, mirroring each wing across the heading.
           for(wing.hws=-1;wing.hws<=1;wing.hws+=2){
-            var wp=new Overlay.fu();
-            wp.apb=wing; wp.apc=head; wp.apd=seg; wp.ape=frame;
+            var wp=new Overlay.FireWingPath();
+            wp.Side=wing; wp.Head=head; wp.Start=seg; wp.Clock=frame;
             wp.hwsx=hpx(-1.9,0.3*wing.hws);
             wp.hwsy=hpy(-1.9,0.3*wing.hws);
             // tt runs along the wing from root to tip, and sc scales the radius. Because curl
@@ -260,10 +260,10 @@ namespace CursorStudioComplete
             double sx=wingX(1.25,0.2), sy=wingY(1.25,0.2);
             wp.hwax=wp.hwsx+head.hwbx*head.hzs*3.3+head.hznx*wing.hws*head.hzs*0.2;
             wp.hway=wp.hwsy+head.hwby*head.hzs*3.3+head.hzny*wing.hws*head.hzs*0.2;
-            CxCurve(g,trB,ha*0.16,2.1,16,false,new Func<double,double>(wp.apf),new Func<double,double>(wp.apg));
+            CxCurve(g,trB,ha*0.16,2.1,16,false,new Func<double,double>(wp.SpanX),new Func<double,double>(wp.SpanY));
             for(int p=0;p<4;p++){
-              var petal=new Overlay.fv();
-              petal.apj=wp; petal.apk=wing; petal.apl=head; petal.apm=seg; petal.apn=frame;
+              var petal=new Overlay.FireWingRib();
+              petal.Wing=wp; petal.Side=wing; petal.Head=head; petal.Start=seg; petal.Clock=frame;
               // Petal tips step tt down by 0.27: 1, 0.73, 0.46 and 0.19. The last petal closes on
               // the anchor point instead of going below tt 0.
               double t0=1-p*0.27, t1=t0-0.27;
@@ -278,17 +278,17 @@ namespace CursorStudioComplete
               CxTri(g,pc,ha*0.13,wp.hwwx,wp.hwwy,petal.htx,petal.hty,bendX,bendY);
               CxTri(g,pc,ha*0.13,wp.hwwx,wp.hwwy,bendX,bendY,petal.hnx2,petal.hny2);
               CxTri(g,dark,ha*0.25,wp.hwwx,wp.hwwy,petal.htx,petal.hty,petal.hnx2,petal.hny2);
-              CxCurve(g,pc,ha*0.25,1.8,12,false,new Func<double,double>(petal.apo),new Func<double,double>(petal.app));
-              CxCurve(g,Mix(pc,Color.White,0.2),ha*0.9,0.7,12,false,new Func<double,double>(petal.apq),new Func<double,double>(petal.apr));
+              CxCurve(g,pc,ha*0.25,1.8,12,false,new Func<double,double>(petal.RibX1),new Func<double,double>(petal.RibY1));
+              CxCurve(g,Mix(pc,Color.White,0.2),ha*0.9,0.7,12,false,new Func<double,double>(petal.RibX2),new Func<double,double>(petal.RibY2));
               var vein=new Overlay.VeinSide();
               for(vein.hvv=1;vein.hvv<3;vein.hvv++){
-                var vp=new Overlay.fz();
-                vp.aps=vein; vp.apt=petal; vp.apu=wp; vp.apv=wing; vp.apw=head; vp.apx=seg; vp.apy=frame;
+                var vp=new Overlay.FireVeinPath();
+                vp.Sign=vein; vp.Rib=petal; vp.Wing=wp; vp.Side=wing; vp.Head=head; vp.Start=seg; vp.Clock=frame;
                 // Veins sit at 1/3 and 2/3 across the petal, bowed toward the wrist by sin(vt·π).
                 double vt=vein.hvv/3.0;
                 vp.hvx=petal.htx+(petal.hnx2-petal.htx)*vt+(wp.hwwx-petal.hmx)*0.3*Math.Sin(vt*3.1416);
                 vp.hvy=petal.hty+(petal.hny2-petal.hty)*vt+(wp.hwwy-petal.hmy)*0.3*Math.Sin(vt*3.1416);
-                CxCurve(g,pc,ha*0.35,0.42,6,false,new Func<double,double>(vp.apz),new Func<double,double>(vp.aqa));
+                CxCurve(g,pc,ha*0.35,0.42,6,false,new Func<double,double>(vp.VeinX),new Func<double,double>(vp.VeinY));
               }
               CxNeon(g,pc,ha,1.05,wp.hwwx,wp.hwwy,petal.htx,petal.hty);
               CxSeg(g,Color.White,ha*0.6,0.42,wp.hwwx,wp.hwwy,petal.htx,petal.hty);
@@ -316,7 +316,7 @@ namespace CursorStudioComplete
             CxRing(g,gold,ha*0.8,0.55,wp.hwwx,wp.hwwy,head.hzs*0.22);
             double kx=wp.hwwx-sx, ky=wp.hwwy-sy, kl=Math.Sqrt(kx*kx+ky*ky)+0.001;
             CxNeonTri(g,gold,ha,0.65,wp.hwwx,wp.hwwy,wp.hwwx+kx/kl*head.hzs*0.25+head.hzux*head.hzs*0.35,wp.hwwy+ky/kl*head.hzs*0.25+head.hzuy*head.hzs*0.35,wp.hwwx+head.hzux*head.hzs*0.15,wp.hwwy+head.hzuy*head.hzs*0.15);
-            CxCurve(g,trB,ha*0.7,0.65,10,false,new Func<double,double>(wp.aph),new Func<double,double>(wp.api));
+            CxCurve(g,trB,ha*0.7,0.65,10,false,new Func<double,double>(wp.ArmX),new Func<double,double>(wp.ArmY));
             CxTri(g,trB,ha*0.1,wp.hwsx,wp.hwsy,wp.hwwx,wp.hwwy,wp.hwax,wp.hway);
           }
 
@@ -428,8 +428,8 @@ namespace CursorStudioComplete
             for(int layer=0;layer<3;layer++){
               Color lc=layer==0?flameRed:layer==1?flameOrange:flameCream;
               for(int side=-1;side<=1;side++){
-                var tongue=new Overlay.gb();
-                tongue.aqb=flare; tongue.aqc=head; tongue.aqd=seg; tongue.aqe=frame;
+                var tongue=new Overlay.BreathLoop();
+                tongue.Frame=flare; tongue.Head=head; tongue.Start=seg; tongue.Clock=frame;
                 // The cream layer draws only the center tongue, so there are seven tongues in all.
                 if(layer!=2 || side==0){
                   double tilt=side*(0.3+0.06*Math.Sin(clock*0.013+side+phase));
@@ -443,19 +443,19 @@ namespace CursorStudioComplete
                   tongue.bzw=0.36;
                   tongue.bzln=flare.bzL*scale;
                   tongue.bzfl=clock*0.03+layer*1.3+side*2.2+phase;
-                  CxFCurve(g,lc,fa*(0.1+layer*0.13),30,new Func<double,double>(tongue.aqf),new Func<double,double>(tongue.aqg));
-                  CxCurve(g,lc,fa*0.25,4.0,30,true,new Func<double,double>(tongue.aqh),new Func<double,double>(tongue.aqi));
-                  CxCurve(g,Mix(lc,Color.White,0.2+layer*0.2),fa,1.2,30,true,new Func<double,double>(tongue.aqj),new Func<double,double>(tongue.aqk));
+                  CxFCurve(g,lc,fa*(0.1+layer*0.13),30,new Func<double,double>(tongue.LoopX1),new Func<double,double>(tongue.LoopY1));
+                  CxCurve(g,lc,fa*0.25,4.0,30,true,new Func<double,double>(tongue.LoopX2),new Func<double,double>(tongue.LoopY2));
+                  CxCurve(g,Mix(lc,Color.White,0.2+layer*0.2),fa,1.2,30,true,new Func<double,double>(tongue.LoopX3),new Func<double,double>(tongue.LoopY3));
                 }
               }
             }
             var wisp=new Overlay.StrandIndex();
             for(wisp.bzt=0;wisp.bzt<5;wisp.bzt++){
-              var strand=new Overlay.gd();
-              strand.aql=wisp; strand.aqm=flare; strand.aqn=head; strand.aqo=seg; strand.aqp=frame;
+              var strand=new Overlay.BreathWisp();
+              strand.Index=wisp; strand.Frame=flare; strand.Head=head; strand.Start=seg; strand.Clock=frame;
               strand.bzo=(wisp.bzt-2)*0.15;
               strand.bzr=0.95+0.12*Math.Sin(wisp.bzt*2.1+clock*0.01);
-              CxCurve(g,flameOrange,fa*0.75,0.65,14,false,new Func<double,double>(strand.aqq),new Func<double,double>(strand.aqr));
+              CxCurve(g,flameOrange,fa*0.75,0.65,14,false,new Func<double,double>(strand.StrandX),new Func<double,double>(strand.StrandY));
             }
             for(int e=0;e<8;e++){
               // Each ember loops every 625 ms, staggered by 0.131. It travels from 0.2 to 1.35
