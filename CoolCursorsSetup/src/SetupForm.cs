@@ -585,13 +585,13 @@ namespace CoolCursorsSetup
             keep.Click += delegate { Close(); };
             go.Click += delegate
             {
-                bool keepData = wipe.On;
+                bool deleteData = wipe.On;
                 Working("Uninstalling...");
                 Thread th = new Thread(delegate ()
                 {
                     // Any uninstall exception is swallowed, so the removed page always appears. In
                     // that case leftovers keeps its previous contents.
-                    try { leftovers = Installer.Uninstall(uninstallDir, keepData, Report); } catch { }
+                    try { leftovers = Installer.Uninstall(uninstallDir, deleteData, Report); } catch { }
                     Thread.Sleep(300);
                     BeginInvoke((MethodInvoker)delegate
                     {
@@ -600,7 +600,7 @@ namespace CoolCursorsSetup
                         step = 3;
                         checkAnim = 0f;
                         Lbl("Cool Cursors has been removed", 118, 40, 560, 36, Theme.Fg, 16f, true);
-                        Lbl(keepData ? "Your saved data was deleted too." : "Your saved looks and coins were kept in case you reinstall.",
+                        Lbl(deleteData ? "Your saved data was deleted too." : "Your saved looks and coins were kept in case you reinstall.",
                             120, 78, 560, 22, Theme.Dim, 10.5f);
                         // Each entry in leftovers is a file or folder that could not be deleted
                         // yet; it is handled in OnFormClosed.

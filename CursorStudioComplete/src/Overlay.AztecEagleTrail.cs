@@ -9,13 +9,13 @@ namespace CursorStudioComplete
         private void DrawTrailList_2(Graphics g, System.Collections.Generic.List<PointAge> history)
         {
             TrailBack(Settings.Shape);
-            string trailShape;                  trailShape = Settings.Trail;
-            if (trailShape == "none" || IsParticleTrail(trailShape) || history.Count < 2) return;
+            string trail;                  trail = Settings.Trail;
+            if (trail == "none" || IsParticleTrail(trail) || history.Count < 2) return;
             long now;                           now = System.Diagnostics.Stopwatch.GetTimestamp();
             double t;                           t = (DateTime.UtcNow - born).TotalMilliseconds;
             // A segment's lifetime in milliseconds. With Length 10 and TrailMul 1 it is (120 +
             // 140) * 1 = 260 ms, and a point that old has fade 0 and is skipped.
-            double lifeMs2;                     lifeMs2 = (120 + Settings.Length * 14) * TrailMul(trailShape);
+            double lifeMs2;                     lifeMs2 = (120 + Settings.Length * 14) * TrailMul(trail);
             double op;                          op = Settings.TrailOpacity / 100.0;
             double glowAmount;                  glowAmount = Settings.Glow / 100.0;
             double cycleSpeedFactor;            cycleSpeedFactor = Settings.ColorSpeed / 100.0;
@@ -39,14 +39,14 @@ namespace CursorStudioComplete
                 // The pattern tests use b.N, the older point's counter, not the loop index, so
                 // gaps stay attached to points as the list shifts. For "dash", N / 3 is integer
                 // division, giving runs of three drawn and three skipped.
-                if (trailShape == "dash" && (b.N / 3) % 2 == 1) continue;
-                if (trailShape == "echo" && b.N % 4 != 0) continue;
-                if (trailShape == "beads" && b.N % 2 != 0) continue;
-                if (trailShape == "footprints" && b.N % 3 != 0) continue;
-                if (trailShape == "stitch" && b.N % 3 != 0) continue;
+                if (trail == "dash" && (b.N / 3) % 2 == 1) continue;
+                if (trail == "echo" && b.N % 4 != 0) continue;
+                if (trail == "beads" && b.N % 2 != 0) continue;
+                if (trail == "footprints" && b.N % 3 != 0) continue;
+                if (trail == "stitch" && b.N % 3 != 0) continue;
                 // Drops residues 3 and 5 of every six, leaving N % 6 = 0, 1, 2 and 4: a run of
                 // three, then a single point.
-                if (trailShape == "morse" && (b.N % 6 == 3 || b.N % 6 == 5)) continue;
+                if (trail == "morse" && (b.N % 6 == 3 || b.N % 6 == 5)) continue;
                 // Width shrinks with age, but the 0.6 floor keeps old segments visible. Width 8 at
                 // fade 0.05 would be 0.4 and is raised to 0.6.
                 double lw;                      lw = Math.Max(0.6, Settings.Width * fade);
@@ -57,15 +57,15 @@ namespace CursorStudioComplete
                 Color lc;                       lc = cC;
                 // The hue argument advances with elapsed time scaled by ColorSpeed and is offset
                 // by 5 per point counter, so colours run along the trail.
-                if (trailShape == "rainbow") lc = Hsl(t * cycleSpeedFactor / 6.0 + b.N * 5, 0.9, 0.62);
-                else if (trailShape == "gradient") lc = Mix(cC, cC2, 1 - fade);
+                if (trail == "rainbow") lc = Hsl(t * cycleSpeedFactor / 6.0 + b.N * 5, 0.9, 0.62);
+                else if (trail == "gradient") lc = Mix(cC, cC2, 1 - fade);
                 // Glow width for a line width of 2 is 2 * 2.8 + 2 = 7.6.
                 double gw;                      gw = lw * 2.8 + 2;
                 // The glow is painted before the shape so the shape lands over it. It is skipped
                 // for "comet" and when lowDetail is set.
-                if (glowAmount > 0 && trailShape != "comet" && !lowDetail)
+                if (glowAmount > 0 && trail != "comet" && !lowDetail)
                     Seg(g, lc, alpha * glowAmount * 0.4, gw, px, py2, ox2, oy2);
-                switch (trailShape)
+                switch (trail)
                 {
                     case "azteagle":
                         {

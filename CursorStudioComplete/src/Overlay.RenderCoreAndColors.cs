@@ -16,7 +16,7 @@ namespace CursorStudioComplete
             // change.
             if (!hasContent && lastFrameBlank && frame != null) return;
             int w = Math.Max(1, Width), h = Math.Max(1, Height);
-            try { if (!TestMode) EnsureLayeredSurface(w, h); } catch (Exception ex) { int du; renderErrors = (du = renderErrors) + 1; if (du % 120 == 0) StudioFormLog("Overlay surface failed: " + ex); return; }
+            try { if (!TestMode) EnsureLayeredSurface(w, h); } catch (Exception ex) { int du; renderErrors = (du = renderErrors) + 1; if (du % 120 == 0) Log("Overlay surface failed: " + ex); return; }
             // When dibBits is set, the bitmap wraps that memory with stride w*4 and does not own
             // it. It must be rebuilt whenever the pointer or the size changes.
             if (frame == null || frameBits != dibBits || frame.Width != w || frame.Height != h)
@@ -96,14 +96,14 @@ namespace CursorStudioComplete
                 }
                 // PushDirty is tried first. The full-window UpdateLayeredWindow call only runs
                 // when PushDirty returns false. Flag 2 is ULW_ALPHA.
-                if (!TestMode && !PushDirty(dst, size, src, blend, clear, w, h) && !UpdateLayeredWindow(Handle, screenDc, ref dst, ref size, memDc, ref src, 0, ref blend, 2)) StudioFormLog("UpdateLayeredWindow failed: " + System.Runtime.InteropServices.Marshal.GetLastWin32Error());
+                if (!TestMode && !PushDirty(dst, size, src, blend, clear, w, h) && !UpdateLayeredWindow(Handle, screenDc, ref dst, ref size, memDc, ref src, 0, ref blend, 2)) Log("UpdateLayeredWindow failed: " + System.Runtime.InteropServices.Marshal.GetLastWin32Error());
             }
             catch (Exception ex)
             {
                 // Forcing a full frame redraws and pushes the whole surface on the next attempt.
                 // du holds the count before the increment, so the first error and every 120th
                 // after it are logged.
-                forceFull = true; int du; renderErrors = (du = renderErrors) + 1; if (du % 120 == 0) StudioFormLog("Overlay render failed; retrying: " + ex);
+                forceFull = true; int du; renderErrors = (du = renderErrors) + 1; if (du % 120 == 0) Log("Overlay render failed; retrying: " + ex);
             }
         }
 

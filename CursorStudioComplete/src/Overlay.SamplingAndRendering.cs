@@ -439,10 +439,10 @@ sealed partial class Overlay:Form{
     // After one failure, partial updates stay off for the life of the form, and the next frame is
     // presented in full.
     ulwIndirectOk=false;
-    StudioFormLog("Partial overlay update not available ("+Marshal.GetLastWin32Error()+"); using full updates");
+    Log("Partial overlay update not available ("+Marshal.GetLastWin32Error()+"); using full updates");
     forceFull=true;return false;
    }catch(Exception e){ulwIndirectOk=false;forceFull=true;
-    StudioFormLog("Partial overlay update failed: "+e.Message);return false;}
+    Log("Partial overlay update failed: "+e.Message);return false;}
    finally{Marshal.FreeHGlobal(buf);}
  }
  bool HasContent()

@@ -48,7 +48,7 @@ namespace CursorStudioComplete {
         /// that line is simply lost. Each line starts with local time, without a date, for example
         /// "14:03:07.215 message".
         /// </summary>
-        private static void StudioFormLog(string m) { if (TestLog!=null) TestLog(m); else try { File.AppendAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),"CursorStudio","desktop.log"), DateTime.Now.ToString("HH:mm:ss.fff")+" "+m+Environment.NewLine); } catch {} }
+        private static void Log(string m) { if (TestLog!=null) TestLog(m); else try { File.AppendAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),"CursorStudio","desktop.log"), DateTime.Now.ToString("HH:mm:ss.fff")+" "+m+Environment.NewLine); } catch {} }
         /// <summary>
         /// Time holds raw Stopwatch ticks, so ages need Stopwatch.Frequency to become seconds.
         /// </summary>

@@ -356,7 +356,7 @@ namespace CursorStudioComplete
             // A handle of -1 is HWND_TOPMOST. The flags keep the current position and size and do
             // not take focus from the window the user is working in.
             if (!SetWindowPos(this.Handle, new IntPtr(-1), 0, 0, 0, 0, swpNoMove | swpNoSize | swpNoActivate | swpShowWindow))
-                StudioFormLog("Could not raise desktop effect: " + Marshal.GetLastWin32Error());
+                Log("Could not raise desktop effect: " + Marshal.GetLastWin32Error());
         }
 
         public void BeginEffect()

@@ -138,7 +138,7 @@ namespace CursorStudioComplete {
                 !int.TryParse(args[1], out pid) || pid <= 0 ||
                 !Version.TryParse(args[2], out target) || target.Revision != 0) return;
             string installed = null;
-            bool original = false;
+            bool oldAppExited = false;
             try {
                 installed = InstalledExecutable();
                 if (installed == null) return;
@@ -150,7 +150,7 @@ namespace CursorStudioComplete {
                 if (parent != null) using (parent) if (!WaitForExit(parent, 15000)) throw new IOException("Cool Cursors did not quit in time.");
                 // This is set only after the old process is gone. The restart in the finally block
                 // therefore never starts a second copy beside one that failed to quit.
-                original = true;
+                oldAppExited = true;
                 // This uses the same mutex name as EnsureSingleInstance. Holding it keeps a newly
                 // launched studio from starting while the executable is being swapped.
                 using (var single = new Mutex(false, "CoolCursors.SingleInstance")) {
@@ -175,7 +175,7 @@ namespace CursorStudioComplete {
             } finally {
                 // The restart runs even when the update failed, so the user gets the existing
                 // version back.
-                if (original && args.Length == 5 && args[4] == "--restart" && File.Exists(installed))
+                if (oldAppExited && args.Length == 5 && args[4] == "--restart" && File.Exists(installed))
                     try { Process.Start(new ProcessStartInfo(installed) { WorkingDirectory = Path.GetDirectoryName(installed), UseShellExecute = false }); }
                     catch { }
             }

@@ -360,11 +360,11 @@ internal sealed class StudioForm : Form {
     base.OnHandleCreated(e);
     try {
       // A dark frame, title bar and text that match the page.
-      int dark = 1, modern = 1706507 /* #0B0C10, stored BGR */;
+      int dark = 1, caption = 1706507 /* #0B0C10, stored BGR */;
       // A nonzero result means the first attribute is not accepted, so attribute 19 is tried
       // instead.
       if (DwmSetWindowAttribute(Handle, 20, ref dark, 4) != 0) DwmSetWindowAttribute(Handle, 19, ref dark, 4);
-      DwmSetWindowAttribute(Handle, 35, ref modern, 4);   // caption
+      DwmSetWindowAttribute(Handle, 35, ref caption, 4);   // caption
       int white = 0x00FFFFFF; DwmSetWindowAttribute(Handle, 36, ref white, 4);   // text
       int border = 16735356 /* #7C5CFF, stored BGR */; DwmSetWindowAttribute(Handle, 34, ref border, 4);
     } catch {}
@@ -724,11 +724,11 @@ internal sealed class StudioForm : Form {
         if (overlay != null) {
           bool newLight = msg.ContainsKey("light") && Convert.ToBoolean(msg["light"]);
           bool newMain = msg.ContainsKey("mainOnly") && Convert.ToBoolean(msg["mainOnly"]);
-          bool newPeach = !msg.ContainsKey("monScale") || Convert.ToBoolean(msg["monScale"]);
+          bool newPerMonitorScale = !msg.ContainsKey("monScale") || Convert.ToBoolean(msg["monScale"]);
           bool geometry = newMain != overlay.MainOnly;
           overlay.Light = newLight;
           overlay.MainOnly = newMain;
-          overlay.PerMonitorScale = newPeach;
+          overlay.PerMonitorScale = newPerMonitorScale;
           bool newSharp = false;
           if (newSharp != overlay.SharpCursor) {
             overlay.SharpCursor = newSharp;
