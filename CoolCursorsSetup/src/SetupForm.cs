@@ -563,7 +563,7 @@ namespace CoolCursorsSetup
                 if (opt.Launch)
                 {
                     // A failed launch is ignored and the window still closes.
-                    try { Process.Start(new ProcessStartInfo(Path.Combine(opt.Folder, "Cool Cursors.exe"))
+                    try { Process.Start(new ProcessStartInfo(Path.Combine(opt.Folder, Program.AppExe))
                     { WorkingDirectory = opt.Folder }); }
                     catch { }
                 }

@@ -360,7 +360,7 @@ namespace CursorStudioComplete
                 int req = (int)Math.Round(reg * ss);
                 // calibrate NativeRatio (trimmedPx / requestedPx) from the system arrow's
                 // true image size (via GetIconInfo mask)
-                if (allowSystem) try { IntPtr shc = LoadCursor(IntPtr.Zero, new IntPtr(32512));
+                if (allowSystem) try { IntPtr shc = LoadCursor(IntPtr.Zero, new IntPtr((int)ARROW));
                     // Only the mask width is read: the system arrow's real image width against req
                     // gives NativeRatio. For example, a 64-wide mask against req 48 gives 1.333,
                     // clamped to 0.4..2.5. Both bitmaps GetIconInfo created are deleted.
@@ -381,7 +381,7 @@ namespace CursorStudioComplete
                 if (nomArrow != null && System.IO.File.Exists(nomArrow)) { h = LoadImage(IntPtr.Zero, nomArrow, 2, reg, reg, 0x10); loadFile = h != IntPtr.Zero; }
                 // Without allowSystem the measurement comes only from a cursor file, and otherwise
                 // nothing changes.
-                if (h == IntPtr.Zero) { if (!allowSystem) return; h = LoadCursor(IntPtr.Zero, new IntPtr(32512)); }
+                if (h == IntPtr.Zero) { if (!allowSystem) return; h = LoadCursor(IntPtr.Zero, new IntPtr((int)ARROW)); }
                 if (h == IntPtr.Zero) return;
                 Point p;
                 // A null Config means no tinting: white for light pixels and black for dark ones.

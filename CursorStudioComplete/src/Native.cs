@@ -18,7 +18,9 @@ namespace CursorStudioComplete
         /// replaces. They are the same numbers as ClassicCursorArt's IDC_ ids.
         /// </summary>
         internal static readonly uint[] CursorIds = {
-            32512, 32513, 32514, 32515, 32516, 32642, 32643, 32644, 32645, 32646, 32648, 32649, 32650, 32651 };
+            ClassicCursorArt.ARROW, ClassicCursorArt.IBEAM, ClassicCursorArt.WAIT, ClassicCursorArt.CROSS, ClassicCursorArt.UP,
+            ClassicCursorArt.NWSE, ClassicCursorArt.NESW, ClassicCursorArt.WE, ClassicCursorArt.NS, ClassicCursorArt.ALL,
+            ClassicCursorArt.NO, ClassicCursorArt.HAND, ClassicCursorArt.APPSTART, 32651 };
 
         /// <summary>
         /// True while the system pointer is the transparent one (the overlay paints the art).

@@ -596,9 +596,9 @@ namespace CursorStudioComplete
             {
                 Bitmap art = null;
                 Point artHot = Point.Empty;
-                // 32512 is the standard arrow cursor ID (IDC_ARROW). If loading fails, null is
+                // ARROW is the standard arrow cursor ID (IDC_ARROW). If loading fails, null is
                 // returned and the previously cached bitmap is left as it was.
-                try { art = ClassicCursorArt.FromWindows(Settings, 32512u, ClassicCursorArt.EdgeOf(Settings), out artHot); } catch { }
+                try { art = ClassicCursorArt.FromWindows(Settings, ClassicCursorArt.ARROW, ClassicCursorArt.EdgeOf(Settings), out artHot); } catch { }
                 if (art == null)
                 {
                     hot = Point.Empty;

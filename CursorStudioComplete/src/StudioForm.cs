@@ -171,7 +171,7 @@ internal sealed class StudioForm : Form {
       // These named events are shared with any later launch. AutoReset means each Set wakes
       // exactly one wait. The show thread keeps serving requests and stops once BeginInvoke throws
       // because the form is gone. The exit thread serves a single request.
-      EventWaitHandle showSignal = new EventWaitHandle(false, EventResetMode.AutoReset, "CoolCursors.ShowWindow");
+      EventWaitHandle showSignal = new EventWaitHandle(false, EventResetMode.AutoReset, Program.ShowSignalName);
       Thread showThread = new Thread(() => {
         while (true) {
           showSignal.WaitOne();
@@ -472,7 +472,7 @@ internal sealed class StudioForm : Form {
     trayMenu.Dispose();
   }
   string UpdateDirectory { get { return Path.Combine(dataRoot, "Update"); } }
-  string UpdateFile { get { return Path.Combine(UpdateDirectory, "Cool-Cursors-Update.exe"); } }
+  string UpdateFile { get { return Path.Combine(UpdateDirectory, Program.UpdatePayloadName); } }
   bool IsInstalledCopy() {
     try { return string.Equals(Program.InstalledExecutable(), Application.ExecutablePath, StringComparison.OrdinalIgnoreCase); }
     catch { return false; }
@@ -522,7 +522,7 @@ internal sealed class StudioForm : Form {
           state = "ready";
         } else if (Directory.Exists(UpdateDirectory)) {
           File.Delete(UpdateFile);
-          File.Delete(Path.Combine(UpdateDirectory, "CoolCursors-UpdateHelper.exe"));
+          File.Delete(Path.Combine(UpdateDirectory, Program.UpdateHelperName));
           File.Delete(Path.Combine(UpdateDirectory, "Cool-Cursors-Setup.exe"));
         }
       } catch (Exception ex) {
@@ -553,11 +553,11 @@ internal sealed class StudioForm : Form {
     string compressed = temporary + ".gz";
     try {
       using (FileStream output = new FileStream(compressed, FileMode.CreateNew))
-        FetchUpdateFile("/Cool-Cursors-Update.exe.gz?version=" + version, output, 25 * 1024 * 1024);
+        FetchUpdateFile(UpdatePackagePath + "?version=" + version, output, 25 * 1024 * 1024);
       using (FileStream compressedInput = File.OpenRead(compressed))
       using (System.IO.Compression.GZipStream input = new System.IO.Compression.GZipStream(compressedInput, System.IO.Compression.CompressionMode.Decompress))
       using (FileStream output = new FileStream(temporary, FileMode.CreateNew))
-        CopyUpdateBytes(input, output, 25 * 1024 * 1024);
+        CopyUpdateBytes(input, output, Program.UpdateSizeLimit);
       if (!Program.MatchesUpdate(temporary, hash, target)) throw new InvalidDataException("The app update did not match the update manifest.");
       // File.Replace needs an existing destination, so File.Move handles the first download.
       if (File.Exists(UpdateFile)) File.Replace(temporary, UpdateFile, null);
@@ -594,7 +594,7 @@ internal sealed class StudioForm : Form {
     try {
       string target = updateVersion + ".0";
       if (!IsInstalledCopy() || !Program.MatchesUpdate(UpdateFile, updateHash, new Version(target))) throw new InvalidDataException("App update verification failed.");
-      string helper = Path.Combine(UpdateDirectory, "CoolCursors-UpdateHelper.exe");
+      string helper = Path.Combine(UpdateDirectory, Program.UpdateHelperName);
       // The helper is a copy of this executable, so the running file can be replaced while the
       // helper waits on this process id.
       File.Copy(Application.ExecutablePath, helper, true);
