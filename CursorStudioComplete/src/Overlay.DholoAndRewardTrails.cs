@@ -554,7 +554,7 @@ namespace CursorStudioComplete
                         if (p0.N % 3 == 0)
                         {
                             // Ember: drifts sideways and upward as the trail ages.
-                            double ea = Hh(p0.N, 3) * Math.PI * 2;
+                            double ea = Hh(p0.N, 3) * TAU;
                             // At the end of life the ember has drifted 30 px sideways and 12 px
                             // up, since screen y decreases upward.
                             double drift = (1 - k) * 30;

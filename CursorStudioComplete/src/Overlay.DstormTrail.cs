@@ -269,8 +269,8 @@ namespace CursorStudioComplete
             {
               // Each strand is drawn twice: a wide faint glow pass, then a thin bright core. The
               // strand fans out with f and wobbles over time.
-              CxCurve(g, (side == 0) ? Color.FromArgb(254, 240, 138) : B, reveal * 0.25, 2.3, 12, false, f => x0 - tzux * tzs * 1.4 * f - tzuy * tzs * 0.45 * (side + 0.6 * Math.Sin(f * Math.PI * 2 - clock * 0.008)) * f, f => y0 - tzuy * tzs * 1.4 * f + tzux * tzs * 0.45 * (side + 0.6 * Math.Sin(f * Math.PI * 2 - clock * 0.008)) * f);
-              CxCurve(g, (side == 0) ? Color.FromArgb(254, 240, 138) : B, reveal * 0.85, 0.7, 12, false, f => x0 - tzux * tzs * 1.4 * f - tzuy * tzs * 0.45 * (side + 0.6 * Math.Sin(f * Math.PI * 2 - clock * 0.008)) * f, f => y0 - tzuy * tzs * 1.4 * f + tzux * tzs * 0.45 * (side + 0.6 * Math.Sin(f * Math.PI * 2 - clock * 0.008)) * f);
+              CxCurve(g, (side == 0) ? Color.FromArgb(254, 240, 138) : B, reveal * 0.25, 2.3, 12, false, f => x0 - tzux * tzs * 1.4 * f - tzuy * tzs * 0.45 * (side + 0.6 * Math.Sin(f * TAU - clock * 0.008)) * f, f => y0 - tzuy * tzs * 1.4 * f + tzux * tzs * 0.45 * (side + 0.6 * Math.Sin(f * TAU - clock * 0.008)) * f);
+              CxCurve(g, (side == 0) ? Color.FromArgb(254, 240, 138) : B, reveal * 0.85, 0.7, 12, false, f => x0 - tzux * tzs * 1.4 * f - tzuy * tzs * 0.45 * (side + 0.6 * Math.Sin(f * TAU - clock * 0.008)) * f, f => y0 - tzuy * tzs * 1.4 * f + tzux * tzs * 0.45 * (side + 0.6 * Math.Sin(f * TAU - clock * 0.008)) * f);
             }
             // baseA points away from the trail. The five arms spread over ±0.68 rad in 0.34 steps,
             // and the middle arm is longer (2.0 vs 1.5 times tzs).

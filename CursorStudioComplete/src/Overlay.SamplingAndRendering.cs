@@ -200,7 +200,7 @@ sealed partial class Overlay:Form{
    if(Settings.ClickEffect=="dragonbreath")BreathClock=LastClickClock;
    if(Settings.ClickEffect!="dragonbreath")ripples.Add(new Ripple(
     BigBurst(Settings.ClickEffect)?KeepOnScreen(use,(int)(72*DrawScale*Math.Max(.4,Settings.ClickSize/100.0))):use,Settings.ClickEffect,
-    (float)(sparkleRandom.NextDouble()*Math.PI*2)));
+    (float)(sparkleRandom.NextDouble()*TAU)));
    if(parts)SpawnParticles(Settings.Trail,use,Amt(8),now);
   }
   if(cur&&!down){ClickCount++;
@@ -208,17 +208,17 @@ sealed partial class Overlay:Form{
    if(Settings.ClickEffect=="dragonbreath")BreathClock=LastClickClock;
    if(Settings.ClickEffect!="none"&&Settings.ClickEffect!="dragonbreath")ripples.Add(new Ripple(
     BigBurst(Settings.ClickEffect)?KeepOnScreen(use,(int)(72*DrawScale*Math.Max(.4,Settings.ClickSize/100.0))):use,Settings.ClickEffect,
-    (float)(sparkleRandom.NextDouble()*Math.PI*2)));
+    (float)(sparkleRandom.NextDouble()*TAU)));
    if(parts)SpawnParticles(Settings.Trail,use,Amt(8),now);}
   // With Right click effect on, a right-button press also fires the
   // click effect at the cursor.
   bool rcur=KeyDown(2);
   if(rcur&&!rightDown&&Settings.RightClick&&Settings.ClickEffect!="none")
-   ripples.Add(new Ripple(BigBurst(Settings.ClickEffect)?KeepOnScreen(use,(int)(72*DrawScale*Math.Max(.4,Settings.ClickSize/100.0))):use,Settings.ClickEffect,(float)(sparkleRandom.NextDouble()*Math.PI*2)));
+   ripples.Add(new Ripple(BigBurst(Settings.ClickEffect)?KeepOnScreen(use,(int)(72*DrawScale*Math.Max(.4,Settings.ClickSize/100.0))):use,Settings.ClickEffect,(float)(sparkleRandom.NextDouble()*TAU)));
   rightDown=rcur;
   // Holding the left button auto-repeats the AK and wing-gun effects.
   if(cur&&down&&Settings.ClickEffect=="akfire"){if((autoMs+=dtMs)>=96){autoMs=0;
-   ripples.Add(new Ripple(use,"akfire",(float)(sparkleRandom.NextDouble()*Math.PI*2)));}}
+   ripples.Add(new Ripple(use,"akfire",(float)(sparkleRandom.NextDouble()*TAU)));}}
   else if(cur&&down&&Settings.ClickEffect=="wingguns"){if((autoMs+=dtMs)>=144){autoMs=0;
    ripples.Add(new Ripple(use,"wingguns",0f));}}
   else autoMs=0;

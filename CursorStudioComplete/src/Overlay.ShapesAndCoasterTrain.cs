@@ -168,7 +168,7 @@ namespace CursorStudioComplete
         private static double[] MakeHeart() {
             double[] d = new double[36];
             for (int i = 0; i < 18; i++) {
-                double t = i / 18.0 * Math.PI * 2;
+                double t = i / 18.0 * TAU;
                 // Classic parametric heart, divided by 17 so the bottom point lands at y = 1 and
                 // every point fits within ±1. y is negated because screen y grows downward. The
                 // output holds 18 interleaved x,y pairs for RP.
@@ -201,7 +201,7 @@ namespace CursorStudioComplete
             if (a < 0.008) return;
             PointF[] p = new PointF[n];
             for (int i = 0; i < n; i++) {
-                double t = rot + i * (Math.PI * 2 / n);
+                double t = rot + i * (TAU / n);
                 p[i] = new PointF((float)(x + Math.Cos(t) * rad), (float)(y + Math.Sin(t) * rad));
             }
             g.DrawPolygon(SP(c, a, w), p);

@@ -247,7 +247,7 @@ namespace CursorStudioComplete
                 // Ten studs evenly spaced on a ring of radius 13S.
                 for (int i = 0; i < 10; i++)
                 {
-                    double ak = (i / 10.0) * Math.PI * 2;
+                    double ak = (i / 10.0) * TAU;
                     CxDisc(g, Mix(ca, W, 0.6), op, tx + Math.Cos(ak) * 13 * S, ty + Math.Sin(ak) * 13 * S, 1 * S);
                 }
                 double fp = 0.7 + 0.3 * Math.Sin(clk * 4.0);
@@ -354,7 +354,7 @@ namespace CursorStudioComplete
                 for (int i = 0; i < 6; i++)
                 {
                     // Six shards evenly spaced, with the whole star turning at 0.2 rad/s.
-                    double pa = clk * 0.2 + (i + 1) * (Math.PI * 2) / 6 - Math.PI / 2;
+                    double pa = clk * 0.2 + (i + 1) * TAU / 6 - Math.PI / 2;
                     double cpx = Math.Cos(pa), cpy = Math.Sin(pa);
                     Color sh = i % 2 == 1 ? Mix(ca, W, 0.3) : Mix(ca, cb2, 0.5);
                     Seg(g, sh, op * 0.85, 9 * S, tx + cpx * 3 * S, ty + cpy * 3 * S, tx + cpx * 12 * S, ty + cpy * 12 * S);
@@ -370,7 +370,7 @@ namespace CursorStudioComplete
                 double rx = tntDir + Math.PI / 2, ry = Math.Cos(rx), sl = Math.Sin(rx);
                 for (int si = 0; si < 28; si++)
                 {
-                    double a1 = (si / 28.0) * Math.PI * 2, a2 = ((si + 1) / 28.0) * Math.PI * 2;
+                    double a1 = (si / 28.0) * TAU, a2 = ((si + 1) / 28.0) * TAU;
                     double x1 = (Math.Cos(a1) * 11 * ry - (Math.Sin(a1) * 15 - 4) * sl) * S + tx, y1 = (Math.Cos(a1) * 11 * sl + (Math.Sin(a1) * 15 - 4) * ry) * S + ty;
                     double x2 = (Math.Cos(a2) * 11 * ry - (Math.Sin(a2) * 15 - 4) * sl) * S + tx, y2 = (Math.Cos(a2) * 11 * sl + (Math.Sin(a2) * 15 - 4) * ry) * S + ty;
                     Seg(g, ca, op * 0.3, 6 * S, x1, y1, x2, y2);
