@@ -8,20 +8,20 @@ namespace CursorStudioComplete
         // Closure fields and methods that the partial classes of Overlay.DfireAndSacredCurves.cs, Overlay.DfairyClosures.cs,
         // Overlay.DfrostDcrystalDsolarClosures.cs and Overlay.ClickCurvesAndWin32Structs.cs read but do
         // not declare, and the closures of the "mazerunner" head in Overlay.RewardAndArcadeTrails.cs.
-        // DrawTrailList_21 (Overlay.DfairyTrail.cs) uses the jk..jx classes of Overlay.DfairyClosures.cs;
-        // DrawTrailList_24 (Overlay.DcrystalTrail.cs) uses lf..lt of Overlay.DfrostDcrystalDsolarClosures.cs, and
-        // DrawTrailList_25 (Overlay.DsolarTrail.cs) uses lf..lm there with ku and its own kx..le.
+        // DrawTrailList_21 (Overlay.DfairyTrail.cs) uses the Fairy* classes of Overlay.DfairyClosures.cs;
+        // DrawTrailList_24 (Overlay.DcrystalTrail.cs) uses the Shared* classes of Overlay.DfrostDcrystalDsolarClosures.cs, and
+        // DrawTrailList_25 (Overlay.DsolarTrail.cs) uses SharedClockState..SharedWingSide there (SolarTailStrand instead of SharedTailStrand) and its own SolarWingPath..SolarStrandPath.
 
         /// <summary>
-        /// Fields of the wing blade of DrawTrailList_25, as in ln: bpr/bps read the side, head and
-        /// clock, bpt/bpu the six points.
+        /// Fields of the wing blade of DrawTrailList_25, as in SharedWingPath: SpanX/SpanY read the side, head and
+        /// clock, ArmX/ArmY the six points.
         /// </summary>
-        private sealed partial class kx { public Overlay.lm bpm; public Overlay.ll bpn; public Overlay.lg bpo; public Overlay.lf bpq; public double hwsx, hwsy, hwwx, hwwy, hwax, hway; }
+        private sealed partial class SolarWingPath { public Overlay.SharedWingSide Side; public Overlay.SharedHeadShape Head; public Overlay.SharedOrigin Start; public Overlay.SharedClockState Clock; public double hwsx, hwsy, hwwx, hwwy, hwax, hway; }
 
         /// <summary>
-        /// Second Y of the tail fork, the same formula as bof (lk.brv).
+        /// Second Y of the tail fork, the same formula as TailY1 (SharedTailStrand.TailY2).
         /// </summary>
-        private sealed partial class ku { public double boh(double u) { return boc.y0-bob.tzuy*bob.tzs*u*3.4+bob.tzux*bob.tzs*(tzk*u*1+Math.Sin(u*5+bod.clock*0.01+tzk)*0.4*u); } }
+        private sealed partial class SolarTailStrand { public double TailY2(double u) { return Start.y0-Axis.tzuy*Axis.tzs*u*3.4+Axis.tzux*Axis.tzs*(tzk*u*1+Math.Sin(u*5+Clock.clock*0.01+tzk)*0.4*u); } }
 
         /// <summary>
         /// Fields of the head read by bfa..bfn and by jc, as in CrownShape: origin, clock, the head
@@ -43,12 +43,12 @@ namespace CursorStudioComplete
             public double hwby;
         }
 
-        sealed partial class jx
+        sealed partial class FairyRayPath
         {
-            public double bkl(double u)
+            public double RayY(double u)
             {
-                // Y of the ray; bkk is its X.
-                return bkg.bzmy + bkg.bzuy * bkg.bzL * u + bkg.bzny * bkh.hzs * 0.42 * Math.Sin(u * 16.0 - bkj.clock * 0.03 + bzh * 3.1416) * Math.Min(1.0, u * 6.0);
+                // Y of the ray; RayX is its X.
+                return Frame.bzmy + Frame.bzuy * Frame.bzL * u + Frame.bzny * Head.hzs * 0.42 * Math.Sin(u * 16.0 - Clock.clock * 0.03 + bzh * 3.1416) * Math.Min(1.0, u * 6.0);
             }
         }
 

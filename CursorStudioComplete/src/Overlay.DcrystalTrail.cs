@@ -13,7 +13,7 @@ namespace CursorStudioComplete
             // A segment needs two samples. Particle styles and "none" draw nothing here.
             if(trTrail=="none" || IsParticleTrail(trTrail) || history.Count<2) return;
             long _now = System.Diagnostics.Stopwatch.GetTimestamp();
-            lf frame=new lf(); frame.clock=(System.DateTime.UtcNow - born).TotalMilliseconds;
+            SharedClockState frame=new SharedClockState(); frame.clock=(System.DateTime.UtcNow - born).TotalMilliseconds;
             // Trail lifetime in ms. Length 10 gives (120+140)*TrailMul.
             double life=(120 + Settings.Length*14)*TrailMul(trTrail); double baseOp=Settings.TrailOpacity/100.0; double glow=Settings.Glow/100.0;
             double hue0=Settings.TrailColor.GetHue(); bool cyc=Settings.Cycle; double sp=Settings.ColorSpeed/100.0;
@@ -28,7 +28,7 @@ namespace CursorStudioComplete
             // The head, anchored at history[0], is drawn on the final pass and ends up on top. pa
             // is the older end and pb the newer end of each segment.
             for(int i2=history.Count-1;i2>0;i2--){
-                lg seg=new lg();
+                SharedOrigin seg=new SharedOrigin();
                 var pa=history[i2]; var pb=history[i2-1];
                 // Converts the Stopwatch tick gap to milliseconds. With a Frequency of 10,000,000,
                 // a gap of 2,500,000 ticks is 250 ms.
@@ -69,7 +69,7 @@ namespace CursorStudioComplete
                         // (4.5+5)*1.55*1.75 ≈ 25.8 px.
                         double clear=(Settings.Width*0.45+5)*1.55*1.75;
                         if(headDist>clear){
-                            lh body=new lh(); body.bre=seg; body.brf=frame;
+                            SharedLeftWing body=new SharedLeftWing(); body.Start=seg; body.Clock=frame;
                             // Segments just past the clear radius fade in over the next 12 px, so
                             // the body has no hard edge where it meets the head ring.
                             double fade=Math.Min(1,(headDist-clear)/12);
@@ -100,10 +100,10 @@ namespace CursorStudioComplete
                             CxNeon(g,col,alpha,1.1,ax-nx*bw*0.8,ay-ny*bw*0.8,body.dzx1-nx*bw*0.8,body.dzy1-ny*bw*0.8);
                             body.dzph2=pb.N*0.45+frame.clock*0.009;
                             if(pb.N%6==1){
-                                li spark=new li(); spark.bri=body; spark.brj=seg; spark.brk=frame;
+                                SharedRightWing spark=new SharedRightWing(); spark.Left=body; spark.Start=seg; spark.Clock=frame;
                                 spark.dzfl=0.6*(0.35+1.1*Math.Sin(opacity*3.1416))*0.6;
-                                CxCurve(g,col,alpha*0.2,3.1,10,false,spark.brl,spark.brm);
-                                CxCurve(g,Mix(col,glint,0.45),alpha*0.95,0.75,10,false,spark.brn,spark.bro);
+                                CxCurve(g,col,alpha*0.2,3.1,10,false,spark.EdgeX1,spark.EdgeY1);
+                                CxCurve(g,Mix(col,glint,0.45),alpha*0.95,0.75,10,false,spark.EdgeX2,spark.EdgeY2);
                                 double tipX=body.dzx1+nx*bw*(0.8+spark.dzfl)-body.dzux*bw*spark.dzfl*1.15;
                                 double tipY=body.dzy1+ny*bw*(0.8+spark.dzfl)-body.dzuy*bw*spark.dzfl*1.15;
                                 CxSeg(g,Mix(col,glint,0.3),alpha*0.5,0.5,body.dzx1+nx*bw*0.8,body.dzy1+ny*bw*0.8,tipX,tipY);
@@ -130,16 +130,16 @@ namespace CursorStudioComplete
                         // The tail sits on the oldest drawn segment, and only while that segment
                         // is still alive.
                         if(i2==history.Count-1 && !headPass){
-                            lj tail=new lj();
+                            SharedTailAxis tail=new SharedTailAxis();
                             double tdx=x1-seg.x0, tdy=y1-seg.y0;
                             double tl=Math.Sqrt(tdx*tdx+tdy*tdy)+0.001;
                             tail.tzux=tdx/tl; tail.tzuy=tdy/tl;
                             tail.tzs=(Settings.Width*0.5+4)*1.2;
                             double tailA=Math.Min(1,opacity*3);
-                            lk fin=new lk(); fin.brp=tail; fin.brq=seg; fin.brr=frame;
+                            SharedTailStrand fin=new SharedTailStrand(); fin.Axis=tail; fin.Start=seg; fin.Clock=frame;
                             for(fin.tzk=-1; fin.tzk<=1; fin.tzk++){
-                                CxCurve(g,fin.tzk==0?glint:c2,tailA*0.25,2.3,12,false,fin.brs,fin.brt);
-                                CxCurve(g,fin.tzk==0?glint:c2,tailA*0.85,0.7,12,false,fin.bru,fin.brv);
+                                CxCurve(g,fin.tzk==0?glint:c2,tailA*0.25,2.3,12,false,fin.TailX1,fin.TailY1);
+                                CxCurve(g,fin.tzk==0?glint:c2,tailA*0.85,0.7,12,false,fin.TailX2,fin.TailY2);
                             }
                             // tail.tzu points from the older end toward the newer one, so backAng
                             // points away from the trail. The five blades fan over ±0.68 rad, with
@@ -160,7 +160,7 @@ namespace CursorStudioComplete
                         }
                         // The head is drawn only on the pass for the newest segment.
                         if(i2==1 && !noHead){
-                            ll hd=new ll(); hd.brw=seg; hd.brx=frame;
+                            SharedHeadShape hd=new SharedHeadShape(); hd.Start=seg; hd.Clock=frame;
                             Point h0=history[0].P, h7=history[Math.Min(history.Count-1,7)].P, h17=history[Math.Min(history.Count-1,17)].P;
                             double dx7=h0.X-h7.X, dy7=h0.Y-h7.Y;
                             double d7=Math.Sqrt(dx7*dx7+dy7*dy7)+0.001;
@@ -217,9 +217,9 @@ namespace CursorStudioComplete
                             hd.hwby=hd.hwby*0.3-hd.hzuy*0.7;
                             bl=Math.Sqrt(hd.hwbx*hd.hwbx+hd.hwby*hd.hwby)+0.001;
                             hd.hwbx/=bl; hd.hwby/=bl;
-                            lm side=new lm();
+                            SharedWingSide side=new SharedWingSide();
                             for(side.hws=-1; side.hws<=1; side.hws+=2){
-                                ln wing=new ln(); wing.btd=side; wing.bte=hd; wing.btf=seg; wing.btg=frame;
+                                SharedWingPath wing=new SharedWingPath(); wing.Side=side; wing.Head=hd; wing.Start=seg; wing.Clock=frame;
                                 wing.hwsx=hpx(-1.9,0.3*side.hws); wing.hwsy=hpy(-1.9,0.3*side.hws);
                                 // point on the wing at span position vv, scaled toward the shoulder by sc
                                 Func<double,double,double> wx=(vv,sc)=>{
@@ -247,9 +247,9 @@ namespace CursorStudioComplete
                                 double elbowX=wx(1.25,0.2), elbowY=wy(1.25,0.2);
                                 wing.hwax=wing.hwsx+hd.hwbx*hd.hzs*3.3+hd.hznx*side.hws*hd.hzs*0.2;
                                 wing.hway=wing.hwsy+hd.hwby*hd.hzs*3.3+hd.hzny*side.hws*hd.hzs*0.2;
-                                CxCurve(g,c2,ha*0.16,2.1,16,false,wing.bth,wing.bti);
+                                CxCurve(g,c2,ha*0.16,2.1,16,false,wing.SpanX,wing.SpanY);
                                 for(int fi=0;fi<4;fi++){
-                                    lp fe=new lp(); fe.btl=wing; fe.btm=side; fe.btn=hd; fe.bto=seg; fe.btp=frame;
+                                    SharedWingRib fe=new SharedWingRib(); fe.Wing=wing; fe.Side=side; fe.Head=hd; fe.Start=seg; fe.Clock=frame;
                                     // Four feathers cover span 1→0.73, 0.73→0.46 and 0.46→0.19.
                                     // The last one ends at the wing anchor hwax/hway instead,
                                     // closing the membrane back to the body.
@@ -265,15 +265,15 @@ namespace CursorStudioComplete
                                     CxTri(g,fc,ha*0.13,wing.hwwx,wing.hwwy,fe.htx,fe.hty,mx,my);
                                     CxTri(g,fc,ha*0.13,wing.hwwx,wing.hwwy,mx,my,fe.hnx2,fe.hny2);
                                     CxTri(g,dark,ha*0.25,wing.hwwx,wing.hwwy,fe.htx,fe.hty,fe.hnx2,fe.hny2);
-                                    CxCurve(g,fc,ha*0.25,1.8,12,false,fe.btq,fe.btr);
-                                    CxCurve(g,Mix(fc,Color.White,0.2),ha*0.9,0.7,12,false,fe.bts,fe.btt);
-                                    lq vein=new lq();
+                                    CxCurve(g,fc,ha*0.25,1.8,12,false,fe.RibX1,fe.RibY1);
+                                    CxCurve(g,Mix(fc,Color.White,0.2),ha*0.9,0.7,12,false,fe.RibX2,fe.RibY2);
+                                    SharedVeinSide vein=new SharedVeinSide();
                                     for(vein.hvv=1; vein.hvv<3; vein.hvv++){
-                                        lr vp=new lr(); vp.btu=vein; vp.btv=fe; vp.btw=wing; vp.btx=side; vp.bty=hd; vp.btz=seg; vp.bua=frame;
+                                        SharedVeinPath vp=new SharedVeinPath(); vp.Sign=vein; vp.Rib=fe; vp.Wing=wing; vp.Side=side; vp.Head=hd; vp.Start=seg; vp.Clock=frame;
                                         double vs=vein.hvv/3d;
                                         vp.hvx=fe.htx+(fe.hnx2-fe.htx)*vs+(wing.hwwx-fe.hmx)*0.3*Math.Sin(vs*3.1416);
                                         vp.hvy=fe.hty+(fe.hny2-fe.hty)*vs+(wing.hwwy-fe.hmy)*0.3*Math.Sin(vs*3.1416);
-                                        CxCurve(g,fc,ha*0.35,0.42,6,false,vp.bub,vp.buc);
+                                        CxCurve(g,fc,ha*0.35,0.42,6,false,vp.VeinX,vp.VeinY);
                                     }
                                     CxNeon(g,fc,ha,1.05,wing.hwwx,wing.hwwy,fe.htx,fe.hty);
                                     CxSeg(g,Color.White,ha*0.6,0.42,wing.hwwx,wing.hwwy,fe.htx,fe.hty);
@@ -302,7 +302,7 @@ namespace CursorStudioComplete
                                 double cdx=wing.hwwx-elbowX, cdy=wing.hwwy-elbowY;
                                 double cl=Math.Sqrt(cdx*cdx+cdy*cdy)+0.001;
                                 CxNeonTri(g,glint,ha,0.65,wing.hwwx,wing.hwwy,wing.hwwx+cdx/cl*hd.hzs*0.25+hd.hzux*hd.hzs*0.35,wing.hwwy+cdy/cl*hd.hzs*0.25+hd.hzuy*hd.hzs*0.35,wing.hwwx+hd.hzux*hd.hzs*0.15,wing.hwwy+hd.hzuy*hd.hzs*0.15);
-                                CxCurve(g,c2,ha*0.7,0.65,10,false,wing.btj,wing.btk);
+                                CxCurve(g,c2,ha*0.7,0.65,10,false,wing.ArmX,wing.ArmY);
                                 CxTri(g,c2,ha*0.1,wing.hwsx,wing.hwsy,wing.hwwx,wing.hwwy,wing.hwax,wing.hway);
                             }
                             // neck
@@ -310,18 +310,18 @@ namespace CursorStudioComplete
                             CxSeg(g,dark,ha*0.6,hd.hzs*0.75,hpx(-0.8,0),hpy(-0.8,0),hpx(-1.9,0),hpy(-1.9,0));
                             CxNeon(g,c1,ha,0.85,hpx(-0.8,0.38),hpy(-0.8,0.38),hpx(-2,0.42),hpy(-2,0.42));
                             CxNeon(g,c1,ha,0.85,hpx(-0.8,-0.38),hpy(-0.8,-0.38),hpx(-2,-0.42),hpy(-2,-0.42));
-                            CxCurve(g,Mix(c1,glint,0),ha*0.22,1.9,12,false,hd.bry,hd.brz);
-                            CxCurve(g,Mix(c1,glint,0),ha*0.85,0.65,12,false,hd.bsa,hd.bsb);
-                            CxCurve(g,Mix(c1,glint,0.5),ha*0.22,1.9,12,false,hd.bsc,hd.bsd);
-                            CxCurve(g,Mix(c1,glint,0.5),ha*0.85,0.65,12,false,hd.bse,hd.bsf);
-                            CxCurve(g,Mix(c1,glint,1),ha*0.22,1.9,12,false,hd.bsg,hd.bsh);
-                            CxCurve(g,Mix(c1,glint,1),ha*0.85,0.65,12,false,hd.bsi,hd.bsj);
-                            CxCurve(g,Mix(c1,glint,0),ha*0.22,1.9,12,false,hd.bsk,hd.bsl);
-                            CxCurve(g,Mix(c1,glint,0),ha*0.85,0.65,12,false,hd.bsm,hd.bsn);
-                            CxCurve(g,Mix(c1,glint,0.5),ha*0.22,1.9,12,false,hd.bso,hd.bsp);
-                            CxCurve(g,Mix(c1,glint,0.5),ha*0.85,0.65,12,false,hd.bsq,hd.bsr);
-                            CxCurve(g,Mix(c1,glint,1),ha*0.22,1.9,12,false,hd.bss,hd.bst);
-                            CxCurve(g,Mix(c1,glint,1),ha*0.85,0.65,12,false,hd.bsu,hd.bsw);
+                            CxCurve(g,Mix(c1,glint,0),ha*0.22,1.9,12,false,hd.PlusFirstX1,hd.PlusFirstY1);
+                            CxCurve(g,Mix(c1,glint,0),ha*0.85,0.65,12,false,hd.PlusFirstX2,hd.PlusFirstY2);
+                            CxCurve(g,Mix(c1,glint,0.5),ha*0.22,1.9,12,false,hd.PlusSecondX1,hd.PlusSecondY1);
+                            CxCurve(g,Mix(c1,glint,0.5),ha*0.85,0.65,12,false,hd.PlusSecondX2,hd.PlusSecondY2);
+                            CxCurve(g,Mix(c1,glint,1),ha*0.22,1.9,12,false,hd.PlusThirdX1,hd.PlusThirdY1);
+                            CxCurve(g,Mix(c1,glint,1),ha*0.85,0.65,12,false,hd.PlusThirdX2,hd.PlusThirdY2);
+                            CxCurve(g,Mix(c1,glint,0),ha*0.22,1.9,12,false,hd.MinusFirstX1,hd.MinusFirstY1);
+                            CxCurve(g,Mix(c1,glint,0),ha*0.85,0.65,12,false,hd.MinusFirstX2,hd.MinusFirstY2);
+                            CxCurve(g,Mix(c1,glint,0.5),ha*0.22,1.9,12,false,hd.MinusSecondX1,hd.MinusSecondY1);
+                            CxCurve(g,Mix(c1,glint,0.5),ha*0.85,0.65,12,false,hd.MinusSecondX2,hd.MinusSecondY2);
+                            CxCurve(g,Mix(c1,glint,1),ha*0.22,1.9,12,false,hd.MinusThirdX1,hd.MinusThirdY1);
+                            CxCurve(g,Mix(c1,glint,1),ha*0.85,0.65,12,false,hd.MinusThirdX2,hd.MinusThirdY2);
                             CxDisc(g,c1,ha*0.18,hpx(0.1,0),hpy(0.1,0),hd.hzs*1.15);
                             // skull hull, drawn as a fan
                             double[] hullF={1.625,0.6875,-0.25,-1.1875,-1.3125,-1.1875,-0.25,0.6875};
@@ -357,7 +357,7 @@ namespace CursorStudioComplete
                                 CxNeon(g,glint,ha,0.65,hpx(-1.65,0.98*s),hpy(-1.65,0.98*s),hpx(-2.05,0.7*s),hpy(-2.05,0.7*s));
                                 CxDisc(g,Color.White,ha,hpx(-2,1.15*s),hpy(-2,1.15*s),0.65);
                                 CxDisc(g,Color.White,ha*0.8,hpx(-1.45,1.35*s),hpy(-1.45,1.35*s),0.5);
-                                CxCurve(g,glint,ha*0.8,0.55,14,false,s>0?new Func<double,double>(hd.bsz):new Func<double,double>(hd.btb),s>0?new Func<double,double>(hd.bta):new Func<double,double>(hd.btc));
+                                CxCurve(g,glint,ha*0.8,0.55,14,false,s>0?new Func<double,double>(hd.PlusHornX):new Func<double,double>(hd.MinusHornX),s>0?new Func<double,double>(hd.PlusHornY):new Func<double,double>(hd.MinusHornY));
                                 CxDisc(g,glint,ha*0.3,hpx(0.3,0.34*s),hpy(0.3,0.34*s),hd.hzs*0.3);
                                 CxEllF(g,glint,ha,hpx(0.3,0.34*s),hpy(0.3,0.34*s),headAng+0.25*s,hd.hzs*0.24+0.3,hd.hzs*0.09+0.2);
                                 CxDisc(g,Color.White,ha,hpx(0.36,0.34*s),hpy(0.36,0.34*s),hd.hzs*0.04+0.2);
@@ -393,7 +393,7 @@ namespace CursorStudioComplete
                             double breath=Math.Min(1,Math.Max(0,since)/70)*Math.Max(0,Math.Min(1,(1100-since)/380));
                             if(breath>0.01){
                                 Color teal=Color.FromArgb(45,212,191), mint=Color.FromArgb(153,246,228);
-                                ls beam=new ls();
+                                SharedRayFrame beam=new SharedRayFrame();
                                 // The beam grows from 35% to full length over the first 200 ms,
                                 // reaching 8.5 head sizes.
                                 double grow=0.35+0.65*Math.Min(1,Math.Max(0,since)/200);
@@ -409,9 +409,9 @@ namespace CursorStudioComplete
                                 CxSeg(g,teal,ba*0.22,hd.hzs*0.55*flick,beam.bzmx,beam.bzmy,ex,ey);
                                 CxSeg(g,mint,ba*0.9,hd.hzs*0.24*flick,beam.bzmx,beam.bzmy,ex,ey);
                                 CxSeg(g,Color.White,ba,hd.hzs*0.08+0.3,beam.bzmx,beam.bzmy,ex,ey);
-                                lt swirl=new lt(); swirl.bud=beam; swirl.bue=hd; swirl.bug=seg; swirl.buh=frame;
+                                SharedRayPath swirl=new SharedRayPath(); swirl.Frame=beam; swirl.Head=hd; swirl.Start=seg; swirl.Clock=frame;
                                 for(swirl.bzh=0; swirl.bzh<2; swirl.bzh++)
-                                    CxCurve(g,swirl.bzh==0?mint:teal,ba*0.85,0.65,34,false,swirl.bui,swirl.buj);
+                                    CxCurve(g,swirl.bzh==0?mint:teal,ba*0.85,0.65,34,false,swirl.RayX,swirl.RayY);
                                 for(int r=0;r<4;r++){
                                     // Four ripples spaced a quarter cycle apart travel down the
                                     // beam, each cycle about 455 ms.

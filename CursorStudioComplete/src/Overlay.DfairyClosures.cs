@@ -305,7 +305,7 @@ namespace CursorStudioComplete
             }
         }
 
-        sealed class jk
+        sealed class FairyClockState
         {
             /// <summary>
             /// Curves read clock on every call, so advancing this one value animates every curve
@@ -314,16 +314,16 @@ namespace CursorStudioComplete
             public double clock;
         }
 
-        sealed class jl
+        sealed class FairyOrigin
         {
             public double x0;
             public double y0;
         }
 
-        sealed class jm
+        sealed class FairyLeftWing
         {
-            public Overlay.jl bhk;
-            public Overlay.jk bhl;
+            public Overlay.FairyOrigin Start;
+            public Overlay.FairyClockState Clock;
             public double dzux;
             public double dzuy;
             public double dznx;
@@ -332,7 +332,7 @@ namespace CursorStudioComplete
             public double dzx1;
             public double dzy1;
             public double dzph2;
-            public double bhm(double u)
+            public double EdgeX(double u)
             {
                 // Starts 0.85 * dzbw to the negative-normal side of (dzx1, dzy1) and reaches 1.75
                 // * dzbw there by u = 1, while slipping 0.7 * dzbw against dzu. The wobble's phase
@@ -340,84 +340,84 @@ namespace CursorStudioComplete
                 return this.dzx1 - this.dznx * this.dzbw * (0.85 + u * 0.9) - this.dzux * this.dzbw * u * 0.7 + this.dznx * Math.Sin(u * 4.0 + this.dzph2) * this.dzbw * 0.25 * u;
             }
 
-            public double bhn(double u)
+            public double EdgeY(double u)
             {
                 return this.dzy1 - this.dzny * this.dzbw * (0.85 + u * 0.9) - this.dzuy * this.dzbw * u * 0.7 + this.dzny * Math.Sin(u * 4.0 + this.dzph2) * this.dzbw * 0.25 * u;
             }
         }
 
-        sealed class jn
+        sealed class FairyRightWing
         {
-            public Overlay.jm bho;
-            public Overlay.jl bhp;
-            public Overlay.jk bhq;
+            public Overlay.FairyLeftWing Left;
+            public Overlay.FairyOrigin Start;
+            public Overlay.FairyClockState Clock;
             public double dzfl;
-            public double bhr(double u)
+            public double EdgeX1(double u)
             {
-                // Starts 0.8 * dzbw to the positive-normal side, opposite to jm, and returns to
+                // Starts 0.8 * dzbw to the positive-normal side, opposite to FairyLeftWing, and returns to
                 // that offset at u = 1 after trailing 1.5 * dzfl * dzbw against dzu. The bulge
                 // peaks at u = 0.5.
-                return this.bho.dzx1 + this.bho.dznx * this.bho.dzbw * (0.8 + Math.Sin(u * 3.1416) * this.dzfl * (1.0 + 0.15 * Math.Sin(this.bho.dzph2))) - this.bho.dzux * this.bho.dzbw * (u * this.dzfl * 1.5 + Math.Sin(u * 3.1416) * 0.4 * this.dzfl);
+                return this.Left.dzx1 + this.Left.dznx * this.Left.dzbw * (0.8 + Math.Sin(u * 3.1416) * this.dzfl * (1.0 + 0.15 * Math.Sin(this.Left.dzph2))) - this.Left.dzux * this.Left.dzbw * (u * this.dzfl * 1.5 + Math.Sin(u * 3.1416) * 0.4 * this.dzfl);
             }
 
-            public double bhs(double u)
+            public double EdgeY1(double u)
             {
-                return this.bho.dzy1 + this.bho.dzny * this.bho.dzbw * (0.8 + Math.Sin(u * 3.1416) * this.dzfl * (1.0 + 0.15 * Math.Sin(this.bho.dzph2))) - this.bho.dzuy * this.bho.dzbw * (u * this.dzfl * 1.5 + Math.Sin(u * 3.1416) * 0.4 * this.dzfl);
+                return this.Left.dzy1 + this.Left.dzny * this.Left.dzbw * (0.8 + Math.Sin(u * 3.1416) * this.dzfl * (1.0 + 0.15 * Math.Sin(this.Left.dzph2))) - this.Left.dzuy * this.Left.dzbw * (u * this.dzfl * 1.5 + Math.Sin(u * 3.1416) * 0.4 * this.dzfl);
             }
 
-            public double bht(double u)
+            public double EdgeX2(double u)
             {
-                return this.bho.dzx1 + this.bho.dznx * this.bho.dzbw * (0.8 + Math.Sin(u * 3.1416) * this.dzfl * (1.0 + 0.15 * Math.Sin(this.bho.dzph2))) - this.bho.dzux * this.bho.dzbw * (u * this.dzfl * 1.5 + Math.Sin(u * 3.1416) * 0.4 * this.dzfl);
+                return this.Left.dzx1 + this.Left.dznx * this.Left.dzbw * (0.8 + Math.Sin(u * 3.1416) * this.dzfl * (1.0 + 0.15 * Math.Sin(this.Left.dzph2))) - this.Left.dzux * this.Left.dzbw * (u * this.dzfl * 1.5 + Math.Sin(u * 3.1416) * 0.4 * this.dzfl);
             }
 
-            public double bhu(double u)
+            public double EdgeY2(double u)
             {
-                return this.bho.dzy1 + this.bho.dzny * this.bho.dzbw * (0.8 + Math.Sin(u * 3.1416) * this.dzfl * (1.0 + 0.15 * Math.Sin(this.bho.dzph2))) - this.bho.dzuy * this.bho.dzbw * (u * this.dzfl * 1.5 + Math.Sin(u * 3.1416) * 0.4 * this.dzfl);
+                return this.Left.dzy1 + this.Left.dzny * this.Left.dzbw * (0.8 + Math.Sin(u * 3.1416) * this.dzfl * (1.0 + 0.15 * Math.Sin(this.Left.dzph2))) - this.Left.dzuy * this.Left.dzbw * (u * this.dzfl * 1.5 + Math.Sin(u * 3.1416) * 0.4 * this.dzfl);
             }
         }
 
-        sealed class jo
+        sealed class FairyTailAxis
         {
             public double tzux;
             public double tzuy;
             public double tzs;
         }
 
-        sealed class jp
+        sealed class FairyTailStrand
         {
-            public Overlay.jo bhv;
-            public Overlay.jl bhw;
-            public Overlay.jk bhx;
+            public Overlay.FairyTailAxis Axis;
+            public Overlay.FairyOrigin Start;
+            public Overlay.FairyClockState Clock;
             public int tzk;
-            public double bhy(double u)
+            public double TailX1(double u)
             {
                 // The sideways direction (-tzuy, tzux) is tzu turned 90 degrees. The integer tzk
                 // sets both the fan-out, tzk * tzs at u = 1, and the wave phase. The clock enters
                 // with a plus sign, so crests move toward u = 0 as it rises, opposite to the ja
-                // and jq fans.
-                return this.bhw.x0 - this.bhv.tzux * this.bhv.tzs * u * 3.4 - this.bhv.tzuy * this.bhv.tzs * (this.tzk * u * 1.0 + Math.Sin(u * 5.0 + this.bhx.clock * 0.01 + this.tzk) * 0.4 * u);
+                // and FairyHeadShape fans.
+                return this.Start.x0 - this.Axis.tzux * this.Axis.tzs * u * 3.4 - this.Axis.tzuy * this.Axis.tzs * (this.tzk * u * 1.0 + Math.Sin(u * 5.0 + this.Clock.clock * 0.01 + this.tzk) * 0.4 * u);
             }
 
-            public double bhz(double u)
+            public double TailY1(double u)
             {
-                return this.bhw.y0 - this.bhv.tzuy * this.bhv.tzs * u * 3.4 + this.bhv.tzux * this.bhv.tzs * (this.tzk * u * 1.0 + Math.Sin(u * 5.0 + this.bhx.clock * 0.01 + this.tzk) * 0.4 * u);
+                return this.Start.y0 - this.Axis.tzuy * this.Axis.tzs * u * 3.4 + this.Axis.tzux * this.Axis.tzs * (this.tzk * u * 1.0 + Math.Sin(u * 5.0 + this.Clock.clock * 0.01 + this.tzk) * 0.4 * u);
             }
 
-            public double bia(double u)
+            public double TailX2(double u)
             {
-                return this.bhw.x0 - this.bhv.tzux * this.bhv.tzs * u * 3.4 - this.bhv.tzuy * this.bhv.tzs * (this.tzk * u * 1.0 + Math.Sin(u * 5.0 + this.bhx.clock * 0.01 + this.tzk) * 0.4 * u);
+                return this.Start.x0 - this.Axis.tzux * this.Axis.tzs * u * 3.4 - this.Axis.tzuy * this.Axis.tzs * (this.tzk * u * 1.0 + Math.Sin(u * 5.0 + this.Clock.clock * 0.01 + this.tzk) * 0.4 * u);
             }
 
-            public double bib(double u)
+            public double TailY2(double u)
             {
-                return this.bhw.y0 - this.bhv.tzuy * this.bhv.tzs * u * 3.4 + this.bhv.tzux * this.bhv.tzs * (this.tzk * u * 1.0 + Math.Sin(u * 5.0 + this.bhx.clock * 0.01 + this.tzk) * 0.4 * u);
+                return this.Start.y0 - this.Axis.tzuy * this.Axis.tzs * u * 3.4 + this.Axis.tzux * this.Axis.tzs * (this.tzk * u * 1.0 + Math.Sin(u * 5.0 + this.Clock.clock * 0.01 + this.tzk) * 0.4 * u);
             }
         }
 
-        sealed class jq
+        sealed class FairyHeadShape
         {
-            public Overlay.jl bic;
-            public Overlay.jk bid;
+            public Overlay.FairyOrigin Start;
+            public Overlay.FairyClockState Clock;
             public double hzux;
             public double hzuy;
             public double hznx;
@@ -428,253 +428,253 @@ namespace CursorStudioComplete
             public double hzcy;
             public double hwbx;
             public double hwby;
-            public double bie(double u)
+            public double PlusFirstX1(double u)
             {
                 // The side sign multiplies only the base offset, not the sine. As a result the +1
-                // curves (bie to bip) and the -1 curves (biq to bjb) sway the same way along the
-                // normal rather than mirroring. bjc to bjf put the sign on the whole term, so they
+                // curves (PlusFirstX1 to PlusThirdY2) and the -1 curves (MinusFirstX1 to MinusThirdY2) sway the same way along the
+                // normal rather than mirroring. PlusHornX to MinusHornY put the sign on the whole term, so they
                 // do mirror.
-                return hzcx + hzux * hzs * (-0.7 - u * 2d) + hznx * hzs * (1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - bid.clock * 0.01 + 0d) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 2d) + hznx * hzs * (1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - Clock.clock * 0.01 + 0d) * 0.22 * u);
             }
 
-            public double bif(double u)
+            public double PlusFirstY1(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 2d) + hzny * hzs * (1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - bid.clock * 0.01 + 0d) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 2d) + hzny * hzs * (1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - Clock.clock * 0.01 + 0d) * 0.22 * u);
             }
 
-            public double big(double u)
+            public double PlusFirstX2(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 2d) + hznx * hzs * (1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - bid.clock * 0.01 + 0d) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 2d) + hznx * hzs * (1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - Clock.clock * 0.01 + 0d) * 0.22 * u);
             }
 
-            public double bih(double u)
+            public double PlusFirstY2(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 2d) + hzny * hzs * (1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - bid.clock * 0.01 + 0d) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 2d) + hzny * hzs * (1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - Clock.clock * 0.01 + 0d) * 0.22 * u);
             }
 
-            public double bii(double u)
+            public double PlusSecondX1(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 2.7d) + hznx * hzs * (1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - bid.clock * 0.01 + 1.3) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 2.7d) + hznx * hzs * (1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - Clock.clock * 0.01 + 1.3) * 0.22 * u);
             }
 
-            public double bij(double u)
+            public double PlusSecondY1(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 2.7d) + hzny * hzs * (1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - bid.clock * 0.01 + 1.3) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 2.7d) + hzny * hzs * (1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - Clock.clock * 0.01 + 1.3) * 0.22 * u);
             }
 
-            public double bik(double u)
+            public double PlusSecondX2(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 2.7d) + hznx * hzs * (1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - bid.clock * 0.01 + 1.3) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 2.7d) + hznx * hzs * (1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - Clock.clock * 0.01 + 1.3) * 0.22 * u);
             }
 
-            public double bil(double u)
+            public double PlusSecondY2(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 2.7d) + hzny * hzs * (1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - bid.clock * 0.01 + 1.3) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 2.7d) + hzny * hzs * (1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - Clock.clock * 0.01 + 1.3) * 0.22 * u);
             }
 
-            public double bim(double u)
+            public double PlusThirdX1(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 3.4d) + hznx * hzs * (1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - bid.clock * 0.01 + 2.6) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 3.4d) + hznx * hzs * (1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - Clock.clock * 0.01 + 2.6) * 0.22 * u);
             }
 
-            public double bin(double u)
+            public double PlusThirdY1(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 3.4d) + hzny * hzs * (1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - bid.clock * 0.01 + 2.6) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 3.4d) + hzny * hzs * (1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - Clock.clock * 0.01 + 2.6) * 0.22 * u);
             }
 
-            public double bio(double u)
+            public double PlusThirdX2(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 3.4d) + hznx * hzs * (1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - bid.clock * 0.01 + 2.6) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 3.4d) + hznx * hzs * (1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - Clock.clock * 0.01 + 2.6) * 0.22 * u);
             }
 
-            public double bip(double u)
+            public double PlusThirdY2(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 3.4d) + hzny * hzs * (1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - bid.clock * 0.01 + 2.6) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 3.4d) + hzny * hzs * (1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - Clock.clock * 0.01 + 2.6) * 0.22 * u);
             }
 
-            public double biq(double u)
+            public double MinusFirstX1(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 2d) + hznx * hzs * (-1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - bid.clock * 0.01 + 0d) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 2d) + hznx * hzs * (-1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - Clock.clock * 0.01 + 0d) * 0.22 * u);
             }
 
-            public double bir(double u)
+            public double MinusFirstY1(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 2d) + hzny * hzs * (-1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - bid.clock * 0.01 + 0d) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 2d) + hzny * hzs * (-1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - Clock.clock * 0.01 + 0d) * 0.22 * u);
             }
 
-            public double bis(double u)
+            public double MinusFirstX2(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 2d) + hznx * hzs * (-1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - bid.clock * 0.01 + 0d) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 2d) + hznx * hzs * (-1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - Clock.clock * 0.01 + 0d) * 0.22 * u);
             }
 
-            public double bit(double u)
+            public double MinusFirstY2(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 2d) + hzny * hzs * (-1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - bid.clock * 0.01 + 0d) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 2d) + hzny * hzs * (-1 * (0.35 + u * 0.25) + Math.Sin(u * 5d - Clock.clock * 0.01 + 0d) * 0.22 * u);
             }
 
-            public double biu(double u)
+            public double MinusSecondX1(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 2.7d) + hznx * hzs * (-1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - bid.clock * 0.01 + 1.3) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 2.7d) + hznx * hzs * (-1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - Clock.clock * 0.01 + 1.3) * 0.22 * u);
             }
 
-            public double biv(double u)
+            public double MinusSecondY1(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 2.7d) + hzny * hzs * (-1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - bid.clock * 0.01 + 1.3) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 2.7d) + hzny * hzs * (-1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - Clock.clock * 0.01 + 1.3) * 0.22 * u);
             }
 
-            public double biw(double u)
+            public double MinusSecondX2(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 2.7d) + hznx * hzs * (-1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - bid.clock * 0.01 + 1.3) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 2.7d) + hznx * hzs * (-1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - Clock.clock * 0.01 + 1.3) * 0.22 * u);
             }
 
-            public double bix(double u)
+            public double MinusSecondY2(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 2.7d) + hzny * hzs * (-1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - bid.clock * 0.01 + 1.3) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 2.7d) + hzny * hzs * (-1 * (0.35 + u * 0.55) + Math.Sin(u * 5d - Clock.clock * 0.01 + 1.3) * 0.22 * u);
             }
 
-            public double biy(double u)
+            public double MinusThirdX1(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 3.4d) + hznx * hzs * (-1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - bid.clock * 0.01 + 2.6) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 3.4d) + hznx * hzs * (-1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - Clock.clock * 0.01 + 2.6) * 0.22 * u);
             }
 
-            public double biz(double u)
+            public double MinusThirdY1(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 3.4d) + hzny * hzs * (-1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - bid.clock * 0.01 + 2.6) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 3.4d) + hzny * hzs * (-1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - Clock.clock * 0.01 + 2.6) * 0.22 * u);
             }
 
-            public double bja(double u)
+            public double MinusThirdX2(double u)
             {
-                return hzcx + hzux * hzs * (-0.7 - u * 3.4d) + hznx * hzs * (-1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - bid.clock * 0.01 + 2.6) * 0.22 * u);
+                return hzcx + hzux * hzs * (-0.7 - u * 3.4d) + hznx * hzs * (-1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - Clock.clock * 0.01 + 2.6) * 0.22 * u);
             }
 
-            public double bjb(double u)
+            public double MinusThirdY2(double u)
             {
-                return hzcy + hzuy * hzs * (-0.7 - u * 3.4d) + hzny * hzs * (-1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - bid.clock * 0.01 + 2.6) * 0.22 * u);
+                return hzcy + hzuy * hzs * (-0.7 - u * 3.4d) + hzny * hzs * (-1 * (0.35 + u * 0.85) + Math.Sin(u * 5d - Clock.clock * 0.01 + 2.6) * 0.22 * u);
             }
 
-            public double bjc(double u)
+            public double PlusHornX(double u)
             {
-                return hzcx + hzux * hzs * (1.35 - u * 3.6d) + hznx * hzs * (1 * (0.22 + u * 0.9 + Math.Sin(u * 4.5 - bid.clock * 0.012) * 0.3 * u));
+                return hzcx + hzux * hzs * (1.35 - u * 3.6d) + hznx * hzs * (1 * (0.22 + u * 0.9 + Math.Sin(u * 4.5 - Clock.clock * 0.012) * 0.3 * u));
             }
 
-            public double bjd(double u)
+            public double PlusHornY(double u)
             {
-                return hzcy + hzuy * hzs * (1.35 - u * 3.6d) + hzny * hzs * (1 * (0.22 + u * 0.9 + Math.Sin(u * 4.5 - bid.clock * 0.012) * 0.3 * u));
+                return hzcy + hzuy * hzs * (1.35 - u * 3.6d) + hzny * hzs * (1 * (0.22 + u * 0.9 + Math.Sin(u * 4.5 - Clock.clock * 0.012) * 0.3 * u));
             }
 
-            public double bje(double u)
+            public double MinusHornX(double u)
             {
-                return hzcx + hzux * hzs * (1.35 - u * 3.6d) + hznx * hzs * (-1 * (0.22 + u * 0.9 + Math.Sin(u * 4.5 - bid.clock * 0.012) * 0.3 * u));
+                return hzcx + hzux * hzs * (1.35 - u * 3.6d) + hznx * hzs * (-1 * (0.22 + u * 0.9 + Math.Sin(u * 4.5 - Clock.clock * 0.012) * 0.3 * u));
             }
 
-            public double bjf(double u)
+            public double MinusHornY(double u)
             {
-                return hzcy + hzuy * hzs * (1.35 - u * 3.6d) + hzny * hzs * (-1 * (0.22 + u * 0.9 + Math.Sin(u * 4.5 - bid.clock * 0.012) * 0.3 * u));
+                return hzcy + hzuy * hzs * (1.35 - u * 3.6d) + hzny * hzs * (-1 * (0.22 + u * 0.9 + Math.Sin(u * 4.5 - Clock.clock * 0.012) * 0.3 * u));
             }
         }
 
-        sealed class jr
+        sealed class FairyWingSide
         {
             public int hws;
         }
 
-        sealed class js
+        sealed class FairyWingPath
         {
-            public Overlay.jr bjg;
-            public Overlay.jq bjh;
-            public Overlay.jl bji;
-            public Overlay.jk bjj;
+            public Overlay.FairyWingSide Side;
+            public Overlay.FairyHeadShape Head;
+            public Overlay.FairyOrigin Start;
+            public Overlay.FairyClockState Clock;
             public double hwsx;
             public double hwsy;
             public double hwwx;
             public double hwwy;
             public double hwax;
             public double hway;
-            public double bjk(double u)
+            public double SpanX(double u)
             {
-                // Same formula as jc.bfs, built on jq, jr and jk.
-                return hwsx + (bjh.hwbx * Math.Cos(0.12 + 1 * (0.52 + 0.32 * bjh.hzf2)) + bjh.hznx * bjg.hws * Math.Sin(0.12 + 1 * (0.52 + 0.32 * bjh.hzf2))) * (bjh.hzs * (3.5 + 2 * Math.Sin(2.4) + 0.9) * (0.85 + 0.15 * bjh.hzf2)) * (u) - (bjh.hwby * Math.Cos(0.12 + 1 * (0.52 + 0.32 * bjh.hzf2)) + bjh.hzny * bjg.hws * Math.Sin(0.12 + 1 * (0.52 + 0.32 * bjh.hzf2))) * bjg.hws * (bjh.hzs * (3.5 + 2 * Math.Sin(2.4) + 0.9) * (0.85 + 0.15 * bjh.hzf2)) * (0.1 + 0.16 * Math.Sin(bjj.clock * 0.006 - 2.4)) * (u * u);
+                // Same formula as jc.bfs, built on FairyHeadShape, FairyWingSide and FairyClockState.
+                return hwsx + (Head.hwbx * Math.Cos(0.12 + 1 * (0.52 + 0.32 * Head.hzf2)) + Head.hznx * Side.hws * Math.Sin(0.12 + 1 * (0.52 + 0.32 * Head.hzf2))) * (Head.hzs * (3.5 + 2 * Math.Sin(2.4) + 0.9) * (0.85 + 0.15 * Head.hzf2)) * (u) - (Head.hwby * Math.Cos(0.12 + 1 * (0.52 + 0.32 * Head.hzf2)) + Head.hzny * Side.hws * Math.Sin(0.12 + 1 * (0.52 + 0.32 * Head.hzf2))) * Side.hws * (Head.hzs * (3.5 + 2 * Math.Sin(2.4) + 0.9) * (0.85 + 0.15 * Head.hzf2)) * (0.1 + 0.16 * Math.Sin(Clock.clock * 0.006 - 2.4)) * (u * u);
             }
 
-            public double bjl(double u)
+            public double SpanY(double u)
             {
-                return hwsy + (bjh.hwby * Math.Cos(0.12 + 1 * (0.52 + 0.32 * bjh.hzf2)) + bjh.hzny * bjg.hws * Math.Sin(0.12 + 1 * (0.52 + 0.32 * bjh.hzf2))) * (bjh.hzs * (3.5 + 2 * Math.Sin(2.4) + 0.9) * (0.85 + 0.15 * bjh.hzf2)) * (u) + (bjh.hwbx * Math.Cos(0.12 + 1 * (0.52 + 0.32 * bjh.hzf2)) + bjh.hznx * bjg.hws * Math.Sin(0.12 + 1 * (0.52 + 0.32 * bjh.hzf2))) * bjg.hws * (bjh.hzs * (3.5 + 2 * Math.Sin(2.4) + 0.9) * (0.85 + 0.15 * bjh.hzf2)) * (0.1 + 0.16 * Math.Sin(bjj.clock * 0.006 - 2.4)) * (u * u);
+                return hwsy + (Head.hwby * Math.Cos(0.12 + 1 * (0.52 + 0.32 * Head.hzf2)) + Head.hzny * Side.hws * Math.Sin(0.12 + 1 * (0.52 + 0.32 * Head.hzf2))) * (Head.hzs * (3.5 + 2 * Math.Sin(2.4) + 0.9) * (0.85 + 0.15 * Head.hzf2)) * (u) + (Head.hwbx * Math.Cos(0.12 + 1 * (0.52 + 0.32 * Head.hzf2)) + Head.hznx * Side.hws * Math.Sin(0.12 + 1 * (0.52 + 0.32 * Head.hzf2))) * Side.hws * (Head.hzs * (3.5 + 2 * Math.Sin(2.4) + 0.9) * (0.85 + 0.15 * Head.hzf2)) * (0.1 + 0.16 * Math.Sin(Clock.clock * 0.006 - 2.4)) * (u * u);
             }
 
-            public double bjm(double u)
+            public double ArmX(double u)
             {
                 return hwax + (hwwx - hwax) * (u) + (hwsx - (hwax + hwwx) * 0.5) * 0.25 * Math.Sin(u * 3.1416);
             }
 
-            public double bjn(double u)
+            public double ArmY(double u)
             {
                 return hway + (hwwy - hway) * (u) + (hwsy - (hway + hwwy) * 0.5) * 0.25 * Math.Sin(u * 3.1416);
             }
         }
 
-        sealed class jt
+        sealed class FairyWingRib
         {
-            public Overlay.js bjo;
-            public Overlay.jr bjp;
-            public Overlay.jq bjq;
-            public Overlay.jl bjr;
-            public Overlay.jk bjs;
+            public Overlay.FairyWingPath Wing;
+            public Overlay.FairyWingSide Side;
+            public Overlay.FairyHeadShape Head;
+            public Overlay.FairyOrigin Start;
+            public Overlay.FairyClockState Clock;
             public double htx;
             public double hty;
             public double hnx2;
             public double hny2;
             public double hmx;
             public double hmy;
-            public double bjt(double u)
+            public double RibX1(double u)
             {
-                return htx + (hnx2 - htx) * (u) + (bjo.hwwx - hmx) * 0.3 * Math.Sin(u * 3.1416);
+                return htx + (hnx2 - htx) * (u) + (Wing.hwwx - hmx) * 0.3 * Math.Sin(u * 3.1416);
             }
 
-            public double bju(double u)
+            public double RibY1(double u)
             {
-                return hty + (hny2 - hty) * (u) + (bjo.hwwy - hmy) * 0.3 * Math.Sin(u * 3.1416);
+                return hty + (hny2 - hty) * (u) + (Wing.hwwy - hmy) * 0.3 * Math.Sin(u * 3.1416);
             }
 
-            public double bjv(double u)
+            public double RibX2(double u)
             {
-                return htx + (hnx2 - htx) * (u) + (bjo.hwwx - hmx) * 0.3 * Math.Sin(u * 3.1416);
+                return htx + (hnx2 - htx) * (u) + (Wing.hwwx - hmx) * 0.3 * Math.Sin(u * 3.1416);
             }
 
-            public double bjw(double u)
+            public double RibY2(double u)
             {
-                return hty + (hny2 - hty) * (u) + (bjo.hwwy - hmy) * 0.3 * Math.Sin(u * 3.1416);
+                return hty + (hny2 - hty) * (u) + (Wing.hwwy - hmy) * 0.3 * Math.Sin(u * 3.1416);
             }
         }
 
-        sealed class ju
+        sealed class FairyVeinSide
         {
             public int hvv;
         }
 
-        sealed class jv
+        sealed class FairyVeinPath
         {
-            public Overlay.ju bjx;
-            public Overlay.jt bjy;
-            public Overlay.js bjz;
-            public Overlay.jr bka;
-            public Overlay.jq bkb;
-            public Overlay.jl bkc;
-            public Overlay.jk bkd;
+            public Overlay.FairyVeinSide Sign;
+            public Overlay.FairyWingRib Rib;
+            public Overlay.FairyWingPath Wing;
+            public Overlay.FairyWingSide Side;
+            public Overlay.FairyHeadShape Head;
+            public Overlay.FairyOrigin Start;
+            public Overlay.FairyClockState Clock;
             public double hvx;
             public double hvy;
-            public double bke(double u)
+            public double VeinX(double u)
             {
-                // Same bow as jf.bgo, with the sign chosen by bjx.hvv.
-                return bjz.hwwx + (hvx - bjz.hwwx) * (u) + (bjz.hwwy - hvy) * 0.08 * Math.Sin(u * 3.1416) * ((bjx.hvv == 1) ? 1 : -1);
+                // Same bow as jf.bgo, with the sign chosen by Sign.hvv.
+                return Wing.hwwx + (hvx - Wing.hwwx) * (u) + (Wing.hwwy - hvy) * 0.08 * Math.Sin(u * 3.1416) * ((Sign.hvv == 1) ? 1 : -1);
             }
 
-            public double bkf(double u)
+            public double VeinY(double u)
             {
-                return bjz.hwwy + (hvy - bjz.hwwy) * (u) + (hvx - bjz.hwwx) * 0.08 * Math.Sin(u * 3.1416) * ((bjx.hvv == 1) ? -1 : 1);
+                return Wing.hwwy + (hvy - Wing.hwwy) * (u) + (hvx - Wing.hwwx) * 0.08 * Math.Sin(u * 3.1416) * ((Sign.hvv == 1) ? -1 : 1);
             }
         }
 
-        sealed class jw
+        sealed class FairyRayFrame
         {
             public double bzmx;
             public double bzmy;
@@ -685,20 +685,20 @@ namespace CursorStudioComplete
             public double bzL;
         }
 
-        sealed partial class jx
+        sealed partial class FairyRayPath
         {
-            public Overlay.jw bkg;
-            public Overlay.jq bkh;
-            public Overlay.jl bki;
-            public Overlay.jk bkj;
+            public Overlay.FairyRayFrame Frame;
+            public Overlay.FairyHeadShape Head;
+            public Overlay.FairyOrigin Start;
+            public Overlay.FairyClockState Clock;
             public int bzh;
-            public double bkk(double u)
+            public double RayX(double u)
             {
                 // Adding bzh * 3.1416 flips the sine for odd bzh, so odd and even strands sway as
                 // mirror images. Math.Min(1, u * 6) ramps the sway from zero to full by u ≈ 0.167,
-                // which keeps the root on (bzmx, bzmy). Sway width follows bkh.hzs, not bzL, so a
+                // which keeps the root on (bzmx, bzmy). Sway width follows Head.hzs, not bzL, so a
                 // longer strand does not sway wider.
-                return bkg.bzmx + bkg.bzux * bkg.bzL * u + bkg.bznx * bkh.hzs * 0.42 * Math.Sin(u * 16.0 - bkj.clock * 0.03 + bzh * 3.1416) * Math.Min(1.0, u * 6.0);
+                return Frame.bzmx + Frame.bzux * Frame.bzL * u + Frame.bznx * Head.hzs * 0.42 * Math.Sin(u * 16.0 - Clock.clock * 0.03 + bzh * 3.1416) * Math.Min(1.0, u * 6.0);
             }
         }
     }

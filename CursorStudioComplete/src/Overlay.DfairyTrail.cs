@@ -9,7 +9,7 @@ namespace CursorStudioComplete
     {
         void DrawTrailList_21(Graphics g, List<PointAge> history)
         {
-            var clockBox = new jk();
+            var clockBox = new FairyClockState();
             string tk = Settings.Trail;
             if (tk == "none" || IsParticleTrail(tk) || history.Count < 2) return;
             long now = Stopwatch.GetTimestamp();
@@ -27,7 +27,7 @@ namespace CursorStudioComplete
             // history[i] to the newer pv = history[i-1], and its age comes from pv.
             for (int i = history.Count - 1; i > 0; i--)
             {
-                var seg = new jl();
+                var seg = new FairyOrigin();
                 PointAge co = history[i], pv = history[i - 1];
                 // f is the remaining life fraction. For example, lifeMs = 260 and age = 130 give f
                 // = 0.5; at f ≤ 0 the segment has expired and draws nothing. PointAge.Time must be
@@ -68,9 +68,9 @@ namespace CursorStudioComplete
                     double cHalf = (Settings.Width * 0.45 + 5) * 1.55 * 1.75;
                     if (vl > cHalf)
                     {
-                        var body = new jm();
-                        body.bhk = seg;
-                        body.bhl = clockBox;
+                        var body = new FairyLeftWing();
+                        body.Start = seg;
+                        body.Clock = clockBox;
                         // Decorations fade in over the first 12 px beyond cHalf instead of popping
                         // on at the edge.
                         double fade = Math.Min(1, (vl - cHalf) / 12);
@@ -101,14 +101,14 @@ namespace CursorStudioComplete
                         // different phases.
                         if (pv.N % 6 == 1)
                         {
-                            var spark = new jn();
-                            spark.bho = body;
-                            spark.bhp = seg;
-                            spark.bhq = clockBox;
+                            var spark = new FairyRightWing();
+                            spark.Left = body;
+                            spark.Start = seg;
+                            spark.Clock = clockBox;
                             // Peaks at a = 0.5. There dzfl = 0.6 × 1.45 × 0.7 ≈ 0.61.
                             spark.dzfl = 0.6 * (0.35 + 1.1 * Math.Sin(a * 3.1416)) * 0.7;
-                            CxCurve(g, cc, wk * 0.2, 3.0999999999999996, 10, false, spark.bhr, spark.bhs);
-                            CxCurve(g, Mix(cc, gold, 0.45), wk * 0.95, 0.75, 10, false, spark.bht, spark.bhu);
+                            CxCurve(g, cc, wk * 0.2, 3.0999999999999996, 10, false, spark.EdgeX1, spark.EdgeY1);
+                            CxCurve(g, Mix(cc, gold, 0.45), wk * 0.95, 0.75, 10, false, spark.EdgeX2, spark.EdgeY2);
                             double spx = body.dzx1 + nnx * bw * (0.8 + spark.dzfl) - body.dzux * bw * spark.dzfl * 1.15;
                             double spy = body.dzy1 + nny * bw * (0.8 + spark.dzfl) - body.dzuy * bw * spark.dzfl * 1.15;
                             CxSeg(g, Mix(cc, gold, 0.3), wk * 0.5, 0.5, body.dzx1 + nnx * bw * 0.8, body.dzy1 + nny * bw * 0.8, spx, spy);
@@ -127,7 +127,7 @@ namespace CursorStudioComplete
                     // The plume is drawn only on the oldest segment, and not when headPass is set.
                     if (i == history.Count - 1 && !headPass)
                     {
-                        var tail = new jo();
+                        var tail = new FairyTailAxis();
                         double qx = cx1 - seg.x0, qy = cy1 - seg.y0, ql = Math.Sqrt(qx * qx + qy * qy) + 0.001;
                         tail.tzux = qx / ql;
                         tail.tzuy = qy / ql;
@@ -135,14 +135,14 @@ namespace CursorStudioComplete
                         // Tripled so the faint oldest segment still shows its plume. For example,
                         // a = 0.2 gives 0.6.
                         double wk = Math.Min(1, a * 3);
-                        var side = new jp();
-                        side.bhv = tail;
-                        side.bhw = seg;
-                        side.bhx = clockBox;
+                        var side = new FairyTailStrand();
+                        side.Axis = tail;
+                        side.Start = seg;
+                        side.Clock = clockBox;
                         for (side.tzk = -1; side.tzk <= 1; side.tzk++)
                         {
-                            CxCurve(g, side.tzk == 0 ? gold : neon2, wk * 0.25, 2.3, 12, false, side.bhy, side.bhz);
-                            CxCurve(g, side.tzk == 0 ? gold : neon2, wk * 0.85, 0.7, 12, false, side.bia, side.bib);
+                            CxCurve(g, side.tzk == 0 ? gold : neon2, wk * 0.25, 2.3, 12, false, side.TailX1, side.TailY1);
+                            CxCurve(g, side.tzk == 0 ? gold : neon2, wk * 0.85, 0.7, 12, false, side.TailX2, side.TailY2);
                         }
                         // bh points away from the trail. Five blades fan out at 0.34 rad steps.
                         // With Width 10, tzs = 9, giving the side blades 13.5 px and the centre
@@ -165,9 +165,9 @@ namespace CursorStudioComplete
                     // The head figure is drawn once, on the newest segment, unless noHead is set.
                     if (i == 1 && !noHead)
                     {
-                        var head = new jq();
-                        head.bic = seg;
-                        head.bid = clockBox;
+                        var head = new FairyHeadShape();
+                        head.Start = seg;
+                        head.Clock = clockBox;
                         // Heading blends the vectors back to points 7 and 17 (weights 0.55/0.45),
                         // but only when both exceed 2 px. The blend is scaled to 20 so the 2 px
                         // test below fails only when the two directions nearly cancel.
@@ -227,15 +227,15 @@ namespace CursorStudioComplete
                         hl = Math.Sqrt(head.hwbx * head.hwbx + head.hwby * head.hwby) + 0.001;
                         head.hwbx /= hl;
                         head.hwby /= hl;
-                        var wingSide = new jr();
+                        var wingSide = new FairyWingSide();
                         // hws is only −1 and +1, which mirrors one wing definition to both sides.
                         for (wingSide.hws = -1; wingSide.hws <= 1; wingSide.hws += 2)
                         {
-                            var wing = new js();
-                            wing.bjg = wingSide;
-                            wing.bjh = head;
-                            wing.bji = seg;
-                            wing.bjj = clockBox;
+                            var wing = new FairyWingPath();
+                            wing.Side = wingSide;
+                            wing.Head = head;
+                            wing.Start = seg;
+                            wing.Clock = clockBox;
                             wing.hwsx = hpx(-1.9, 0.3 * wingSide.hws);
                             wing.hwsy = hpy(-1.9, 0.3 * wingSide.hws);
                             // wingX and wingY must keep identical kx, j and ph terms, differing
@@ -257,18 +257,18 @@ namespace CursorStudioComplete
                             double tpx = wingX(1.25, 0.2), tpy = wingY(1.25, 0.2);
                             wing.hwax = wing.hwsx + head.hwbx * head.hzs * 3.3 + head.hznx * wingSide.hws * head.hzs * 0.2;
                             wing.hway = wing.hwsy + head.hwby * head.hzs * 3.3 + head.hzny * wingSide.hws * head.hzs * 0.2;
-                            CxCurve(g, neon2, wk * 0.16, 2.1, 16, false, wing.bjk, wing.bjl);
+                            CxCurve(g, neon2, wk * 0.16, 2.1, 16, false, wing.SpanX, wing.SpanY);
                             // fu takes the values 1, 0.73, 0.46 and 0.19. Each feather spans fu to
                             // fu − 0.27, so neighbours share an edge point. The last feather
                             // closes on the anchor hwax instead.
                             for (int fl = 0; fl < 4; fl++)
                             {
-                                var feather = new jt();
-                                feather.bjo = wing;
-                                feather.bjp = wingSide;
-                                feather.bjq = head;
-                                feather.bjr = seg;
-                                feather.bjs = clockBox;
+                                var feather = new FairyWingRib();
+                                feather.Wing = wing;
+                                feather.Side = wingSide;
+                                feather.Head = head;
+                                feather.Start = seg;
+                                feather.Clock = clockBox;
                                 double fu = 1 - fl * 0.27, fu1 = fu - 0.27;
                                 Color c0 = Mix(neon, neon2, fl / 3.0);
                                 feather.htx = wingX(fu, 1);
@@ -283,23 +283,23 @@ namespace CursorStudioComplete
                                 CxTri(g, c0, wk * 0.13, wing.hwwx, wing.hwwy, feather.htx, feather.hty, ux7, uy7);
                                 CxTri(g, c0, wk * 0.13, wing.hwwx, wing.hwwy, ux7, uy7, feather.hnx2, feather.hny2);
                                 CxTri(g, ink, wk * 0.25, wing.hwwx, wing.hwwy, feather.htx, feather.hty, feather.hnx2, feather.hny2);
-                                CxCurve(g, c0, wk * 0.25, 1.7999999999999998, 12, false, feather.bjt, feather.bju);
-                                CxCurve(g, Mix(c0, Color.White, 0.2), wk * 0.9, 0.7, 12, false, feather.bjv, feather.bjw);
-                                var vein = new ju();
+                                CxCurve(g, c0, wk * 0.25, 1.7999999999999998, 12, false, feather.RibX1, feather.RibY1);
+                                CxCurve(g, Mix(c0, Color.White, 0.2), wk * 0.9, 0.7, 12, false, feather.RibX2, feather.RibY2);
+                                var vein = new FairyVeinSide();
                                 for (vein.hvv = 1; vein.hvv < 3; vein.hvv++)
                                 {
-                                    var veinPt = new jv();
-                                    veinPt.bjx = vein;
-                                    veinPt.bjy = feather;
-                                    veinPt.bjz = wing;
-                                    veinPt.bka = wingSide;
-                                    veinPt.bkb = head;
-                                    veinPt.bkc = seg;
-                                    veinPt.bkd = clockBox;
+                                    var veinPt = new FairyVeinPath();
+                                    veinPt.Sign = vein;
+                                    veinPt.Rib = feather;
+                                    veinPt.Wing = wing;
+                                    veinPt.Side = wingSide;
+                                    veinPt.Head = head;
+                                    veinPt.Start = seg;
+                                    veinPt.Clock = clockBox;
                                     double vt = vein.hvv / 3.0;
                                     veinPt.hvx = feather.htx + (feather.hnx2 - feather.htx) * vt + (wing.hwwx - feather.hmx) * 0.3 * Math.Sin(vt * 3.1416);
                                     veinPt.hvy = feather.hty + (feather.hny2 - feather.hty) * vt + (wing.hwwy - feather.hmy) * 0.3 * Math.Sin(vt * 3.1416);
-                                    CxCurve(g, c0, wk * 0.35, 0.42, 6, false, veinPt.bke, veinPt.bkf);
+                                    CxCurve(g, c0, wk * 0.35, 0.42, 6, false, veinPt.VeinX, veinPt.VeinY);
                                 }
                                 CxNeon(g, c0, wk, 1.05, wing.hwwx, wing.hwwy, feather.htx, feather.hty);
                                 CxSeg(g, Color.White, wk * 0.6, 0.42, wing.hwwx, wing.hwwy, feather.htx, feather.hty);
@@ -333,25 +333,25 @@ namespace CursorStudioComplete
                             CxRing(g, gold, wk * 0.8, 0.55, wing.hwwx, wing.hwwy, head.hzs * 0.22);
                             double dx8 = wing.hwwx - tpx, dy9 = wing.hwwy - tpy, dl7 = Math.Sqrt(dx8 * dx8 + dy9 * dy9) + 0.001;
                             CxNeonTri(g, gold, wk, 0.65, wing.hwwx, wing.hwwy, wing.hwwx + dx8 / dl7 * head.hzs * 0.25 + head.hzux * head.hzs * 0.35, wing.hwwy + dy9 / dl7 * head.hzs * 0.25 + head.hzuy * head.hzs * 0.35, wing.hwwx + head.hzux * head.hzs * 0.15, wing.hwwy + head.hzuy * head.hzs * 0.15);
-                            CxCurve(g, neon2, wk * 0.7, 0.65, 10, false, wing.bjm, wing.bjn);
+                            CxCurve(g, neon2, wk * 0.7, 0.65, 10, false, wing.ArmX, wing.ArmY);
                             CxTri(g, neon2, wk * 0.1, wing.hwsx, wing.hwsy, wing.hwwx, wing.hwwy, wing.hwax, wing.hway);
                         }
                         CxSeg(g, neon, wk * 0.15, head.hzs * 1.3, hpx(-0.8, 0), hpy(-0.8, 0), hpx(-1.9, 0), hpy(-1.9, 0));
                         CxSeg(g, ink, wk * 0.6, head.hzs * 0.75, hpx(-0.8, 0), hpy(-0.8, 0), hpx(-1.9, 0), hpy(-1.9, 0));
                         CxNeon(g, neon, wk, 0.85, hpx(-0.8, 0.38), hpy(-0.8, 0.38), hpx(-2, 0.42), hpy(-2, 0.42));
                         CxNeon(g, neon, wk, 0.85, hpx(-0.8, -0.38), hpy(-0.8, -0.38), hpx(-2, -0.42), hpy(-2, -0.42));
-                        CxCurve(g, Mix(neon, gold, 0), wk * 0.22, 1.9, 12, false, head.bie, head.bif);
-                        CxCurve(g, Mix(neon, gold, 0), wk * 0.85, 0.65, 12, false, head.big, head.bih);
-                        CxCurve(g, Mix(neon, gold, 0.5), wk * 0.22, 1.9, 12, false, head.bii, head.bij);
-                        CxCurve(g, Mix(neon, gold, 0.5), wk * 0.85, 0.65, 12, false, head.bik, head.bil);
-                        CxCurve(g, Mix(neon, gold, 1), wk * 0.22, 1.9, 12, false, head.bim, head.bin);
-                        CxCurve(g, Mix(neon, gold, 1), wk * 0.85, 0.65, 12, false, head.bio, head.bip);
-                        CxCurve(g, Mix(neon, gold, 0), wk * 0.22, 1.9, 12, false, head.biq, head.bir);
-                        CxCurve(g, Mix(neon, gold, 0), wk * 0.85, 0.65, 12, false, head.bis, head.bit);
-                        CxCurve(g, Mix(neon, gold, 0.5), wk * 0.22, 1.9, 12, false, head.biu, head.biv);
-                        CxCurve(g, Mix(neon, gold, 0.5), wk * 0.85, 0.65, 12, false, head.biw, head.bix);
-                        CxCurve(g, Mix(neon, gold, 1), wk * 0.22, 1.9, 12, false, head.biy, head.biz);
-                        CxCurve(g, Mix(neon, gold, 1), wk * 0.85, 0.65, 12, false, head.bja, head.bjb);
+                        CxCurve(g, Mix(neon, gold, 0), wk * 0.22, 1.9, 12, false, head.PlusFirstX1, head.PlusFirstY1);
+                        CxCurve(g, Mix(neon, gold, 0), wk * 0.85, 0.65, 12, false, head.PlusFirstX2, head.PlusFirstY2);
+                        CxCurve(g, Mix(neon, gold, 0.5), wk * 0.22, 1.9, 12, false, head.PlusSecondX1, head.PlusSecondY1);
+                        CxCurve(g, Mix(neon, gold, 0.5), wk * 0.85, 0.65, 12, false, head.PlusSecondX2, head.PlusSecondY2);
+                        CxCurve(g, Mix(neon, gold, 1), wk * 0.22, 1.9, 12, false, head.PlusThirdX1, head.PlusThirdY1);
+                        CxCurve(g, Mix(neon, gold, 1), wk * 0.85, 0.65, 12, false, head.PlusThirdX2, head.PlusThirdY2);
+                        CxCurve(g, Mix(neon, gold, 0), wk * 0.22, 1.9, 12, false, head.MinusFirstX1, head.MinusFirstY1);
+                        CxCurve(g, Mix(neon, gold, 0), wk * 0.85, 0.65, 12, false, head.MinusFirstX2, head.MinusFirstY2);
+                        CxCurve(g, Mix(neon, gold, 0.5), wk * 0.22, 1.9, 12, false, head.MinusSecondX1, head.MinusSecondY1);
+                        CxCurve(g, Mix(neon, gold, 0.5), wk * 0.85, 0.65, 12, false, head.MinusSecondX2, head.MinusSecondY2);
+                        CxCurve(g, Mix(neon, gold, 1), wk * 0.22, 1.9, 12, false, head.MinusThirdX1, head.MinusThirdY1);
+                        CxCurve(g, Mix(neon, gold, 1), wk * 0.85, 0.65, 12, false, head.MinusThirdX2, head.MinusThirdY2);
                         CxDisc(g, neon, wk * 0.18, hpx(0.1, 0), hpy(0.1, 0), head.hzs * 1.15);
                         // Eight head outline vertices in (along, across) units of hzs, mirrored
                         // across the axis. Index 0 at 1.625 is the snout tip. Triangles fan from
@@ -391,8 +391,8 @@ namespace CursorStudioComplete
                             CxNeon(g, gold, wk, 0.65, hpx(-1.1549999999999998, 0.784 * sd), hpy(-1.1549999999999998, 0.784 * sd), hpx(-1.4349999999999998, 0.5599999999999999 * sd), hpy(-1.4349999999999998, 0.5599999999999999 * sd));
                             CxDisc(g, Color.White, wk, hpx(-1.4, 0.9199999999999999 * sd), hpy(-1.4, 0.9199999999999999 * sd), 0.65);
                             CxDisc(g, Color.White, wk * 0.8, hpx(-1.015, 1.08 * sd), hpy(-1.015, 1.08 * sd), 0.5);
-                            if (sd > 0) CxCurve(g, gold, wk * 0.8, 0.55, 14, false, head.bjc, head.bjd);
-                            else CxCurve(g, gold, wk * 0.8, 0.55, 14, false, head.bje, head.bjf);
+                            if (sd > 0) CxCurve(g, gold, wk * 0.8, 0.55, 14, false, head.PlusHornX, head.PlusHornY);
+                            else CxCurve(g, gold, wk * 0.8, 0.55, 14, false, head.MinusHornX, head.MinusHornY);
                             CxDisc(g, gold, wk * 0.3, hpx(0.3, 0.34 * sd), hpy(0.3, 0.34 * sd), head.hzs * 0.3);
                             CxEllF(g, gold, wk, hpx(0.3, 0.34 * sd), hpy(0.3, 0.34 * sd), headAng + 0.25 * sd, head.hzs * 0.24 + 0.3, head.hzs * 0.09 + 0.2);
                             CxDisc(g, Color.White, wk, hpx(0.36, 0.34 * sd), hpy(0.36, 0.34 * sd), head.hzs * 0.04 + 0.2);
@@ -431,7 +431,7 @@ namespace CursorStudioComplete
                         double arm = Math.Min(1, Math.Max(0, ang) / 70) * Math.Max(0, Math.Min(1, (1100 - ang) / 380));
                         if (arm > 0.01)
                         {
-                            var beam = new jw();
+                            var beam = new FairyRayFrame();
                             // The beam grows from 35% to full length over 200 ms. Full length is
                             // 8.5 × hzs, about 125 px at Width 10.
                             double grow = 0.35 + 0.65 * Math.Min(1, Math.Max(0, ang) / 200);
@@ -454,13 +454,13 @@ namespace CursorStudioComplete
                             CxSeg(g, pink, ba * 0.22, head.hzs * 0.55 * flick, beam.bzmx, beam.bzmy, bex, bey);
                             CxSeg(g, rose, ba * 0.9, head.hzs * 0.24 * flick, beam.bzmx, beam.bzmy, bex, bey);
                             CxSeg(g, Color.White, ba, head.hzs * 0.08 + 0.3, beam.bzmx, beam.bzmy, bex, bey);
-                            var wave = new jx();
-                            wave.bkg = beam;
-                            wave.bkh = head;
-                            wave.bki = seg;
-                            wave.bkj = clockBox;
+                            var wave = new FairyRayPath();
+                            wave.Frame = beam;
+                            wave.Head = head;
+                            wave.Start = seg;
+                            wave.Clock = clockBox;
                             for (wave.bzh = 0; wave.bzh < 2; wave.bzh++)
-                                CxCurve(g, wave.bzh == 0 ? rose : pink, ba * 0.85, 0.65, 34, false, wave.bkk, wave.bkl);
+                                CxCurve(g, wave.bzh == 0 ? rose : pink, ba * 0.85, 0.65, 34, false, wave.RayX, wave.RayY);
                             // Four ripples a quarter period apart travel down the beam, repeating
                             // about every 455 ms.
                             for (int rp = 0; rp < 4; rp++)

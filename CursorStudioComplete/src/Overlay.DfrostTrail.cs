@@ -30,7 +30,7 @@ namespace CursorStudioComplete
             // the phases keep advancing whether or not new points arrive.
             var now = Stopwatch.GetTimestamp();
             var clock = (DateTime.UtcNow - born).TotalMilliseconds;
-            var clockScope = new Overlay.lf();
+            var clockScope = new Overlay.SharedClockState();
             clockScope.clock = clock;
             // Lifetime in milliseconds. Length 10 with TrailMul 1 gives (120 + 140) × 1 = 260 ms,
             // so a segment whose newer point is 130 ms old has life 0.5.
@@ -47,7 +47,7 @@ namespace CursorStudioComplete
             // the head under the trail.
             for (var idx = history.Count - 1; idx > 0; idx--)
             {
-                var seg = new Overlay.lg();
+                var seg = new Overlay.SharedOrigin();
                 var older = history[idx];
                 var newer = history[idx - 1];
                 // Converts ticks to milliseconds. Age is taken from the segment's newer end, so a
@@ -100,9 +100,9 @@ namespace CursorStudioComplete
                 var fadeStart = (Settings.Width * 0.45 + 5.0) * 1.55 * 1.75;
                 if (headDist > fadeStart)
                 {
-                    var body = new Overlay.lh();
-                    body.bre = seg;
-                    body.brf = clockScope;
+                    var body = new Overlay.SharedLeftWing();
+                    body.Start = seg;
+                    body.Clock = clockScope;
                     // Ramps from 0 at fadeStart to 1 at fadeStart + 12 px.
                     var fade = Math.Min(1.0, (headDist - fadeStart) / 12.0);
                     // Direction is taken from the point four entries further back, clamped to the
@@ -151,15 +151,15 @@ namespace CursorStudioComplete
                     // mod 6 == 2) do share a point with flakes whenever N mod 12 == 8.
                     if (newer.N % 6 == 1)
                     {
-                        var flare = new Overlay.li();
-                        flare.bri = body;
-                        flare.brj = seg;
-                        flare.brk = clockScope;
+                        var flare = new Overlay.SharedRightWing();
+                        flare.Left = body;
+                        flare.Start = seg;
+                        flare.Clock = clockScope;
                         // Flare length peaks at mid-fade: alpha 0.5 gives 0.9 × 1.45 ≈ 1.31, while
                         // alpha 0 or 1 gives 0.9 × 0.35 = 0.315.
                         flare.dzfl = 0.6 * (0.35 + 1.1 * Math.Sin(alpha * 3.1416)) * 1.5;
-                        CxCurve(g, bodyColor, strength * 0.2, 3.0999999999999996, 10, false, flare.brl, flare.brm);
-                        CxCurve(g, Mix(bodyColor, Color.FromArgb(255, 255, 255), 0.45), strength * 0.95, 0.75, 10, false, flare.brn, flare.bro);
+                        CxCurve(g, bodyColor, strength * 0.2, 3.0999999999999996, 10, false, flare.EdgeX1, flare.EdgeY1);
+                        CxCurve(g, Mix(bodyColor, Color.FromArgb(255, 255, 255), 0.45), strength * 0.95, 0.75, 10, false, flare.EdgeX2, flare.EdgeY2);
                         // The spur runs outward from the rail end by dzfl × dzbw and back against
                         // the direction of travel by 1.15 times that.
                         var flareX = body.dzx1 + body.dznx * body.dzbw * (0.8 + flare.dzfl) - body.dzux * body.dzbw * flare.dzfl * 1.15;
@@ -217,7 +217,7 @@ namespace CursorStudioComplete
                 // gets the head.
                 if (idx == history.Count - 1 && !headPass)
                 {
-                    var tip = new Overlay.lj();
+                    var tip = new Overlay.SharedTailAxis();
                     var tipDx = x1 - seg.x0;
                     var tipDy = y1 - seg.y0;
                     var tipLen = Math.Sqrt(tipDx * tipDx + tipDy * tipDy) + 0.001;
@@ -228,17 +228,17 @@ namespace CursorStudioComplete
                     // Tripled because this oldest segment has the lowest alpha. The tip stays at
                     // full strength until alpha falls below 1/3.
                     var tipAlpha = Math.Min(1.0, alpha * 3.0);
-                    var tipCurve = new Overlay.lk();
-                    tipCurve.brp = tip;
-                    tipCurve.brq = seg;
-                    tipCurve.brr = clockScope;
+                    var tipCurve = new Overlay.SharedTailStrand();
+                    tipCurve.Axis = tip;
+                    tipCurve.Start = seg;
+                    tipCurve.Clock = clockScope;
                     tipCurve.tzk = -1;
                     // tzk runs −1, 0, 1. The middle curve is white and the outer two are color2,
                     // each drawn wide and faint first, then thin and bright.
                     while (tipCurve.tzk <= 1)
                     {
-                        CxCurve(g, (tipCurve.tzk == 0) ? Color.FromArgb(255, 255, 255) : color2, tipAlpha * 0.25, 2.3, 12, false, tipCurve.brs, tipCurve.brt);
-                        CxCurve(g, (tipCurve.tzk == 0) ? Color.FromArgb(255, 255, 255) : color2, tipAlpha * 0.85, 0.7, 12, false, tipCurve.bru, tipCurve.brv);
+                        CxCurve(g, (tipCurve.tzk == 0) ? Color.FromArgb(255, 255, 255) : color2, tipAlpha * 0.25, 2.3, 12, false, tipCurve.TailX1, tipCurve.TailY1);
+                        CxCurve(g, (tipCurve.tzk == 0) ? Color.FromArgb(255, 255, 255) : color2, tipAlpha * 0.85, 0.7, 12, false, tipCurve.TailX2, tipCurve.TailY2);
                         tipCurve.tzk++;
                     }
                     // Points away from the trail, so the spikes fan out behind its tail end.
@@ -267,9 +267,9 @@ namespace CursorStudioComplete
                 // that segment's alpha and disappears with it.
                 if (idx == 1 && !noHead)
                 {
-                    var head = new Overlay.ll();
-                    head.brw = seg;
-                    head.brx = clockScope;
+                    var head = new Overlay.SharedHeadShape();
+                    head.Start = seg;
+                    head.Clock = clockScope;
                     // Indices are clamped, so with a short history these reuse the oldest point.
                     double headDx = history[0].P.X - history[Math.Min(history.Count - 1, 7)].P.X;
                     double headDy = history[0].P.Y - history[Math.Min(history.Count - 1, 7)].P.Y;
@@ -354,17 +354,17 @@ namespace CursorStudioComplete
                     backLen = Math.Sqrt(head.hwbx * head.hwbx + head.hwby * head.hwby) + 0.001;
                     head.hwbx /= backLen;
                     head.hwby /= backLen;
-                    var wingSide = new Overlay.lm();
+                    var wingSide = new Overlay.SharedWingSide();
                     wingSide.hws = -1;
                     // hws is −1 then 1, stepping by 2, giving one pass per wing; it flips every
                     // sideways term.
                     while (wingSide.hws <= 1)
                     {
-                        var wing = new Overlay.ln();
-                        wing.btd = wingSide;
-                        wing.bte = head;
-                        wing.btf = seg;
-                        wing.btg = clockScope;
+                        var wing = new Overlay.SharedWingPath();
+                        wing.Side = wingSide;
+                        wing.Head = head;
+                        wing.Start = seg;
+                        wing.Clock = clockScope;
                         // Shoulder sits 1.9 head sizes behind the pointer and 0.3 to the side.
                         wing.hwsx = head.hzcx + head.hzux * head.hzs * -1.9 + head.hznx * head.hzs * (0.3 * wingSide.hws);
                         wing.hwsy = head.hzcy + head.hzuy * head.hzs * -1.9 + head.hzny * head.hzs * (0.3 * wingSide.hws);
@@ -384,15 +384,15 @@ namespace CursorStudioComplete
                         // axis and 0.2 to the side.
                         wing.hwax = wing.hwsx + head.hwbx * head.hzs * 3.3 + head.hznx * wingSide.hws * head.hzs * 0.2;
                         wing.hway = wing.hwsy + head.hwby * head.hzs * 3.3 + head.hzny * wingSide.hws * head.hzs * 0.2;
-                        CxCurve(g, color2, headAlpha * 0.16, 2.1, 16, false, wing.bth, wing.bti);
+                        CxCurve(g, color2, headAlpha * 0.16, 2.1, 16, false, wing.SpanX, wing.SpanY);
                         for (var feather = 0; feather < 4; feather++)
                         {
-                            var plume = new Overlay.lp();
-                            plume.btl = wing;
-                            plume.btm = wingSide;
-                            plume.btn = head;
-                            plume.bto = seg;
-                            plume.btp = clockScope;
+                            var plume = new Overlay.SharedWingRib();
+                            plume.Wing = wing;
+                            plume.Side = wingSide;
+                            plume.Head = head;
+                            plume.Start = seg;
+                            plume.Clock = clockScope;
                             // Feather tips sit at p = 1.0, 0.73, 0.46 and 0.19, and each feather
                             // ends at the next tip; the last one ends at the anchor point instead.
                             // Example at p = 1 and flap 1: the reach is 3.5 + 2 × 0.675 + 0.9 ≈
@@ -418,26 +418,26 @@ namespace CursorStudioComplete
                             // The dark fill is laid over both colour halves; swapping the order
                             // changes how the feather looks.
                             CxTri(g, Color.FromArgb(12, 10, 24), headAlpha * 0.25, wing.hwwx, wing.hwwy, plume.htx, plume.hty, plume.hnx2, plume.hny2);
-                            CxCurve(g, featherColor, headAlpha * 0.25, 1.7999999999999998, 12, false, plume.btq, plume.btr);
-                            CxCurve(g, Mix(featherColor, Color.White, 0.2), headAlpha * 0.9, 0.7, 12, false, plume.bts, plume.btt);
-                            var vein = new Overlay.lq();
+                            CxCurve(g, featherColor, headAlpha * 0.25, 1.7999999999999998, 12, false, plume.RibX1, plume.RibY1);
+                            CxCurve(g, Mix(featherColor, Color.White, 0.2), headAlpha * 0.9, 0.7, 12, false, plume.RibX2, plume.RibY2);
+                            var vein = new Overlay.SharedVeinSide();
                             vein.hvv = 1;
                             while (vein.hvv < 3)
                             {
-                                var veinCurve = new Overlay.lr();
-                                veinCurve.btu = vein;
-                                veinCurve.btv = plume;
-                                veinCurve.btw = wing;
-                                veinCurve.btx = wingSide;
-                                veinCurve.bty = head;
-                                veinCurve.btz = seg;
-                                veinCurve.bua = clockScope;
+                                var veinCurve = new Overlay.SharedVeinPath();
+                                veinCurve.Sign = vein;
+                                veinCurve.Rib = plume;
+                                veinCurve.Wing = wing;
+                                veinCurve.Side = wingSide;
+                                veinCurve.Head = head;
+                                veinCurve.Start = seg;
+                                veinCurve.Clock = clockScope;
                                 // Veins sit at 1/3 and 2/3 along the edge, bowed toward hwwx by
                                 // 0.3 × sin(π × pos) ≈ 0.26 of the offset.
                                 var veinPos = vein.hvv / 3.0;
                                 veinCurve.hvx = plume.htx + (plume.hnx2 - plume.htx) * veinPos + (wing.hwwx - plume.hmx) * 0.3 * Math.Sin(veinPos * 3.1416);
                                 veinCurve.hvy = plume.hty + (plume.hny2 - plume.hty) * veinPos + (wing.hwwy - plume.hmy) * 0.3 * Math.Sin(veinPos * 3.1416);
-                                CxCurve(g, featherColor, headAlpha * 0.35, 0.42, 6, false, veinCurve.bub, veinCurve.buc);
+                                CxCurve(g, featherColor, headAlpha * 0.35, 0.42, 6, false, veinCurve.VeinX, veinCurve.VeinY);
                                 vein.hvv++;
                             }
                             CxNeon(g, featherColor, headAlpha, 1.05, wing.hwwx, wing.hwwy, plume.htx, plume.hty);
@@ -481,7 +481,7 @@ namespace CursorStudioComplete
                         var clawY = wing.hwwy - elbowY;
                         var clawLen = Math.Sqrt(clawX * clawX + clawY * clawY) + 0.001;
                         CxNeonTri(g, Color.FromArgb(255, 255, 255), headAlpha, 0.65, wing.hwwx, wing.hwwy, wing.hwwx + clawX / clawLen * head.hzs * 0.25 + head.hzux * head.hzs * 0.35, wing.hwwy + clawY / clawLen * head.hzs * 0.25 + head.hzuy * head.hzs * 0.35, wing.hwwx + head.hzux * head.hzs * 0.15, wing.hwwy + head.hzuy * head.hzs * 0.15);
-                        CxCurve(g, color2, headAlpha * 0.7, 0.65, 10, false, wing.btj, wing.btk);
+                        CxCurve(g, color2, headAlpha * 0.7, 0.65, 10, false, wing.ArmX, wing.ArmY);
                         CxTri(g, color2, headAlpha * 0.1, wing.hwsx, wing.hwsy, wing.hwwx, wing.hwwy, wing.hwax, wing.hway);
                         wingSide.hws += 2;
                     }
@@ -493,18 +493,18 @@ namespace CursorStudioComplete
                     CxNeon(g, color1, headAlpha, 0.85, head.hzcx + head.hzux * head.hzs * -0.8 + head.hznx * head.hzs * -0.38, head.hzcy + head.hzuy * head.hzs * -0.8 + head.hzny * head.hzs * -0.38, head.hzcx + head.hzux * head.hzs * -2.0 + head.hznx * head.hzs * -0.42, head.hzcy + head.hzuy * head.hzs * -2.0 + head.hzny * head.hzs * -0.42);
                     // Each pair is a wide faint pass followed by a thin bright one; the mix
                     // weights 0, 0.5 and 1 repeat for the second set.
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.0), headAlpha * 0.22, 1.9, 12, false, head.bry, head.brz);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.0), headAlpha * 0.85, 0.65, 12, false, head.bsa, head.bsb);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.5), headAlpha * 0.22, 1.9, 12, false, head.bsc, head.bsd);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.5), headAlpha * 0.85, 0.65, 12, false, head.bse, head.bsf);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 1.0), headAlpha * 0.22, 1.9, 12, false, head.bsg, head.bsh);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 1.0), headAlpha * 0.85, 0.65, 12, false, head.bsi, head.bsj);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.0), headAlpha * 0.22, 1.9, 12, false, head.bsk, head.bsl);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.0), headAlpha * 0.85, 0.65, 12, false, head.bsm, head.bsn);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.5), headAlpha * 0.22, 1.9, 12, false, head.bso, head.bsp);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.5), headAlpha * 0.85, 0.65, 12, false, head.bsq, head.bsr);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 1.0), headAlpha * 0.22, 1.9, 12, false, head.bss, head.bst);
-                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 1.0), headAlpha * 0.85, 0.65, 12, false, head.bsu, head.bsw);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.0), headAlpha * 0.22, 1.9, 12, false, head.PlusFirstX1, head.PlusFirstY1);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.0), headAlpha * 0.85, 0.65, 12, false, head.PlusFirstX2, head.PlusFirstY2);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.5), headAlpha * 0.22, 1.9, 12, false, head.PlusSecondX1, head.PlusSecondY1);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.5), headAlpha * 0.85, 0.65, 12, false, head.PlusSecondX2, head.PlusSecondY2);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 1.0), headAlpha * 0.22, 1.9, 12, false, head.PlusThirdX1, head.PlusThirdY1);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 1.0), headAlpha * 0.85, 0.65, 12, false, head.PlusThirdX2, head.PlusThirdY2);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.0), headAlpha * 0.22, 1.9, 12, false, head.MinusFirstX1, head.MinusFirstY1);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.0), headAlpha * 0.85, 0.65, 12, false, head.MinusFirstX2, head.MinusFirstY2);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.5), headAlpha * 0.22, 1.9, 12, false, head.MinusSecondX1, head.MinusSecondY1);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 0.5), headAlpha * 0.85, 0.65, 12, false, head.MinusSecondX2, head.MinusSecondY2);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 1.0), headAlpha * 0.22, 1.9, 12, false, head.MinusThirdX1, head.MinusThirdY1);
+                    CxCurve(g, Mix(color1, Color.FromArgb(255, 255, 255), 1.0), headAlpha * 0.85, 0.65, 12, false, head.MinusThirdX2, head.MinusThirdY2);
                     CxDisc(g, color1, headAlpha * 0.18, head.hzcx + head.hzux * head.hzs * 0.1 + head.hznx * head.hzs * 0.0, head.hzcy + head.hzuy * head.hzs * 0.1 + head.hzny * head.hzs * 0.0, head.hzs * 1.15);
                     // The head outline has eight vertices in (forward, side) head-size units:
                     // (1.625, 0), (0.6875, ±0.525), (−0.25, ±0.775), (−1.1875, ±0.45) and
@@ -551,7 +551,7 @@ namespace CursorStudioComplete
                     CxNeon(g, Color.FromArgb(255, 255, 255), headAlpha, 0.65, head.hzcx + head.hzux * head.hzs * -2.4749999999999996 + head.hznx * head.hzs * 1.274, head.hzcy + head.hzuy * head.hzs * -2.4749999999999996 + head.hzny * head.hzs * 1.274, head.hzcx + head.hzux * head.hzs * -3.0749999999999997 + head.hznx * head.hzs * 0.9099999999999999, head.hzcy + head.hzuy * head.hzs * -3.0749999999999997 + head.hzny * head.hzs * 0.9099999999999999);
                     CxDisc(g, Color.White, headAlpha, head.hzcx + head.hzux * head.hzs * -3.0 + head.hznx * head.hzs * 1.4949999999999999, head.hzcy + head.hzuy * head.hzs * -3.0 + head.hzny * head.hzs * 1.4949999999999999, 0.65);
                     CxDisc(g, Color.White, headAlpha * 0.8, head.hzcx + head.hzux * head.hzs * -2.175 + head.hznx * head.hzs * 1.7550000000000001, head.hzcy + head.hzuy * head.hzs * -2.175 + head.hzny * head.hzs * 1.7550000000000001, 0.5);
-                    CxCurve(g, Color.FromArgb(255, 255, 255), headAlpha * 0.8, 0.55, 14, false, head.bsz, head.bta);
+                    CxCurve(g, Color.FromArgb(255, 255, 255), headAlpha * 0.8, 0.55, 14, false, head.PlusHornX, head.PlusHornY);
                     CxDisc(g, Color.FromArgb(255, 255, 255), headAlpha * 0.3, head.hzcx + head.hzux * head.hzs * 0.3 + head.hznx * head.hzs * 0.34, head.hzcy + head.hzuy * head.hzs * 0.3 + head.hzny * head.hzs * 0.34, head.hzs * 0.3);
                     CxEllF(g, Color.FromArgb(255, 255, 255), headAlpha, head.hzcx + head.hzux * head.hzs * 0.3 + head.hznx * head.hzs * 0.34, head.hzcy + head.hzuy * head.hzs * 0.3 + head.hzny * head.hzs * 0.34, Math.Atan2(head.hzuy, head.hzux) + 0.25, head.hzs * 0.24 + 0.3, head.hzs * 0.09 + 0.2);
                     CxDisc(g, Color.White, headAlpha, head.hzcx + head.hzux * head.hzs * 0.36 + head.hznx * head.hzs * 0.34, head.hzcy + head.hzuy * head.hzs * 0.36 + head.hzny * head.hzs * 0.34, head.hzs * 0.04 + 0.2);
@@ -562,7 +562,7 @@ namespace CursorStudioComplete
                     CxNeon(g, Color.FromArgb(255, 255, 255), headAlpha, 0.65, head.hzcx + head.hzux * head.hzs * -2.4749999999999996 + head.hznx * head.hzs * -1.274, head.hzcy + head.hzuy * head.hzs * -2.4749999999999996 + head.hzny * head.hzs * -1.274, head.hzcx + head.hzux * head.hzs * -3.0749999999999997 + head.hznx * head.hzs * -0.9099999999999999, head.hzcy + head.hzuy * head.hzs * -3.0749999999999997 + head.hzny * head.hzs * -0.9099999999999999);
                     CxDisc(g, Color.White, headAlpha, head.hzcx + head.hzux * head.hzs * -3.0 + head.hznx * head.hzs * -1.4949999999999999, head.hzcy + head.hzuy * head.hzs * -3.0 + head.hzny * head.hzs * -1.4949999999999999, 0.65);
                     CxDisc(g, Color.White, headAlpha * 0.8, head.hzcx + head.hzux * head.hzs * -2.175 + head.hznx * head.hzs * -1.7550000000000001, head.hzcy + head.hzuy * head.hzs * -2.175 + head.hzny * head.hzs * -1.7550000000000001, 0.5);
-                    CxCurve(g, Color.FromArgb(255, 255, 255), headAlpha * 0.8, 0.55, 14, false, head.btb, head.btc);
+                    CxCurve(g, Color.FromArgb(255, 255, 255), headAlpha * 0.8, 0.55, 14, false, head.MinusHornX, head.MinusHornY);
                     CxDisc(g, Color.FromArgb(255, 255, 255), headAlpha * 0.3, head.hzcx + head.hzux * head.hzs * 0.3 + head.hznx * head.hzs * -0.34, head.hzcy + head.hzuy * head.hzs * 0.3 + head.hzny * head.hzs * -0.34, head.hzs * 0.3);
                     CxEllF(g, Color.FromArgb(255, 255, 255), headAlpha, head.hzcx + head.hzux * head.hzs * 0.3 + head.hznx * head.hzs * -0.34, head.hzcy + head.hzuy * head.hzs * 0.3 + head.hzny * head.hzs * -0.34, Math.Atan2(head.hzuy, head.hzux) + -0.25, head.hzs * 0.24 + 0.3, head.hzs * 0.09 + 0.2);
                     CxDisc(g, Color.White, headAlpha, head.hzcx + head.hzux * head.hzs * 0.36 + head.hznx * head.hzs * -0.34, head.hzcy + head.hzuy * head.hzs * 0.36 + head.hzny * head.hzs * -0.34, head.hzs * 0.04 + 0.2);
@@ -612,7 +612,7 @@ namespace CursorStudioComplete
                     // Nothing is drawn while the envelope is below 1%.
                     if (breath > 0.01)
                     {
-                        var beam = new Overlay.ls();
+                        var beam = new Overlay.SharedRayFrame();
                         // Beam length grows from 35% to full over the first 200 ms.
                         var beamGrow = 0.35 + 0.65 * Math.Min(1.0, Math.Max(0.0, breathAge) / 200.0);
                         // The beam starts 1.7 head sizes ahead, just past the nose at 1.625.
@@ -638,15 +638,15 @@ namespace CursorStudioComplete
                         CxSeg(g, Color.FromArgb(56, 189, 248), beamAlpha * 0.22, head.hzs * 0.55 * beamPulse, beam.bzmx, beam.bzmy, beamEndX, beamEndY);
                         CxSeg(g, Color.FromArgb(186, 230, 253), beamAlpha * 0.9, head.hzs * 0.24 * beamPulse, beam.bzmx, beam.bzmy, beamEndX, beamEndY);
                         CxSeg(g, Color.White, beamAlpha, head.hzs * 0.08 + 0.3, beam.bzmx, beam.bzmy, beamEndX, beamEndY);
-                        var beamCurve = new Overlay.lt();
-                        beamCurve.bud = beam;
-                        beamCurve.bue = head;
-                        beamCurve.bug = seg;
-                        beamCurve.buh = clockScope;
+                        var beamCurve = new Overlay.SharedRayPath();
+                        beamCurve.Frame = beam;
+                        beamCurve.Head = head;
+                        beamCurve.Start = seg;
+                        beamCurve.Clock = clockScope;
                         beamCurve.bzh = 0;
                         while (beamCurve.bzh < 2)
                         {
-                            CxCurve(g, (beamCurve.bzh == 0) ? Color.FromArgb(186, 230, 253) : Color.FromArgb(56, 189, 248), beamAlpha * 0.85, 0.65, 34, false, beamCurve.bui, beamCurve.buj);
+                            CxCurve(g, (beamCurve.bzh == 0) ? Color.FromArgb(186, 230, 253) : Color.FromArgb(56, 189, 248), beamAlpha * 0.85, 0.65, 34, false, beamCurve.RayX, beamCurve.RayY);
                             beamCurve.bzh++;
                         }
                         for (var ring = 0; ring < 4; ring++)

@@ -18,7 +18,7 @@ namespace CursorStudioComplete
         {
             Color cream = Color.FromArgb(255, 251, 235);
             Color ink = Color.FromArgb(12, 10, 24);
-            Overlay.lf timing = new Overlay.lf();
+            Overlay.SharedClockState timing = new Overlay.SharedClockState();
             TrailBack(Settings.Shape);
             string trail = Settings.Trail;
             // At least two samples are needed, because every draw below works on a pair of points.
@@ -44,7 +44,7 @@ namespace CursorStudioComplete
             // the older point and prev the newer one.
             for (int i = history.Count - 1; i > 0; i--)
             {
-                Overlay.lg anchor = new Overlay.lg();
+                Overlay.SharedOrigin anchor = new Overlay.SharedOrigin();
                 Overlay.PointAge cur = history[i];
                 Overlay.PointAge prev = history[i - 1];
                 // Stopwatch ticks converted to milliseconds: ticks * 1000 / Frequency. Age is
@@ -102,9 +102,9 @@ namespace CursorStudioComplete
                                 double reach = (Settings.Width * 0.45 + 5.0) * 1.55 * 1.75;
                                 if (toHead > reach)
                                 {
-                                    Overlay.lh body = new Overlay.lh();
-                                    body.bre = anchor;
-                                    body.brf = timing;
+                                    Overlay.SharedLeftWing body = new Overlay.SharedLeftWing();
+                                    body.Start = anchor;
+                                    body.Clock = timing;
                                     // The rails fade in across the 12 px beyond reach instead of
                                     // popping in at the ring edge.
                                     double grow = Math.Min(1.0, (toHead - reach) / 12.0);
@@ -154,17 +154,17 @@ namespace CursorStudioComplete
                                     // A wing flourish is attached to one point in every six.
                                     if (prev.N % 6 == 1)
                                     {
-                                        Overlay.li wing = new Overlay.li();
-                                        wing.bri = body;
-                                        wing.brj = anchor;
-                                        wing.brk = timing;
+                                        Overlay.SharedRightWing wing = new Overlay.SharedRightWing();
+                                        wing.Left = body;
+                                        wing.Start = anchor;
+                                        wing.Clock = timing;
                                         // sin(alpha * pi) peaks at alpha 0.5, so wings are largest
                                         // mid-fade and small both when fresh and when nearly gone.
                                         wing.dzfl = 0.6 * (0.35 + 1.1 * Math.Sin(alpha * 3.1416)) * 1.1;
                                         // Each curve is drawn twice: a wide, faint pass for the
                                         // halo, then a thin, bright pass for the core.
-                                        CxCurve(g, bodyColor, bodyAlpha * 0.2, 3.0999999999999996, 10, false, wing.brl, wing.brm);
-                                        CxCurve(g, Mix(bodyColor, cream, 0.45), bodyAlpha * 0.95, 0.75, 10, false, wing.brn, wing.bro);
+                                        CxCurve(g, bodyColor, bodyAlpha * 0.2, 3.0999999999999996, 10, false, wing.EdgeX1, wing.EdgeY1);
+                                        CxCurve(g, Mix(bodyColor, cream, 0.45), bodyAlpha * 0.95, 0.75, 10, false, wing.EdgeX2, wing.EdgeY2);
                                         double tipX = body.dzx1 + body.dznx * body.dzbw * (0.8 + wing.dzfl) - body.dzux * body.dzbw * wing.dzfl * 1.15;
                                         double tipY = body.dzy1 + body.dzny * body.dzbw * (0.8 + wing.dzfl) - body.dzuy * body.dzbw * wing.dzfl * 1.15;
                                         CxSeg(g, Mix(bodyColor, cream, 0.3), bodyAlpha * 0.5, 0.5, body.dzx1 + body.dznx * body.dzbw * 0.8, body.dzy1 + body.dzny * body.dzbw * 0.8, tipX, tipY);
@@ -176,7 +176,7 @@ namespace CursorStudioComplete
                                 // headPass is set.
                                 if (i == history.Count - 1 && !headPass)
                                 {
-                                    Overlay.lj tip = new Overlay.lj();
+                                    Overlay.SharedTailAxis tip = new Overlay.SharedTailAxis();
                                     double tipDx = prevX - anchor.x0;
                                     double tipDy = prevY - anchor.y0;
                                     double tipLen = Math.Sqrt(tipDx * tipDx + tipDy * tipDy) + 0.001;
@@ -184,16 +184,16 @@ namespace CursorStudioComplete
                                     tip.tzuy = tipDy / tipLen;
                                     tip.tzs = (Settings.Width * 0.5 + 4.0) * 1.3;
                                     double tipAlpha = Math.Min(1.0, alpha * 3.0);
-                                    Overlay.ku swirl = new Overlay.ku();
-                                    swirl.bob = tip;
-                                    swirl.boc = anchor;
-                                    swirl.bod = timing;
+                                    Overlay.SolarTailStrand swirl = new Overlay.SolarTailStrand();
+                                    swirl.Axis = tip;
+                                    swirl.Start = anchor;
+                                    swirl.Clock = timing;
                                     // Three swirls, with indices -1, 0 and 1; the middle one is
                                     // cream and the outer two use the second colour.
                                     for (swirl.tzk = -1; swirl.tzk <= 1; swirl.tzk++)
                                     {
-                                        CxCurve(g, (swirl.tzk == 0) ? cream : color2, tipAlpha * 0.25, 2.3, 12, false, swirl.boe, swirl.bof);
-                                        CxCurve(g, (swirl.tzk == 0) ? cream : color2, tipAlpha * 0.85, 0.7, 12, false, swirl.bog, swirl.boh);
+                                        CxCurve(g, (swirl.tzk == 0) ? cream : color2, tipAlpha * 0.25, 2.3, 12, false, swirl.TailX1, swirl.TailY1);
+                                        CxCurve(g, (swirl.tzk == 0) ? cream : color2, tipAlpha * 0.85, 0.7, 12, false, swirl.TailX2, swirl.TailY2);
                                     }
                                     // Points from the newer neighbour toward the oldest point, so
                                     // the rays fan outward away from the trail.
@@ -228,9 +228,9 @@ namespace CursorStudioComplete
                                 {
                                     break;
                                 }
-                                Overlay.ll spider = new Overlay.ll();
-                                spider.brw = anchor;
-                                spider.brx = timing;
+                                Overlay.SharedHeadShape spider = new Overlay.SharedHeadShape();
+                                spider.Start = anchor;
+                                spider.Clock = timing;
                                 // HX/HY map creature-local coordinates to screen space. The first
                                 // argument is distance along the heading and the second is
                                 // distance along the normal, both in units of spider.hzs. They
@@ -335,8 +335,8 @@ namespace CursorStudioComplete
                                 // time. They must only be called after blade is assigned inside
                                 // the loop below; calling them earlier is a definite-assignment
                                 // error.
-                                Overlay.lm wingSide = new Overlay.lm();
-                                Overlay.kx blade;
+                                Overlay.SharedWingSide wingSide = new Overlay.SharedWingSide();
+                                Overlay.SolarWingPath blade;
                                 double WingX(double q, double f)
                                 {
                                     // q picks the spoke angle: 0.12 rad off the sweep direction,
@@ -362,11 +362,11 @@ namespace CursorStudioComplete
                                 // heading.
                                 for (wingSide.hws = -1; wingSide.hws <= 1; wingSide.hws += 2)
                                 {
-                                    blade = new Overlay.kx();
-                                    blade.bpm = wingSide;
-                                    blade.bpn = spider;
-                                    blade.bpo = anchor;
-                                    blade.bpq = timing;
+                                    blade = new Overlay.SolarWingPath();
+                                    blade.Side = wingSide;
+                                    blade.Head = spider;
+                                    blade.Start = anchor;
+                                    blade.Clock = timing;
                                     blade.hwsx = HX(-1.9, 0.3 * wingSide.hws);
                                     blade.hwsy = HY(-1.9, 0.3 * wingSide.hws);
                                     blade.hwwx = WingX(1.12, 0.42);
@@ -377,17 +377,17 @@ namespace CursorStudioComplete
                                     // sweep. The last membrane closes onto it.
                                     blade.hwax = blade.hwsx + spider.hwbx * spider.hzs * 3.3 + spider.hznx * wingSide.hws * spider.hzs * 0.2;
                                     blade.hway = blade.hwsy + spider.hwby * spider.hzs * 3.3 + spider.hzny * wingSide.hws * spider.hzs * 0.2;
-                                    CxCurve(g, color2, sa * 0.16, 2.1, 16, false, blade.bpr, blade.bps);
+                                    CxCurve(g, color2, sa * 0.16, 2.1, 16, false, blade.SpanX, blade.SpanY);
                                     // Four fingers at q = 1.0, 0.73, 0.46 and 0.19. Each membrane
                                     // spans to the next finger's tip, and the last spans to hwax.
                                     for (int leg = 0; leg < 4; leg++)
                                     {
-                                        Overlay.ky segment = new Overlay.ky();
-                                        segment.bpv = blade;
-                                        segment.bpw = wingSide;
-                                        segment.bpx = spider;
-                                        segment.bpy = anchor;
-                                        segment.bpz = timing;
+                                        Overlay.SolarWingRib segment = new Overlay.SolarWingRib();
+                                        segment.Wing = blade;
+                                        segment.Side = wingSide;
+                                        segment.Head = spider;
+                                        segment.Start = anchor;
+                                        segment.Clock = timing;
                                         double legPos = 1.0 - leg * 0.27;
                                         double legPos2 = legPos - 0.27;
                                         Color legColor = Mix(color, color2, leg / 3.0);
@@ -405,26 +405,26 @@ namespace CursorStudioComplete
                                         CxTri(g, legColor, sa * 0.13, blade.hwwx, blade.hwwy, segment.htx, segment.hty, midX, midY);
                                         CxTri(g, legColor, sa * 0.13, blade.hwwx, blade.hwwy, midX, midY, segment.hnx2, segment.hny2);
                                         CxTri(g, ink, sa * 0.25, blade.hwwx, blade.hwwy, segment.htx, segment.hty, segment.hnx2, segment.hny2);
-                                        CxCurve(g, legColor, sa * 0.25, 1.7999999999999998, 12, false, segment.bqa, segment.bqb);
-                                        CxCurve(g, Mix(legColor, Color.White, 0.2), sa * 0.9, 0.7, 12, false, segment.bqc, segment.bqd);
-                                        Overlay.kz knot = new Overlay.kz();
+                                        CxCurve(g, legColor, sa * 0.25, 1.7999999999999998, 12, false, segment.RibX1, segment.RibY1);
+                                        CxCurve(g, Mix(legColor, Color.White, 0.2), sa * 0.9, 0.7, 12, false, segment.RibX2, segment.RibY2);
+                                        Overlay.SolarVeinSide knot = new Overlay.SolarVeinSide();
                                         for (knot.hvv = 1; knot.hvv < 3; knot.hvv++)
                                         {
-                                            Overlay.la dot = new Overlay.la();
-                                            dot.bqe = knot;
-                                            dot.bqf = segment;
-                                            dot.bqg = blade;
-                                            dot.bqh = wingSide;
-                                            dot.bqi = spider;
-                                            dot.bqj = anchor;
-                                            dot.bqk = timing;
+                                            Overlay.SolarVeinPath dot = new Overlay.SolarVeinPath();
+                                            dot.Sign = knot;
+                                            dot.Rib = segment;
+                                            dot.Wing = blade;
+                                            dot.Side = wingSide;
+                                            dot.Head = spider;
+                                            dot.Start = anchor;
+                                            dot.Clock = timing;
                                             // Two knots at 1/3 and 2/3 along the edge. They are
                                             // bowed by sin(part * pi), which is largest in the
                                             // middle.
                                             double part = knot.hvv / 3.0;
                                             dot.hvx = segment.htx + (segment.hnx2 - segment.htx) * part + (blade.hwwx - segment.hmx) * 0.3 * Math.Sin(part * 3.1416);
                                             dot.hvy = segment.hty + (segment.hny2 - segment.hty) * part + (blade.hwwy - segment.hmy) * 0.3 * Math.Sin(part * 3.1416);
-                                            CxCurve(g, legColor, sa * 0.35, 0.42, 6, false, dot.bql, dot.bqm);
+                                            CxCurve(g, legColor, sa * 0.35, 0.42, 6, false, dot.VeinX, dot.VeinY);
                                         }
                                         CxNeon(g, legColor, sa, 1.05, blade.hwwx, blade.hwwy, segment.htx, segment.hty);
                                         CxSeg(g, Color.White, sa * 0.6, 0.42, blade.hwwx, blade.hwwy, segment.htx, segment.hty);
@@ -464,25 +464,25 @@ namespace CursorStudioComplete
                                     double clawDy = blade.hwwy - elbowY;
                                     double clawLen = Math.Sqrt(clawDx * clawDx + clawDy * clawDy) + 0.001;
                                     CxNeonTri(g, cream, sa, 0.65, blade.hwwx, blade.hwwy, blade.hwwx + clawDx / clawLen * spider.hzs * 0.25 + spider.hzux * spider.hzs * 0.35, blade.hwwy + clawDy / clawLen * spider.hzs * 0.25 + spider.hzuy * spider.hzs * 0.35, blade.hwwx + spider.hzux * spider.hzs * 0.15, blade.hwwy + spider.hzuy * spider.hzs * 0.15);
-                                    CxCurve(g, color2, sa * 0.7, 0.65, 10, false, blade.bpt, blade.bpu);
+                                    CxCurve(g, color2, sa * 0.7, 0.65, 10, false, blade.ArmX, blade.ArmY);
                                     CxTri(g, color2, sa * 0.1, blade.hwsx, blade.hwsy, blade.hwwx, blade.hwwy, blade.hwax, blade.hway);
                                 }
                                 CxSeg(g, color, sa * 0.15, spider.hzs * 1.3, HX(-0.8, 0.0), HY(-0.8, 0.0), HX(-1.9, 0.0), HY(-1.9, 0.0));
                                 CxSeg(g, ink, sa * 0.6, spider.hzs * 0.75, HX(-0.8, 0.0), HY(-0.8, 0.0), HX(-1.9, 0.0), HY(-1.9, 0.0));
                                 CxNeon(g, color, sa, 0.85, HX(-0.8, 0.38), HY(-0.8, 0.38), HX(-2.0, 0.42), HY(-2.0, 0.42));
                                 CxNeon(g, color, sa, 0.85, HX(-0.8, -0.38), HY(-0.8, -0.38), HX(-2.0, -0.42), HY(-2.0, -0.42));
-                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.22, 1.9, 12, false, spider.bry, spider.brz);
-                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.85, 0.65, 12, false, spider.bsa, spider.bsb);
-                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.22, 1.9, 12, false, spider.bsc, spider.bsd);
-                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.85, 0.65, 12, false, spider.bse, spider.bsf);
-                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.22, 1.9, 12, false, spider.bsg, spider.bsh);
-                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.85, 0.65, 12, false, spider.bsi, spider.bsj);
-                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.22, 1.9, 12, false, spider.bsk, spider.bsl);
-                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.85, 0.65, 12, false, spider.bsm, spider.bsn);
-                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.22, 1.9, 12, false, spider.bso, spider.bsp);
-                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.85, 0.65, 12, false, spider.bsq, spider.bsr);
-                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.22, 1.9, 12, false, spider.bss, spider.bst);
-                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.85, 0.65, 12, false, spider.bsu, spider.bsw);
+                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.22, 1.9, 12, false, spider.PlusFirstX1, spider.PlusFirstY1);
+                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.85, 0.65, 12, false, spider.PlusFirstX2, spider.PlusFirstY2);
+                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.22, 1.9, 12, false, spider.PlusSecondX1, spider.PlusSecondY1);
+                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.85, 0.65, 12, false, spider.PlusSecondX2, spider.PlusSecondY2);
+                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.22, 1.9, 12, false, spider.PlusThirdX1, spider.PlusThirdY1);
+                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.85, 0.65, 12, false, spider.PlusThirdX2, spider.PlusThirdY2);
+                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.22, 1.9, 12, false, spider.MinusFirstX1, spider.MinusFirstY1);
+                                CxCurve(g, Mix(color, cream, 0.0), sa * 0.85, 0.65, 12, false, spider.MinusFirstX2, spider.MinusFirstY2);
+                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.22, 1.9, 12, false, spider.MinusSecondX1, spider.MinusSecondY1);
+                                CxCurve(g, Mix(color, cream, 0.5), sa * 0.85, 0.65, 12, false, spider.MinusSecondX2, spider.MinusSecondY2);
+                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.22, 1.9, 12, false, spider.MinusThirdX1, spider.MinusThirdY1);
+                                CxCurve(g, Mix(color, cream, 1.0), sa * 0.85, 0.65, 12, false, spider.MinusThirdX2, spider.MinusThirdY2);
                                 CxDisc(g, color, sa * 0.18, HX(0.1, 0.0), HY(0.1, 0.0), spider.hzs * 1.15);
                                 // Octagon outline in scale units. The nose is at 1.625 ahead and
                                 // the tail at -1.3125, and the shape is symmetric across the
@@ -524,7 +524,7 @@ namespace CursorStudioComplete
                                     CxNeon(g, cream, sa, 0.65, HX(-1.65, 0.98 * side), HY(-1.65, 0.98 * side), HX(-2.05, 0.7 * side), HY(-2.05, 0.7 * side));
                                     CxDisc(g, Color.White, sa, HX(-2.0, 1.15 * side), HY(-2.0, 1.15 * side), 0.65);
                                     CxDisc(g, Color.White, sa * 0.8, HX(-1.45, 1.35 * side), HY(-1.45, 1.35 * side), 0.5);
-                                    CxCurve(g, cream, sa * 0.8, 0.55, 14, false, (side > 0) ? new Func<double, double>(spider.bsz) : spider.btb, (side > 0) ? new Func<double, double>(spider.bta) : spider.btc);
+                                    CxCurve(g, cream, sa * 0.8, 0.55, 14, false, (side > 0) ? new Func<double, double>(spider.PlusHornX) : spider.MinusHornX, (side > 0) ? new Func<double, double>(spider.PlusHornY) : spider.MinusHornY);
                                     CxDisc(g, cream, sa * 0.3, HX(0.3, 0.34 * side), HY(0.3, 0.34 * side), spider.hzs * 0.3);
                                     // Eye oriented along the heading and tilted 0.25 rad outward
                                     // per side. The added constants keep a minimum size at small
@@ -572,7 +572,7 @@ namespace CursorStudioComplete
                                 // Below 1% the whole flame block is skipped.
                                 if (breath > 0.01)
                                 {
-                                    Overlay.lb flame = new Overlay.lb();
+                                    Overlay.SolarSegmentFrame flame = new Overlay.SolarSegmentFrame();
                                     // The flame widens from 35% to full over the first 200 ms of a
                                     // breath.
                                     double spread = 0.35 + 0.65 * Math.Min(1.0, Math.Max(0.0, sinceBreath) / 200.0);
@@ -603,11 +603,11 @@ namespace CursorStudioComplete
                                         Color layerColor = (layer == 0) ? Color.FromArgb(255, 140, 0) : ((layer == 1) ? Color.FromArgb(253, 224, 71) : Color.FromArgb(255, 255, 230));
                                         for (int tongue = -1; tongue <= 1; tongue++)
                                         {
-                                            Overlay.lc lick = new Overlay.lc();
-                                            lick.bqn = flame;
-                                            lick.bqo = spider;
-                                            lick.bqp = anchor;
-                                            lick.bqq = timing;
+                                            Overlay.SolarLoopPath lick = new Overlay.SolarLoopPath();
+                                            lick.Frame = flame;
+                                            lick.SegmentScope = spider;
+                                            lick.ShapeScope = anchor;
+                                            lick.ClockScope = timing;
                                             // The white core is only drawn for the centre tongue.
                                             if (layer != 2 || tongue == 0)
                                             {
@@ -626,26 +626,26 @@ namespace CursorStudioComplete
                                                 lick.bzfl = timing.clock * 0.03 + layer * 1.3 + tongue * 2.2 + phase;
                                                 // Each tongue is drawn as a closed fill, then a wide
                                                 // halo, then a bright core.
-                                                CxFCurve(g, layerColor, flameAlpha * (0.1 + layer * 0.13), 30, lick.bqr, lick.bqs);
-                                                CxCurve(g, layerColor, flameAlpha * 0.25, 4.0, 30, true, lick.bqt, lick.bqu);
-                                                CxCurve(g, Mix(layerColor, Color.White, 0.2 + layer * 0.2), flameAlpha, 1.2, 30, true, lick.bqv, lick.bqw);
+                                                CxFCurve(g, layerColor, flameAlpha * (0.1 + layer * 0.13), 30, lick.LoopX1, lick.LoopY1);
+                                                CxCurve(g, layerColor, flameAlpha * 0.25, 4.0, 30, true, lick.LoopX2, lick.LoopY2);
+                                                CxCurve(g, Mix(layerColor, Color.White, 0.2 + layer * 0.2), flameAlpha, 1.2, 30, true, lick.LoopX3, lick.LoopY3);
                                             }
                                         }
                                     }
-                                    Overlay.ld rayIndex = new Overlay.ld();
+                                    Overlay.SolarStrandIndex rayIndex = new Overlay.SolarStrandIndex();
                                     for (rayIndex.bzt = 0; rayIndex.bzt < 5; rayIndex.bzt++)
                                     {
-                                        Overlay.le streak = new Overlay.le();
-                                        streak.bqx = rayIndex;
-                                        streak.bqy = flame;
-                                        streak.bqz = spider;
-                                        streak.bra = anchor;
-                                        streak.brb = timing;
+                                        Overlay.SolarStrandPath streak = new Overlay.SolarStrandPath();
+                                        streak.Index = rayIndex;
+                                        streak.Frame = flame;
+                                        streak.SegmentScope = spider;
+                                        streak.ShapeScope = anchor;
+                                        streak.ClockScope = timing;
                                         // Streak offsets run from -0.3 to 0.3 in steps of 0.15;
                                         // bzr varies between 0.83 and 1.07.
                                         streak.bzo = (rayIndex.bzt - 2) * 0.15;
                                         streak.bzr = 0.95 + 0.12 * Math.Sin(rayIndex.bzt * 2.1 + timing.clock * 0.01);
-                                        CxCurve(g, Color.FromArgb(253, 224, 71), flameAlpha * 0.75, 0.65, 14, false, streak.brc, streak.brd);
+                                        CxCurve(g, Color.FromArgb(253, 224, 71), flameAlpha * 0.75, 0.65, 14, false, streak.StrandX, streak.StrandY);
                                     }
                                     for (int spark = 0; spark < 8; spark++)
                                     {
