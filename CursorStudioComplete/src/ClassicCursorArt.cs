@@ -507,11 +507,11 @@ namespace CursorStudioComplete
                         }
                         else
                         {
-                            bool opaque2 = (mask[(y + hgt) * mstride + (x >> 3)] & (0x80 >> (x & 7))) != 0;
+                            bool xorBit = (mask[(y + hgt) * mstride + (x >> 3)] & (0x80 >> (x & 7))) != 0;
                             // AND set with XOR clear is transparent, AND set with XOR set
                             // (inverted) becomes a dark edge, and AND clear takes black or white
                             // from XOR.
-                            if (masked && !opaque2) { a = 0; L = 0; } else if (masked && opaque2) { a = 255; L = 0; } else { a = 255; L = opaque2 ? (byte)255 : (byte)0; }
+                            if (masked && !xorBit) { a = 0; L = 0; } else if (masked && xorBit) { a = 255; L = 0; } else { a = 255; L = xorBit ? (byte)255 : (byte)0; }
                         }
                         if (a == 0) { continue; }
                         // shade between the edge color (dark pixels) and the cursor color (light pixels)

@@ -139,14 +139,14 @@ namespace CursorStudioComplete
                     double sdx = -0.7071, sdy = -0.7071, sux = 0.7071, suy = -0.7071;
                     // If the box is under 10 px wide, the shot uses an 840 by 600 box centred on
                     // the origin. Only the width is tested.
-                    double wl = SnL, wr = SnT, wb = SnR, wg = SnB; if (wb - wl < 10) { wl = -420; wr = -300; wb = 420; wg = 300; }
+                    double left = SnL, top = SnT, right = SnR, bottom = SnB; if (right - left < 10) { left = -420; top = -300; right = 420; bottom = 300; }
                     // -2.356 rad (-135 degrees) points up-left on screen, matching (-0.7071,
                     // -0.7071). seed tilts it by up to ±0.22 rad.
                     double ang = -2.356 + Math.Sin(seed * 12.9898) * 0.22;
                     // The length is at least 1400 px, or 2.7 times the larger box side if that is
                     // longer: 2.7 × 840 = 2268 for the fallback box.
-                    double maxLen = Math.Max(1400.0, 2.7 * Math.Max(wb - wl, wg - wr));
-                    var path = SniperPath(wl, wr, wb, wg, ang, maxLen);
+                    double maxLen = Math.Max(1400.0, 2.7 * Math.Max(right - left, bottom - top));
+                    var path = SniperPath(left, top, right, bottom, ang, maxLen);
                     // From here the muzzle effects follow the tilted angle ang, not the fixed
                     // diagonal. su is sd turned 90 degrees.
                     sdx = Math.Cos(ang); sdy = Math.Sin(ang); sux = -sdy; suy = sdx;

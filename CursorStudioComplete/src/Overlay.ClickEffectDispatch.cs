@@ -39,15 +39,15 @@ namespace CursorStudioComplete
             }
         }
 
-        static List<double[]> SniperPath(double l, double tp, double r, double b, double ang, double L)
+        static List<double[]> SniperPath(double left, double top, double right, double bottom, double ang, double length)
         {
-            double x = 0, y = 0, dx = Math.Cos(ang), dy = Math.Sin(ang), rem = L;
+            double x = 0, y = 0, dx = Math.Cos(ang), dy = Math.Sin(ang), rem = length;
             var pts = new List<double[]> { new[] { 0.0, 0.0 } };
             // At most 9 bounces, so the path has at most 10 points even if length remains.
             for (int i = 0; i < 9 && rem > 0; i++)
             {
-                double tx = dx < 0 ? (l - x) / dx : dx > 0 ? (r - x) / dx : 1e9;
-                double ty = dy < 0 ? (tp - y) / dy : dy > 0 ? (b - y) / dy : 1e9;
+                double tx = dx < 0 ? (left - x) / dx : dx > 0 ? (right - x) / dx : 1e9;
+                double ty = dy < 0 ? (top - y) / dy : dy > 0 ? (bottom - y) / dy : 1e9;
                 // A point already past a wall gives a zero-length segment, then flips.
                 if (tx < 0) tx = 0; if (ty < 0) ty = 0;
                 double seg = Math.Min(tx, Math.Min(ty, rem));

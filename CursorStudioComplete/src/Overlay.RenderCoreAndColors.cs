@@ -259,13 +259,13 @@ namespace CursorStudioComplete
             tntArms = new TentArmState[N];
             for (int i = 0; i < N; i++)
             {
-                var a = new TentArmState { ph = r.NextDouble() * TAU, ph2 = r.NextDouble() * TAU, ph3 = r.NextDouble() * TAU, fq = 0.55 + r.NextDouble() * 0.75, fq2 = 0.35 + r.NextDouble() * 0.5, amp = 0.45 + r.NextDouble() * 0.55, tw = 0.78 + r.NextDouble() * 0.44, lag = 0.5 + r.NextDouble() * 0.4, x = new double[L], y = new double[L], vx = new double[L], vy = new double[L] };
+                var a = new TentArmState { ph = r.NextDouble() * TAU, ph2 = r.NextDouble() * TAU, ph3 = r.NextDouble() * TAU, fq = 0.55 + r.NextDouble() * 0.75, fq2 = 0.35 + r.NextDouble() * 0.5, amp = 0.45 + r.NextDouble() * 0.55, tw = 0.78 + r.NextDouble() * 0.44, lag = 0.5 + r.NextDouble() * 0.4, x = new double[L], y = new double[L], prevX = new double[L], prevY = new double[L] };
                 // Hanging arms use roots evenly spaced in 0..1 (N=10 gives 0.05 to 0.95). Other
                 // arms use angles around the circle with up to 0.2 rad of jitter.
                 a.root = (tntHang > 0) ? (i + 0.5) / N : (double)i / N * TAU + r.NextDouble() * 0.2;
                 // Setting previous positions equal to current ones gives every joint zero initial
                 // motion.
-                for (int k = 0; k < L; k++) { a.x[k] = a.vx[k] = hx; a.y[k] = a.vy[k] = hy; }
+                for (int k = 0; k < L; k++) { a.x[k] = a.prevX[k] = hx; a.y[k] = a.prevY[k] = hy; }
                 tntArms[i] = a;
             }
             // pre-settle so arms are already curled/spread on the first drawn frame (no uncurled-bow or down-the-middle tail flash)
@@ -285,19 +285,18 @@ namespace CursorStudioComplete
             if (spd > 0.05) { double want = Math.Atan2(tntVy, tntVx), d = Math.Atan2(Math.Sin(want - tntDir), Math.Cos(want - tntDir)); tntDir += d * Math.Min(0.35, 0.05 + spd * 0.03); }
             // fac reaches 1 at spd ≈ 8.33.
             double trail = tntDir + Math.PI; double fac = Math.Min(1, spd * 0.12); tntBk = fac;
-            // trx holds the sine and cs the cosine.
-            double trx = Math.Sin(trail), cs = Math.Cos(trail);
+            double trailSin = Math.Sin(trail), trailCos = Math.Cos(trail);
             for (int ai = 0; ai < tntN; ai++)
             {
                 var a = tntArms[ai]; int L = a.x.Length; double seg = tntLn * a.tw * z;
                 // For hanging arms, fan runs from -1 to 1, so arms point down within ±0.55 rad of
                 // π/2 and their roots spread ±15·z horizontally.
                 double bd, rx, ry; if (hang) { double fan = a.root * 2 - 1; bd = Math.PI / 2 + fan * 0.55 + Math.Sin(t * 0.2 + a.ph) * 0.04; rx = fan * 15 * z; ry = z; } else { bd = a.root + Math.Sin(t * 0.18 + a.ph) * 0.06; rx = Math.Cos(bd) * 10 * z; ry = Math.Sin(bd) * 9 * z; }
-                // vx/vy hold each joint's previous position, not a velocity. The root joint is
-                // pinned to the head plus its offset.
-                a.vx[0] = a.x[0]; a.vy[0] = a.y[0]; a.x[0] = tntHx + rx; a.y[0] = tntHy + ry;
+                // prevX/prevY hold each joint's previous position. The root joint is pinned to the
+                // head plus its offset.
+                a.prevX[0] = a.x[0]; a.prevY[0] = a.y[0]; a.x[0] = tntHx + rx; a.y[0] = tntHy + ry;
                 double m = Math.Sin(bd), c = Math.Cos(bd);
-                double want2 = Math.Atan2(m * (1 - fac) + trx * fac * 1.2 + (hang ? 0.3 : 0.55), c * (1 - fac) + cs * fac * 1.2);
+                double want2 = Math.Atan2(m * (1 - fac) + trailSin * fac * 1.2 + (hang ? 0.3 : 0.55), c * (1 - fac) + trailCos * fac * 1.2);
                 for (int i = 1; i < L; i++)
                 {
                     double f = (double)i / L;
@@ -307,8 +306,8 @@ namespace CursorStudioComplete
                     double tx2 = a.x[i - 1] + Math.Cos(ang) * seg, ty2 = a.y[i - 1] + Math.Sin(ang) * seg;
                     // carry part of last frame's motion plus a lagging pull toward the target; the
                     // hard length clamp below keeps the arm connected.
-                    double FX = (a.x[i] - a.vx[i]) * 0.35, FY = (a.y[i] - a.vy[i]) * 0.35;
-                    a.vx[i] = a.x[i]; a.vy[i] = a.y[i];
+                    double FX = (a.x[i] - a.prevX[i]) * 0.35, FY = (a.y[i] - a.prevY[i]) * 0.35;
+                    a.prevX[i] = a.x[i]; a.prevY[i] = a.y[i];
                     a.x[i] += FX + (tx2 - a.x[i]) * (0.08 * a.lag);
                     // slight downward sag that grows toward the tip
                     a.y[i] += FY + (ty2 - a.y[i]) * (0.08 * a.lag) + 0.02 * f * z;

@@ -439,34 +439,34 @@ namespace CursorStudioComplete
           if (SnR - SnL < 10)
             baseY = 126.0;
           // Clamped to -96..-46 before a ±2.5 wobble is added.
-          double baseX = -Math.Max(46.0, Math.Min(96.0, baseY - 30.0)); baseX += Math.Sin(t * 18) * 2.5;
-          double driftY = Math.Sin(t * 7) * 3.0;
+          double topY = -Math.Max(46.0, Math.Min(96.0, baseY - 30.0)); topY += Math.Sin(t * 18) * 2.5;
+          double driftX = Math.Sin(t * 7) * 3.0;
           double beamR = Math.Min(1.0, t / 0.12);
           double beamT = Math.Max(0, (t - 0.86) / 0.14);
-          // From here on, the …Y values are passed as x and the …X values as y. After t = 0.86 the
-          // beam top flies off, reaching +160 horizontally and -120 vertically at t = 1.
-          double beamOffY = driftY + beamT * beamT * 160.0, beamOffX = baseX - beamT * beamT * 120.0;
+          // After t = 0.86 the beam top flies off, reaching +160 horizontally and -120 vertically at
+          // t = 1.
+          double beamOffX = driftX + beamT * beamT * 160.0, beamOffY = topY - beamT * beamT * 120.0;
           // Beam alpha fades in over t 0.08–0.18 and out over 0.84–0.90.
           double beamA = Math.Min(1.0, Math.Max(0, (t - 0.08) / 0.10)) * (1 - Math.Min(1, Math.Max(0, (t - 0.84) / 0.06)));
           if (beamA > 0)
           {
             double bw = 30.0 * beamA, flk = 0.85 + 0.15 * Math.Sin(t * 50);
-            CxTri(g, colA, fade * 0.13 * flk, beamOffY - 8, beamOffX + 8, beamOffY + 8, beamOffX + 8, bw, 10);
-            CxTri(g, colA, fade * 0.13 * flk, beamOffY - 8, beamOffX + 8, -bw, 10, bw, 10);
-            CxTri(g, Color.White, fade * 0.10 * beamA, beamOffY - 3, beamOffX + 8, beamOffY + 3, beamOffX + 8, 0, 10);
+            CxTri(g, colA, fade * 0.13 * flk, beamOffX - 8, beamOffY + 8, beamOffX + 8, beamOffY + 8, bw, 10);
+            CxTri(g, colA, fade * 0.13 * flk, beamOffX - 8, beamOffY + 8, -bw, 10, bw, 10);
+            CxTri(g, Color.White, fade * 0.10 * beamA, beamOffX - 3, beamOffY + 8, beamOffX + 3, beamOffY + 8, 0, 10);
             CxEllF(g, colA, fade * 0.35 * beamA, 0, 10, 0, bw * 1.1, 5.0);
             CxEllS(g, colB, fade * 0.9 * beamA, 1.2, 0, 10, 0, bw, 4.4);
             for (int i = 0; i < 4; i++)
             {
               double f = (t * 2.2 + i * 0.25) % 1.0;
-              double yy = 10 + (beamOffX + 8 - 10) * f;
+              double yy = 10 + (beamOffY + 8 - 10) * f;
               double rw = bw * (1 - f) + 8 * f;
-              CxEllS(g, colB, fade * beamA * (1 - f) * 0.8, 1.1, beamOffY * f, yy, 0, rw, rw * 0.2);
+              CxEllS(g, colB, fade * beamA * (1 - f) * 0.8, 1.1, beamOffX * f, yy, 0, rw, rw * 0.2);
             }
             for (int i = 0; i < 12; i++)
             {
               double sparkT = (t * 1.7 + Hh(i, 2)) % 1.0;
-              CxDisc(g, i % 2 == 0 ? colA : Color.White, fade * beamA * (1 - sparkT * 0.5), (Hh(i, 3) - 0.5) * bw * 1.5 * (1 - sparkT) + beamOffY * sparkT, 6 + (beamOffX - 2) * sparkT, 1.2);
+              CxDisc(g, i % 2 == 0 ? colA : Color.White, fade * beamA * (1 - sparkT * 0.5), (Hh(i, 3) - 0.5) * bw * 1.5 * (1 - sparkT) + beamOffX * sparkT, 6 + (beamOffY - 2) * sparkT, 1.2);
             }
           }
           double shipIn = Math.Min(1.0, Math.Max(0, (t - 0.1) / 0.32));
@@ -475,9 +475,9 @@ namespace CursorStudioComplete
           double liftE = lift * lift * (3 - 2 * lift);
           if (t < 0.86)
           {
-            // Rises from the origin to just under the beam top, ending 10 below beamOffX.
-            double shipX = beamOffY * liftE;
-            double shipY = (beamOffX + 10) * liftE - Math.Sin(shipIn * 3.1416) * 4;
+            // Rises from the origin to just under the beam top, ending 10 below beamOffY.
+            double shipX = beamOffX * liftE;
+            double shipY = (beamOffY + 10) * liftE - Math.Sin(shipIn * 3.1416) * 4;
             // Turns through π while shipIn goes from 0 to 1.
             double rot = shipIn * 3.1416 * 1.0 + Math.Sin(t * 9) * 0.12 * lift;
             double cosR = Math.Cos(rot), sinR = Math.Sin(rot);
@@ -523,7 +523,7 @@ namespace CursorStudioComplete
             }
           }
           // The group drawn at posX/posY grows from 0.4 to full size over the first 0.12 of t.
-          double posF = 0.4 + 0.6 * beamR, posX = beamOffY, posY = beamOffX;
+          double posF = 0.4 + 0.6 * beamR, posX = beamOffX, posY = beamOffY;
           CxEllF(g, colA, fade * 0.25, posX, posY + 4, 0, 30 * posF, 10 * posF);
           CxEllF(g, Color.FromArgb(148, 163, 184), fade, posX, posY + 3, 0, 22 * posF, 6.5 * posF);
           CxEllF(g, Color.FromArgb(203, 213, 225), fade, posX, posY, 0, 22 * posF, 4.5 * posF);
@@ -545,8 +545,8 @@ namespace CursorStudioComplete
           if (beamT > 0)
           {
             // Streak from the departing position back to the beam top's resting point.
-            CxSeg(g, colA, fade * 0.5 * (1 - beamT), 6, posX, posY, driftY, baseX);
-            CxSeg(g, Color.White, fade * (1 - beamT), 1.6, posX, posY, driftY, baseX);
+            CxSeg(g, colA, fade * 0.5 * (1 - beamT), 6, posX, posY, driftX, topY);
+            CxSeg(g, Color.White, fade * (1 - beamT), 1.6, posX, posY, driftX, topY);
           }
           return;
 

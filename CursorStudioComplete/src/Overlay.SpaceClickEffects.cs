@@ -28,12 +28,11 @@ namespace CursorStudioComplete
                         for (int i = 0; i < 10; i++)
                         {
                             double a = ((i - 4.5) * 7.0);
-                            // vy is passed as the horizontal offset and vz as the vertical one. vz
-                            // rises first, then the 80t² term pulls it back: with vx = -32 it
+                            // y rises first, then the 80t² term pulls it back: with rise = -32 it
                             // peaks at t = 0.32 and returns to 0 at t = 0.64.
-                            double vx = -(32 + Hh(i, 8) * 26), vy = a * t * 1.2, vz = vx * t * 1.6 + 80.0 * t * t;
-                            CxDisc(g, i % 3 == 0 ? Color.FromArgb(255, 220, 90) : Color.FromArgb(255, 100, 20), fade, vy, vz, 3.2 * (1 - t * 0.4));
-                            CxDisc(g, Color.FromArgb(255, 240, 180), fade * 0.7, vy - 0.8, vz - 0.8, 1.0);
+                            double rise = -(32 + Hh(i, 8) * 26), x = a * t * 1.2, y = rise * t * 1.6 + 80.0 * t * t;
+                            CxDisc(g, i % 3 == 0 ? Color.FromArgb(255, 220, 90) : Color.FromArgb(255, 100, 20), fade, x, y, 3.2 * (1 - t * 0.4));
+                            CxDisc(g, Color.FromArgb(255, 240, 180), fade * 0.7, x - 0.8, y - 0.8, 1.0);
                         }
                         break;
                     }

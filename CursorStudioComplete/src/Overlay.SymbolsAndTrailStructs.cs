@@ -78,6 +78,6 @@ namespace CursorStudioComplete {
         /// This is a class, so every holder of one instance shares and mutates the same state. The
         /// arrays stay null until assigned.
         /// </summary>
-        sealed class TentArmState { public double ph,ph2,ph3,fq,fq2,amp,lag,tw,root; public double[] x,y,vx,vy; }
+        sealed class TentArmState { public double ph,ph2,ph3,fq,fq2,amp,lag,tw,root; public double[] x,y,prevX,prevY; }
     }
 }

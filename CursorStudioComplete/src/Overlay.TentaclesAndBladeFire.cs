@@ -75,8 +75,8 @@ namespace CursorStudioComplete
                 double back = (clk * 0.3 + k * 0.13) % 1.0;
                 for (int i = 0; i < n; i++)
                 {
-                    X[i] = A.vx[i] + (A.x[i] - A.vx[i]) * alpha + lpx;
-                    Y[i] = A.vy[i] + (A.y[i] - A.vy[i]) * alpha + lpy;
+                    X[i] = A.prevX[i] + (A.x[i] - A.prevX[i]) * alpha + lpx;
+                    Y[i] = A.prevY[i] + (A.y[i] - A.prevY[i]) * alpha + lpy;
                 }
                 // Each pass covers the whole arm before the next begins, so no segment's outline
                 // is drawn over a neighbour's body at the joints.

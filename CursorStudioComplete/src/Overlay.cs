@@ -682,7 +682,7 @@ namespace CursorStudioComplete
         private double autoMs;
         private bool rightDown;
 
-        private static readonly int[][,] PIPS = VendorWindowsPatterns.OnePipDecks;
+        private static readonly int[][,] PIPS = DicePips.Faces;
         private bool noHead;
         private bool headPass;
         private double headDirX = 1.0, headDirY;
