@@ -9,19 +9,19 @@ namespace CursorStudioComplete
         private void DrawTrailList_2(Graphics g, System.Collections.Generic.List<PointAge> history)
         {
             TrailBack(Settings.Shape);
-            string trail;                  trail = Settings.Trail;
+            string trail = Settings.Trail;
             if (trail == "none" || IsParticleTrail(trail) || history.Count < 2) return;
-            long now;                           now = System.Diagnostics.Stopwatch.GetTimestamp();
-            double t;                           t = (DateTime.UtcNow - born).TotalMilliseconds;
+            long now = System.Diagnostics.Stopwatch.GetTimestamp();
+            double t = (DateTime.UtcNow - born).TotalMilliseconds;
             // A segment's lifetime in milliseconds. With Length 10 and TrailMul 1 it is (120 +
             // 140) * 1 = 260 ms, and a point that old has fade 0 and is skipped.
-            double lifeMs2;                     lifeMs2 = (120 + Settings.Length * 14) * TrailMul(trail);
-            double op;                          op = Settings.TrailOpacity / 100.0;
-            double glowAmount;                  glowAmount = Settings.Glow / 100.0;
-            double cycleSpeedFactor;            cycleSpeedFactor = Settings.ColorSpeed / 100.0;
+            double lifeMs2 = (120 + Settings.Length * 14) * TrailMul(trail);
+            double op = Settings.TrailOpacity / 100.0;
+            double glowAmount = Settings.Glow / 100.0;
+            double cycleSpeedFactor = Settings.ColorSpeed / 100.0;
             Settings.EffSpeed();
-            Color cC;                           cC = CycCol(Settings.TrailColor, t);
-            Color cC2;                          cC2 = CycCol(Settings.TrailColor2, t);
+            Color cC = CycCol(Settings.TrailColor, t);
+            Color cC2 = CycCol(Settings.TrailColor2, t);
             // Walks from the oldest point (highest index) to the newest (index 0), so newer
             // segments paint over older ones. The head, drawn at i == 1, comes last and sits on
             // top of everything.
@@ -31,10 +31,10 @@ namespace CursorStudioComplete
                 // PointAge.Time must be in Stopwatch ticks, like now. Multiplying by 1000 before
                 // dividing by Frequency gives the age in milliseconds without losing sub-tick
                 // precision.
-                double bAge;                    bAge = (now - b.Time) * 1000.0 / System.Diagnostics.Stopwatch.Frequency;
+                double bAge = (now - b.Time) * 1000.0 / System.Diagnostics.Stopwatch.Frequency;
                 // fade is 1 for a new point and falls linearly to 0 at lifeMs2. An age of 130 ms
                 // with a lifetime of 260 ms gives 0.5.
-                double fade;                    fade = 1 - bAge / lifeMs2;
+                double fade = 1 - bAge / lifeMs2;
                 if (fade <= 0) continue;
                 // The pattern tests use b.N, the older point's counter, not the loop index, so
                 // gaps stay attached to points as the list shifts. For "dash", N / 3 is integer
@@ -49,18 +49,18 @@ namespace CursorStudioComplete
                 if (trail == "morse" && (b.N % 6 == 3 || b.N % 6 == 5)) continue;
                 // Width shrinks with age, but the 0.6 floor keeps old segments visible. Width 8 at
                 // fade 0.05 would be 0.4 and is raised to 0.6.
-                double lw;                      lw = Math.Max(0.6, Settings.Width * fade);
+                double lw = Math.Max(0.6, Settings.Width * fade);
                 // Alpha stays at full opacity until fade drops below 1/1.2 (about 0.83), then
                 // falls linearly. At fade 0.5, alpha is op * 0.6.
-                double alpha;                   alpha = op * Math.Min(1.0, fade * 1.2);
+                double alpha = op * Math.Min(1.0, fade * 1.2);
                 double px = a.P.X, py2 = a.P.Y, ox2 = b.P.X, oy2 = b.P.Y;
-                Color lc;                       lc = cC;
+                Color lc = cC;
                 // The hue argument advances with elapsed time scaled by ColorSpeed and is offset
                 // by 5 per point counter, so colours run along the trail.
                 if (trail == "rainbow") lc = Hsl(t * cycleSpeedFactor / 6.0 + b.N * 5, 0.9, 0.62);
                 else if (trail == "gradient") lc = Mix(cC, cC2, 1 - fade);
                 // Glow width for a line width of 2 is 2 * 2.8 + 2 = 7.6.
-                double gw;                      gw = lw * 2.8 + 2;
+                double gw = lw * 2.8 + 2;
                 // The glow is painted before the shape so the shape lands over it. It is skipped
                 // for "comet" and when lowDetail is set.
                 if (glowAmount > 0 && trail != "comet" && !lowDetail)
@@ -69,51 +69,51 @@ namespace CursorStudioComplete
                 {
                     case "azteagle":
                         {
-                            double az;                  az = trArc[i - 1];
+                            double az = trArc[i - 1];
                             // The arm width scales with the user's width. Width 4 gives (1.8 + 5)
                             // * 1.55 = 10.54. The head uses the same formula in wHd, so keep the
                             // two in step.
-                            double azwArm;              azwArm = (Settings.Width * 0.45 + 5) * 1.55;
+                            double azwArm = (Settings.Width * 0.45 + 5) * 1.55;
                             // The heading is taken from the point four samples older than b to b.
                             // This smooths jitter from single samples. The index is clamped so
                             // short histories use their oldest point.
-                            double azbxL;               azbxL = b.P.X - history[Math.Min(history.Count - 1, i + 4)].P.X;
-                            double azbyL;               azbyL = b.P.Y - history[Math.Min(history.Count - 1, i + 4)].P.Y;
-                            double azmagL;              azmagL = Math.Sqrt(azbxL * azbxL + azbyL * azbyL);
+                            double azbxL = b.P.X - history[Math.Min(history.Count - 1, i + 4)].P.X;
+                            double azbyL = b.P.Y - history[Math.Min(history.Count - 1, i + 4)].P.Y;
+                            double azmagL = Math.Sqrt(azbxL * azbxL + azbyL * azbyL);
                             // Under 1.5 px of travel, the four-sample heading is unreliable. It
                             // falls back to the direction of this one segment, from a to b.
                             if (azmagL < 1.5) { azbxL = ox2 - px; azbyL = oy2 - py2; azmagL = Math.Sqrt(azbxL * azbxL + azbyL * azbyL); }
                             // The 0.001 keeps the divisions below finite when both points
                             // coincide.
                             azmagL += 0.001;
-                            double aznxL;               aznxL = azbxL / azmagL;
-                            double azmyL;               azmyL = azbyL / azmagL;
+                            double aznxL = azbxL / azmagL;
+                            double azmyL = azbyL / azmagL;
                             // (azpxL, azpyL) is the heading rotated by 90 degrees. The wing
                             // offsets below move along it.
-                            double azpxL;               azpxL = -azmyL;
-                            double azpyL;               azpyL = aznxL;
+                            double azpxL = -azmyL;
+                            double azpyL = aznxL;
                             // azyF grows as the segment fades, so older points spread their wings
                             // wider and drop lower. Because alpha includes op, azyF never falls
                             // below 1 - op.
-                            double azyF;                azyF = 1 - alpha;
+                            double azyF = 1 - alpha;
 
                             // Ornaments start only once az exceeds 2.4 arm widths.
                             if (az > azwArm * 2.4)
                             {
                                 // azStab ramps from 0 to 1 over one arm width past the threshold.
                                 // With azwArm 10 and az 29, it is (29 - 24) / 10 = 0.5.
-                                double azStab; azStab = Math.Min(1, (az - azwArm * 2.4) / azwArm);
-                                double azSegA; azSegA = alpha * azStab;
+                                double azStab = Math.Min(1, (az - azwArm * 2.4) / azwArm);
+                                double azSegA = alpha * azStab;
                                 for (int wS = -1; wS <= 1; wS += 2)
                                 {
-                                    double wo2;  wo2 = wS * azwArm * (0.35 + 0.9 * azyF);
+                                    double wo2 = wS * azwArm * (0.35 + 0.9 * azyF);
                                     // Groups of three counters alternate between full and 0.6
                                     // width: N 0–2 give 1 and N 3–5 give 0.6. The start of the
                                     // stroke uses a.N and the end uses b.N, so a segment crossing
                                     // a group boundary tapers.
-                                    double wlp2; wlp2 = (Math.Floor(b.N / 3.0) % 2 == 0) ? 1 : 0.6;
-                                    double wlc2; wlc2 = wo2 * wlp2;
-                                    double whp2; whp2 = wS * azwArm * (0.35 + 0.9 * azyF) * ((Math.Floor(a.N / 3.0) % 2 == 0) ? 1 : 0.6);
+                                    double wlp2 = (Math.Floor(b.N / 3.0) % 2 == 0) ? 1 : 0.6;
+                                    double wlc2 = wo2 * wlp2;
+                                    double whp2 = wS * azwArm * (0.35 + 0.9 * azyF) * ((Math.Floor(a.N / 3.0) % 2 == 0) ? 1 : 0.6);
                                     // A wide faint stroke, then a thin line between the same
                                     // endpoints, outlines each wing edge. wS = -1 and +1 mirror
                                     // the two sides.
@@ -129,14 +129,14 @@ namespace CursorStudioComplete
                                 {
                                     // The sideways offset varies per point through sin(N * 1.3)
                                     // and stays within ±2 arm widths.
-                                    double flDrop; flDrop = Math.Sin(b.N * 1.3) * azwArm * 2;
-                                    double drx; drx = ox2 + azpxL * flDrop;
+                                    double flDrop = Math.Sin(b.N * 1.3) * azwArm * 2;
+                                    double drx = ox2 + azpxL * flDrop;
                                     // Screen y grows downward, so adding azyF makes drops sink
                                     // further as the segment fades.
-                                    double dry; dry = oy2 + azpyL * flDrop + azyF * azwArm * 2.2;
+                                    double dry = oy2 + azpyL * flDrop + azyF * azwArm * 2.2;
                                     // Rotation drifts at 0.003 rad per ms (about one radian every
                                     // 333 ms), with a per-point phase of N.
-                                    double drot; drot = t * 0.003 + b.N;
+                                    double drot = t * 0.003 + b.N;
                                     double drcx = Math.Cos(drot), dryy = Math.Sin(drot);
                                     CxRRect(g, cC2, azSegA * 0.35, drx, dry, azwArm * 1, azwArm * 0.3, drot);
                                     CxSeg(g, cC2, azSegA, 0.5, drx - drcx * azwArm * 0.5, dry - dryy * azwArm * 0.5, drx + drcx * azwArm * 0.5, dry + dryy * azwArm * 0.5);
@@ -150,29 +150,29 @@ namespace CursorStudioComplete
                             {
                                 // The head heading is measured over seven samples. It falls back
                                 // to the last segment when the pointer has moved under 2 px.
-                                double hbxL;            hbxL = history[0].P.X - history[Math.Min(history.Count - 1, 7)].P.X;
-                                double hbyL;            hbyL = history[0].P.Y - history[Math.Min(history.Count - 1, 7)].P.Y;
-                                double hmagL;           hmagL = Math.Sqrt(hbxL * hbxL + hbyL * hbyL);
+                                double hbxL = history[0].P.X - history[Math.Min(history.Count - 1, 7)].P.X;
+                                double hbyL = history[0].P.Y - history[Math.Min(history.Count - 1, 7)].P.Y;
+                                double hmagL = Math.Sqrt(hbxL * hbxL + hbyL * hbyL);
                                 if (hmagL < 2) { hbxL = ox2 - px; hbyL = oy2 - py2; hmagL = Math.Sqrt(hbxL * hbxL + hbyL * hbyL); }
                                 hmagL += 0.001;
-                                double hnxL;            hnxL = hbxL / hmagL;
-                                double hmyL;            hmyL = hbyL / hmagL;
-                                double hpxL;            hpxL = -hmyL;
-                                double hpyL;            hpyL = hnxL;
-                                double wHd;             wHd = (Settings.Width * 0.45 + 5) * 1.55;
+                                double hnxL = hbxL / hmagL;
+                                double hmyL = hbyL / hmagL;
+                                double hpxL = -hmyL;
+                                double hpyL = hnxL;
+                                double wHd = (Settings.Width * 0.45 + 5) * 1.55;
                                 // wingBeatH oscillates in [0, 1] with a period of 2π / 0.0075,
                                 // about 838 ms.
-                                double wingBeatH;       wingBeatH = 0.5 + 0.5 * Math.Sin(t * 0.0075);
-                                double hxH;             hxH = history[0].P.X;
-                                double hyH;             hyH = history[0].P.Y;
+                                double wingBeatH = 0.5 + 0.5 * Math.Sin(t * 0.0075);
+                                double hxH = history[0].P.X;
+                                double hyH = history[0].P.Y;
                                 // Head alpha is boosted by half and capped at 1, so the head stays
                                 // more opaque than the trail behind it.
-                                double hA;              hA = Math.Min(1, alpha * 1.5);
+                                double hA = Math.Min(1, alpha * 1.5);
                                 // This vector points from the head back along the trail to the
                                 // sample 17 older.
-                                double hbxH;            hbxH = history[Math.Min(history.Count - 1, 17)].P.X - history[0].P.X;
-                                double hbyH;            hbyH = history[Math.Min(history.Count - 1, 17)].P.Y - history[0].P.Y;
-                                double hmagH;           hmagH = Math.Sqrt(hbxH * hbxH + hbyH * hbyH);
+                                double hbxH = history[Math.Min(history.Count - 1, 17)].P.X - history[0].P.X;
+                                double hbyH = history[Math.Min(history.Count - 1, 17)].P.Y - history[0].P.Y;
+                                double hmagH = Math.Sqrt(hbxH * hbxH + hbyH * hbyH);
                                 // If that stretch is shorter than two head widths, the reverse
                                 // heading is used instead. hmagH = 1 leaves the division below as
                                 // a no-op.
@@ -183,45 +183,45 @@ namespace CursorStudioComplete
                                 // sideways.
                                 hbxH = hbxH * 0.6 - hnxL * 0.4;
                                 hbyH = hbyH * 0.6 - hmyL * 0.4;
-                                double magbyH;          magbyH = Math.Sqrt(hbxH * hbxH + hbyH * hbyH) + 0.001;
+                                double magbyH = Math.Sqrt(hbxH * hbxH + hbyH * hbyH) + 0.001;
                                 hbxH /= magbyH; hbyH /= magbyH;
                                 for (int szS = -1; szS <= 1; szS += 2)
                                 {
                                     // Each wing root sits 1.2 head widths behind the head and 0.35
                                     // to the side given by szS.
-                                    double ax2;         ax2 = hxH + hnxL * wHd * -1.2 + hpxL * wHd * (0.35 * szS);
-                                    double ay2;         ay2 = hyH + hmyL * wHd * -1.2 + hpyL * wHd * (0.35 * szS);
+                                    double ax2 = hxH + hnxL * wHd * -1.2 + hpxL * wHd * (0.35 * szS);
+                                    double ay2 = hyH + hmyL * wHd * -1.2 + hpyL * wHd * (0.35 * szS);
                                     // Three feather rows of 7, 6 and 5. Each row is 26% shorter
                                     // than the one before (sp2 = 1, 0.74, 0.48) and turned 0.06
                                     // rad inward.
                                     for (int ln = 0; ln < 3; ln++)
                                     {
-                                        int cnt;        cnt = ln == 0 ? 7 : ln == 1 ? 6 : 5;
-                                        double sp2;     sp2 = 1 - ln * 0.26;
+                                        int cnt = ln == 0 ? 7 : ln == 1 ? 6 : 5;
+                                        double sp2 = 1 - ln * 0.26;
                                         for (int q = 0; q < cnt; q++)
                                         {
                                             // frt runs from 0 to 1 across a row. cnt is at least
                                             // 5, so cnt - 1 is never 0.
-                                            double frt;     frt = q / (double)(cnt - 1);
+                                            double frt = q / (double)(cnt - 1);
                                             // The angle is measured from the backward vector
                                             // toward the wing side. A row fans from 0.25 rad to
                                             // 0.25 + 1.2 rad, widening by up to 0.5 rad more at
                                             // the peak of the beat.
-                                            double ang2;    ang2 = 0.25 + frt * (1.2 + 0.5 * wingBeatH) - ln * 0.06;
-                                            double ofx;     ofx = hbxH * Math.Cos(ang2) + hpxL * szS * Math.Sin(ang2);
-                                            double ofy;     ofy = hbyH * Math.Cos(ang2) + hpyL * szS * Math.Sin(ang2);
+                                            double ang2 = 0.25 + frt * (1.2 + 0.5 * wingBeatH) - ln * 0.06;
+                                            double ofx = hbxH * Math.Cos(ang2) + hpxL * szS * Math.Sin(ang2);
+                                            double ofy = hbyH * Math.Cos(ang2) + hpyL * szS * Math.Sin(ang2);
                                             // Length peaks mid-row, where sin(0.4 + frt * 2.4)
                                             // reaches 1 near frt 0.49. A middle front-row feather
                                             // at full beat is 4.6 head widths long, and the beat
                                             // scales length between 0.88 and 1.
-                                            double lenR;    lenR = wHd * (4.6 * sp2) * (0.6 + 0.4 * Math.Sin(0.4 + frt * 2.4)) * (0.88 + 0.12 * wingBeatH);
-                                            double wdtR;    wdtR = wHd * (0.55 + ln * 0.15);
+                                            double lenR = wHd * (4.6 * sp2) * (0.6 + 0.4 * Math.Sin(0.4 + frt * 2.4)) * (0.88 + 0.12 * wingBeatH);
+                                            double wdtR = wHd * (0.55 + ln * 0.15);
                                             // The rectangle's centre sits at half the length, so
                                             // it spans from root to tip.
-                                            double cxF;     cxF = ax2 + ofx * (lenR * 0.5);
-                                            double cyF;     cyF = ay2 + ofy * (lenR * 0.5);
-                                            Color fC;       fC = ln == 1 ? cC2 : ln == 0 ? Mix(cC, cC2, frt * 0.5) : Mix(cC, Color.White, 0.2);
-                                            double frot;    frot = Math.Atan2(ofy, ofx);
+                                            double cxF = ax2 + ofx * (lenR * 0.5);
+                                            double cyF = ay2 + ofy * (lenR * 0.5);
+                                            Color fC = ln == 1 ? cC2 : ln == 0 ? Mix(cC, cC2, frt * 0.5) : Mix(cC, Color.White, 0.2);
+                                            double frot = Math.Atan2(ofy, ofx);
                                             // Tinted rectangle first, then a slightly smaller dark
                                             // fill over it. Swapping the order would hide the dark
                                             // fill.
@@ -234,7 +234,7 @@ namespace CursorStudioComplete
                                             // side.
                                             for (int pF = 1; pF < 4; pF++)
                                             {
-                                                double fp; fp = pF / 4.0;
+                                                double fp = pF / 4.0;
                                                 CxSeg(g, fC, hA * 0.55, 0.42, ax2 + ofx * lenR * fp - ofy * wHd * 0.17, ay2 + ofy * lenR * fp + ofx * wHd * 0.17, ax2 + ofx * lenR * fp + ofy * wHd * 0.17, ay2 + ofy * lenR * fp - ofx * wHd * 0.17);
                                             }
                                         }
@@ -375,7 +375,7 @@ namespace CursorStudioComplete
                                     // the heading, and a small white disc sits on it.
                                     pey = hxH + hnxL * wHd * 0.3 + hpxL * wHd * 0.26;
                                     peh = hyH + hmyL * wHd * 0.3 + hpyL * wHd * 0.26;
-                                    double pen; pen = 4; double pem; pem = wHd * 0.13;
+                                    double pen = 4; double pem; pem = wHd * 0.13;
                                     vort = Math.Atan2(hmyL, hnxL) + 0.785;
                                     CxNeonPoly(g, cC, hA, 0.55, pey, peh, (int)pen, pem, vort);
                                     CxDisc(g, Color.White, hA, pey, peh, wHd * 0.05 + 0.15);
@@ -393,8 +393,8 @@ namespace CursorStudioComplete
                                     pey = hyH + hmyL * wHd * -0.2 + hpyL * wHd * 0.2;
                                     pew = hxH + hnxL * wHd * -1 + hpxL * wHd * 0.55;
                                     peh = hyH + hmyL * wHd * -1 + hpyL * wHd * 0.55;
-                                    double cex; cex = hxH + hnxL * wHd * -0.4 + hpxL * wHd * 0.1;
-                                    double cey; cey = hyH + hmyL * wHd * -0.4 + hpyL * wHd * 0.1;
+                                    double cex = hxH + hnxL * wHd * -0.4 + hpxL * wHd * 0.1;
+                                    double cey = hyH + hmyL * wHd * -0.4 + hpyL * wHd * 0.1;
                                     CxNeonTri(g, cC2, hA, 0.5, pex, pey, pew, peh, cex, cey);
                                     pex = hxH + hnxL * wHd * -0.30000000000000004 + hpxL * wHd * 0.25;
                                     pey = hyH + hmyL * wHd * -0.30000000000000004 + hpyL * wHd * 0.25;
