@@ -19,9 +19,9 @@ namespace CursorStudioComplete
         private sealed class LoopPath
         {
             public SegmentFrame Frame;
-            public HeadShape SegmentScope;
-            public Origin ShapeScope;
-            public ClockState ClockScope;
+            public HeadShape Head;
+            public Origin Start;
+            public ClockState Clock;
             public double bzvx, bzvy, bzwx, bzwy, bzw, bzln, bzfl;
             /// <summary>
             /// u runs 0..1, and both the (1 - cos) and sin terms are zero at the ends, so the loop
@@ -72,9 +72,9 @@ namespace CursorStudioComplete
         {
             public StrandIndex Index;
             public SegmentFrame Frame;
-            public HeadShape SegmentScope;
-            public Origin ShapeScope;
-            public ClockState ClockScope;
+            public HeadShape Head;
+            public Origin Start;
+            public ClockState Clock;
             public double bzo, bzr;
             /// <summary>
             /// The root starts 0.15·bzL out from the frame point and the tip reaches (0.15 +
@@ -85,10 +85,10 @@ namespace CursorStudioComplete
             public double StrandX(double u) {
                 // Index.bzt·1.7 shifts the phase per strand, so strands with different bzt sway
                 // out of step. The -0.035·clock term moves crests toward the tip as clock grows.
-                return Frame.bzmx + Frame.bzux * Frame.bzL * (0.15 + u * bzr) + Frame.bznx * Frame.bzL * (bzo * u + 0.06 * Math.Sin(u * 8 - ClockScope.clock * 0.035 + Index.bzt * 1.7) * u);
+                return Frame.bzmx + Frame.bzux * Frame.bzL * (0.15 + u * bzr) + Frame.bznx * Frame.bzL * (bzo * u + 0.06 * Math.Sin(u * 8 - Clock.clock * 0.035 + Index.bzt * 1.7) * u);
             }
             public double StrandY(double u) {
-                return Frame.bzmy + Frame.bzuy * Frame.bzL * (0.15 + u * bzr) + Frame.bzny * Frame.bzL * (bzo * u + 0.06 * Math.Sin(u * 8 - ClockScope.clock * 0.035 + Index.bzt * 1.7) * u);
+                return Frame.bzmy + Frame.bzuy * Frame.bzL * (0.15 + u * bzr) + Frame.bzny * Frame.bzL * (bzo * u + 0.06 * Math.Sin(u * 8 - Clock.clock * 0.035 + Index.bzt * 1.7) * u);
             }
         }
 

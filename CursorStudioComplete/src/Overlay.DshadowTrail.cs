@@ -526,9 +526,9 @@ namespace CursorStudioComplete {
                             for (int s2 = -1; s2 <= 1; s2++) {
                                 var flame = new LoopPath();
                                 flame.Frame = breath;
-                                flame.SegmentScope = head;
-                                flame.ShapeScope = seg;
-                                flame.ClockScope = frame;
+                                flame.Head = head;
+                                flame.Start = seg;
+                                flame.Clock = frame;
                                 // Three layers of three tongues, except the innermost layer, which
                                 // keeps only the centre tongue, for seven tongues in all.
                                 if (k != 2 || s2 == 0) {
@@ -556,9 +556,9 @@ namespace CursorStudioComplete {
                             var ember = new StrandPath();
                             ember.Index = ribRow;
                             ember.Frame = breath;
-                            ember.SegmentScope = head;
-                            ember.ShapeScope = seg;
-                            ember.ClockScope = frame;
+                            ember.Head = head;
+                            ember.Start = seg;
+                            ember.Clock = frame;
                             ember.bzo = (ribRow.bzt - 2) * 0.15;
                             ember.bzr = 0.95 + 0.12 * Math.Sin(ribRow.bzt * 2.1 + clock * 0.01);
                             CxCurve(g, rose, bop * 0.75, 0.65, 14, false, ember.StrandX, ember.StrandY);

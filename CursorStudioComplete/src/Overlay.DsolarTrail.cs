@@ -605,9 +605,9 @@ namespace CursorStudioComplete
                                         {
                                             Overlay.SolarLoopPath lick = new Overlay.SolarLoopPath();
                                             lick.Frame = flame;
-                                            lick.SegmentScope = spider;
-                                            lick.ShapeScope = anchor;
-                                            lick.ClockScope = timing;
+                                            lick.Head = spider;
+                                            lick.Start = anchor;
+                                            lick.Clock = timing;
                                             // The white core is only drawn for the centre tongue.
                                             if (layer != 2 || tongue == 0)
                                             {
@@ -638,9 +638,9 @@ namespace CursorStudioComplete
                                         Overlay.SolarStrandPath streak = new Overlay.SolarStrandPath();
                                         streak.Index = rayIndex;
                                         streak.Frame = flame;
-                                        streak.SegmentScope = spider;
-                                        streak.ShapeScope = anchor;
-                                        streak.ClockScope = timing;
+                                        streak.Head = spider;
+                                        streak.Start = anchor;
+                                        streak.Clock = timing;
                                         // Streak offsets run from -0.3 to 0.3 in steps of 0.15;
                                         // bzr varies between 0.83 and 1.07.
                                         streak.bzo = (rayIndex.bzt - 2) * 0.15;
