@@ -26,10 +26,10 @@ namespace CursorStudioComplete
                 double clock = (DateTime.UtcNow - born).TotalMilliseconds;
                 // Segment lifetime in ms, scaled per trail style by TrailMul. For example, Length
                 // 20 gives (120 + 280) = 400 ms before the multiplier.
-                double lifeMs = (120.0 + (double)Settings.Length * 14.0) * TrailMul(trail);
-                double opacity = (double)Settings.TrailOpacity / 100.0;
-                double glow = (double)Settings.Glow / 100.0;
-                double colorSpeed = (double)Settings.ColorSpeed / 100.0;
+                double lifeMs = (120.0 + Settings.Length * 14.0) * TrailMul(trail);
+                double opacity = Settings.TrailOpacity / 100.0;
+                double glow = Settings.Glow / 100.0;
+                double colorSpeed = Settings.ColorSpeed / 100.0;
                 Settings.EffSpeed();
                 Color primary = CycCol(Settings.TrailColor, clock);
                 Color secondary = CycCol(Settings.TrailColor2, clock);
@@ -44,7 +44,7 @@ namespace CursorStudioComplete
                     // Age is measured in Stopwatch ticks against one timestamp taken per frame, so
                     // all segments age against the same instant. PointAge.Time must therefore be a
                     // Stopwatch.GetTimestamp value, not DateTime ticks.
-                    double ageMs = (double)(timestamp - end.Time) * 1000.0 / (double)Stopwatch.Frequency;
+                    double ageMs = (timestamp - end.Time) * 1000.0 / Stopwatch.Frequency;
                     // life runs from 1 (just recorded) down to 0 (expired). Expired segments are
                     // skipped rather than ending the loop, so newer segments later in the loop
                     // still draw.
@@ -83,7 +83,7 @@ namespace CursorStudioComplete
                     }
                     // The 0.6 floor keeps nearly expired segments from reaching zero or negative
                     // width. For example, Width 10 at life 0.5 gives 5.
-                    double width = Math.Max(0.6, (double)Settings.Width * life);
+                    double width = Math.Max(0.6, Settings.Width * life);
                     // The 1.2 boost holds alpha at full opacity for the first sixth of the
                     // lifetime (life of at least about 0.833), and only then lets it fade
                     // linearly.
@@ -128,14 +128,14 @@ namespace CursorStudioComplete
                                 double arc = trArc[index - 1];
                                 // Body size in pixels. For example, Width 10 gives (4.5 + 5) *
                                 // 1.45 = 13.775, and the same formula gives headSize below.
-                                double size = ((double)Settings.Width * 0.45 + 5.0) * 1.45;
+                                double size = (Settings.Width * 0.45 + 5.0) * 1.45;
                                 // The heading is measured from the point four steps further back,
                                 // clamped to the oldest point, rather than from this single
                                 // segment. This smooths out jitter between closely spaced samples.
                                 // Below 1.5 px that chord is too short to trust, so the segment
                                 // itself is used instead.
-                                double dirX = endX - (double)history[Math.Min(history.Count - 1, index + 4)].P.X;
-                                double dirY = endY - (double)history[Math.Min(history.Count - 1, index + 4)].P.Y;
+                                double dirX = endX - history[Math.Min(history.Count - 1, index + 4)].P.X;
+                                double dirY = endY - history[Math.Min(history.Count - 1, index + 4)].P.Y;
                                 double dirLen = Math.Sqrt(dirX * dirX + dirY * dirY);
                                 if (dirLen < 1.5)
                                 {
@@ -174,7 +174,7 @@ namespace CursorStudioComplete
                                     CxNeon(g, primary, bodyAlpha, 0.7, startX - nx * radius * 0.95, startY - ny * radius * 0.95, endX - nx * radius * 0.95, endY - ny * radius * 0.95);
                                     if (end.N % 3 == 0)
                                     {
-                                        CxDisc(g, secondary, bodyAlpha * (0.5 + 0.5 * Math.Sin(clock * 0.01 + (double)end.N)), endX + nx * radius * (Hh(end.N, 2.0) - 0.5) * 1.4, endY + ny * radius * (Hh(end.N, 2.0) - 0.5) * 1.4, 0.55);
+                                        CxDisc(g, secondary, bodyAlpha * (0.5 + 0.5 * Math.Sin(clock * 0.01 + end.N)), endX + nx * radius * (Hh(end.N, 2.0) - 0.5) * 1.4, endY + ny * radius * (Hh(end.N, 2.0) - 0.5) * 1.4, 0.55);
                                     }
                                     if (end.N % 2 == 0)
                                     {
@@ -193,14 +193,14 @@ namespace CursorStudioComplete
                                             // to each side. Their spread flutters by ±15 % with
                                             // the clock, and each carries three rays fanning
                                             // between the body and the fin tip.
-                                            double finX = endX - ux * size * 1.3 + nx * (double)side * size * 0.9 * (1.0 + 0.15 * Math.Sin(clock * 0.01));
-                                            double finY = endY - uy * size * 1.3 + ny * (double)side * size * 0.9 * (1.0 + 0.15 * Math.Sin(clock * 0.01));
+                                            double finX = endX - ux * size * 1.3 + nx * side * size * 0.9 * (1.0 + 0.15 * Math.Sin(clock * 0.01));
+                                            double finY = endY - uy * size * 1.3 + ny * side * size * 0.9 * (1.0 + 0.15 * Math.Sin(clock * 0.01));
                                             CxTri(g, primary, bodyAlpha * 0.2, endX, endY, finX, finY, endX - ux * size * 0.8, endY - uy * size * 0.8);
                                             CxNeon(g, primary, bodyAlpha, 0.63, endX, endY, finX, finY);
                                             CxNeon(g, primary, bodyAlpha, 0.63, finX, finY, endX - ux * size * 0.8, endY - uy * size * 0.8);
                                             for (int ray = 1; ray < 4; ray++)
                                             {
-                                                CxSeg(g, primary, bodyAlpha * 0.5, 0.35, endX, endY, endX + (finX - endX) * (0.4 + (double)ray * 0.15) - ux * size * 0.1 * (double)ray, endY + (finY - endY) * (0.4 + (double)ray * 0.15) - uy * size * 0.1 * (double)ray);
+                                                CxSeg(g, primary, bodyAlpha * 0.5, 0.35, endX, endY, endX + (finX - endX) * (0.4 + ray * 0.15) - ux * size * 0.1 * ray, endY + (finY - endY) * (0.4 + ray * 0.15) - uy * size * 0.1 * ray);
                                             }
                                         }
                                     }
@@ -213,9 +213,9 @@ namespace CursorStudioComplete
                                 {
                                     if (end.N % 2 == 0)
                                     {
-                                        double sparkX = endX + nx * Math.Sin((double)end.N * 3.1) * size * 2.2 + Math.Sin(clock * 0.002 + (double)end.N) * size * 0.3;
-                                        double sparkY = endY + ny * Math.Sin((double)end.N * 3.1) * size * 2.2 + fade * size * 1.5;
-                                        CxDisc(g, (end.N % 6 == 0) ? secondary : Color.White, alpha * (0.4 + 0.4 * Math.Sin(clock * 0.02 + (double)end.N)), sparkX, sparkY, (0.3 + 0.25 * Hh(end.N, 4.0)) * 1.0 + 0.15);
+                                        double sparkX = endX + nx * Math.Sin(end.N * 3.1) * size * 2.2 + Math.Sin(clock * 0.002 + end.N) * size * 0.3;
+                                        double sparkY = endY + ny * Math.Sin(end.N * 3.1) * size * 2.2 + fade * size * 1.5;
+                                        CxDisc(g, (end.N % 6 == 0) ? secondary : Color.White, alpha * (0.4 + 0.4 * Math.Sin(clock * 0.02 + end.N)), sparkX, sparkY, (0.3 + 0.25 * Hh(end.N, 4.0)) * 1.0 + 0.15);
                                     }
                                     if (end.N % 7 == 0)
                                     {
@@ -253,7 +253,7 @@ namespace CursorStudioComplete
                                 double fwdY = headDy / headLen;
                                 double sideX = -fwdY;
                                 double sideY = fwdX;
-                                double headSize = ((double)Settings.Width * 0.45 + 5.0) * 1.45;
+                                double headSize = (Settings.Width * 0.45 + 5.0) * 1.45;
                                 double headX = history[0].P.X;
                                 double headY = history[0].P.Y;
                                 double headAlpha = Math.Min(1.0, alpha * 1.5);
@@ -333,9 +333,9 @@ namespace CursorStudioComplete
                         case "bhydra":
                             {
                                 double arc = trArc[index - 1];
-                                double size = ((double)Settings.Width * 0.45 + 5.0) * 1.45;
-                                double dirX = endX - (double)history[Math.Min(history.Count - 1, index + 4)].P.X;
-                                double dirY = endY - (double)history[Math.Min(history.Count - 1, index + 4)].P.Y;
+                                double size = (Settings.Width * 0.45 + 5.0) * 1.45;
+                                double dirX = endX - history[Math.Min(history.Count - 1, index + 4)].P.X;
+                                double dirY = endY - history[Math.Min(history.Count - 1, index + 4)].P.Y;
                                 double dirLen = Math.Sqrt(dirX * dirX + dirY * dirY);
                                 if (dirLen < 1.5)
                                 {
@@ -363,8 +363,8 @@ namespace CursorStudioComplete
                                     // s). Phase comes from each point's own N, so the two segments
                                     // that share a point agree on its phase. Amplitude grows as
                                     // alpha falls.
-                                    double sway = Math.Sin((double)end.N * 0.28 - clock * 0.007) * size * 0.5 * (1.0 - alpha * 0.4);
-                                    double swayStart = Math.Sin((double)start.N * 0.28 - clock * 0.007) * size * 0.5 * (1.0 - alpha * 0.4);
+                                    double sway = Math.Sin(end.N * 0.28 - clock * 0.007) * size * 0.5 * (1.0 - alpha * 0.4);
+                                    double swayStart = Math.Sin(start.N * 0.28 - clock * 0.007) * size * 0.5 * (1.0 - alpha * 0.4);
                                     double fromX = startX + nx * swayStart;
                                     double fromY = startY + ny * swayStart;
                                     double toX = endX + nx * sway;
@@ -411,7 +411,7 @@ namespace CursorStudioComplete
                                 double fwdY = headDy / headLen;
                                 double sideX = -fwdY;
                                 double sideY = fwdX;
-                                double headSize = ((double)Settings.Width * 0.45 + 5.0) * 1.45;
+                                double headSize = (Settings.Width * 0.45 + 5.0) * 1.45;
                                 double headX = history[0].P.X;
                                 double headY = history[0].P.Y;
                                 double headAlpha = Math.Min(1.0, alpha * 1.5);
@@ -424,11 +424,11 @@ namespace CursorStudioComplete
                                     // The necks fan out at -0.7, 0 and +0.7 rad around the
                                     // heading, each with its own ±0.18 rad wobble. The middle neck
                                     // reaches 3.4 headSize and the outer two 3.0.
-                                    double neckAngle = Math.Atan2(fwdY, fwdX) + (double)(neck - 1) * 0.7 + Math.Sin(clock * 0.004 + (double)neck) * 0.18;
+                                    double neckAngle = Math.Atan2(fwdY, fwdX) + (neck - 1) * 0.7 + Math.Sin(clock * 0.004 + neck) * 0.18;
                                     double reach = headSize * ((neck == 1) ? 3.4 : 3.0);
                                     double tipX = baseX + Math.Cos(neckAngle) * reach;
                                     double tipY = baseY + Math.Sin(neckAngle) * reach;
-                                    double bend = Math.Sin(clock * 0.006 + (double)(neck * 2)) * headSize * 0.35;
+                                    double bend = Math.Sin(clock * 0.006 + (neck * 2)) * headSize * 0.35;
                                     // The control point is the chord midpoint pushed sideways by
                                     // bend. The quadratic Bézier below passes through base and tip
                                     // but not through this point.
@@ -459,10 +459,10 @@ namespace CursorStudioComplete
                                     CxNeon(g, primary, headAlpha, 0.75, tipX - acrossX * scale * 0.5, tipY - acrossY * scale * 0.5, tipX - alongX * scale * 0.4, tipY - alongY * scale * 0.4);
                                     for (int side = -1; side <= 1; side += 2)
                                     {
-                                        CxNeonTri(g, secondary, headAlpha, 0.55, tipX + acrossX * (double)side * scale * 0.35, tipY + acrossY * (double)side * scale * 0.35, tipX - alongX * scale * 1.0 + acrossX * (double)side * scale * 0.75, tipY - alongY * scale * 1.0 + acrossY * (double)side * scale * 0.75, tipX - alongX * scale * 0.2 + acrossX * (double)side * scale * 0.15, tipY - alongY * scale * 0.2 + acrossY * (double)side * scale * 0.15);
-                                        CxDisc(g, secondary, headAlpha * 0.35, tipX + alongX * scale * 0.3 + acrossX * (double)side * scale * 0.25, tipY + alongY * scale * 0.3 + acrossY * (double)side * scale * 0.25, scale * 0.16);
-                                        CxEllF(g, secondary, headAlpha, tipX + alongX * scale * 0.3 + acrossX * (double)side * scale * 0.25, tipY + alongY * scale * 0.3 + acrossY * (double)side * scale * 0.25, neckAngle + (double)side * 0.3, scale * 0.13, scale * 0.05);
-                                        CxNeonTri(g, Color.White, headAlpha, 0.35, tipX + alongX * scale * 0.85 + acrossX * (double)side * scale * 0.12, tipY + alongY * scale * 0.85 + acrossY * (double)side * scale * 0.12, tipX + alongX * scale * 0.7 + acrossX * (double)side * scale * 0.2, tipY + alongY * scale * 0.7 + acrossY * (double)side * scale * 0.2, tipX + alongX * scale * 0.72 + acrossX * (double)side * scale * 0.04, tipY + alongY * scale * 0.72 + acrossY * (double)side * scale * 0.04);
+                                        CxNeonTri(g, secondary, headAlpha, 0.55, tipX + acrossX * side * scale * 0.35, tipY + acrossY * side * scale * 0.35, tipX - alongX * scale * 1.0 + acrossX * side * scale * 0.75, tipY - alongY * scale * 1.0 + acrossY * side * scale * 0.75, tipX - alongX * scale * 0.2 + acrossX * side * scale * 0.15, tipY - alongY * scale * 0.2 + acrossY * side * scale * 0.15);
+                                        CxDisc(g, secondary, headAlpha * 0.35, tipX + alongX * scale * 0.3 + acrossX * side * scale * 0.25, tipY + alongY * scale * 0.3 + acrossY * side * scale * 0.25, scale * 0.16);
+                                        CxEllF(g, secondary, headAlpha, tipX + alongX * scale * 0.3 + acrossX * side * scale * 0.25, tipY + alongY * scale * 0.3 + acrossY * side * scale * 0.25, neckAngle + side * 0.3, scale * 0.13, scale * 0.05);
+                                        CxNeonTri(g, Color.White, headAlpha, 0.35, tipX + alongX * scale * 0.85 + acrossX * side * scale * 0.12, tipY + alongY * scale * 0.85 + acrossY * side * scale * 0.12, tipX + alongX * scale * 0.7 + acrossX * side * scale * 0.2, tipY + alongY * scale * 0.7 + acrossY * side * scale * 0.2, tipX + alongX * scale * 0.72 + acrossX * side * scale * 0.04, tipY + alongY * scale * 0.72 + acrossY * side * scale * 0.04);
                                     }
                                 }
                                 // The base disc is drawn after the necks so it covers their joined
@@ -476,9 +476,9 @@ namespace CursorStudioComplete
                         case "bbat":
                             {
                                 double arc = trArc[index - 1];
-                                double size = ((double)Settings.Width * 0.45 + 5.0) * 1.45;
-                                double dirX = endX - (double)history[Math.Min(history.Count - 1, index + 4)].P.X;
-                                double dirY = endY - (double)history[Math.Min(history.Count - 1, index + 4)].P.Y;
+                                double size = (Settings.Width * 0.45 + 5.0) * 1.45;
+                                double dirX = endX - history[Math.Min(history.Count - 1, index + 4)].P.X;
+                                double dirY = endY - history[Math.Min(history.Count - 1, index + 4)].P.Y;
                                 double dirLen = Math.Sqrt(dirX * dirX + dirY * dirY);
                                 if (dirLen < 1.5)
                                 {
@@ -517,7 +517,7 @@ namespace CursorStudioComplete
                                     {
                                         double batX = endX + nx * Math.Sin(end.N) * size * 2.2;
                                         double batY = endY + ny * Math.Sin(end.N) * size * 2.2 - fade * size * 1.5;
-                                        double flapT = 0.4 + 0.6 * Math.Abs(Math.Sin(clock * 0.03 + (double)end.N));
+                                        double flapT = 0.4 + 0.6 * Math.Abs(Math.Sin(clock * 0.03 + end.N));
                                         double batSize = size * 0.35;
                                         CxTri(g, primary, bodyAlpha, batX, batY, batX - batSize * 1.6, batY - batSize * flapT, batX - batSize * 0.7, batY + batSize * 0.2);
                                         CxTri(g, primary, bodyAlpha, batX, batY, batX + batSize * 1.6, batY - batSize * flapT, batX + batSize * 0.7, batY + batSize * 0.2);
@@ -525,7 +525,7 @@ namespace CursorStudioComplete
                                     }
                                     if (end.N % 4 == 2)
                                     {
-                                        CxDisc(g, secondary, bodyAlpha * (0.5 + 0.5 * Math.Sin(clock * 0.02 + (double)end.N)), endX + nx * Math.Sin((double)end.N * 2.3) * size * 1.6, endY + ny * Math.Sin((double)end.N * 2.3) * size * 1.6, 0.55);
+                                        CxDisc(g, secondary, bodyAlpha * (0.5 + 0.5 * Math.Sin(clock * 0.02 + end.N)), endX + nx * Math.Sin(end.N * 2.3) * size * 1.6, endY + ny * Math.Sin(end.N * 2.3) * size * 1.6, 0.55);
                                     }
                                 }
                                 if (index != 1 || noHead)
@@ -546,7 +546,7 @@ namespace CursorStudioComplete
                                 double fwdY = headDy / headLen;
                                 double sideX = -fwdY;
                                 double sideY = fwdX;
-                                double headSize = ((double)Settings.Width * 0.45 + 5.0) * 1.45;
+                                double headSize = (Settings.Width * 0.45 + 5.0) * 1.45;
                                 double headX = history[0].P.X;
                                 double headY = history[0].P.Y;
                                 double headAlpha = Math.Min(1.0, alpha * 1.5);
@@ -661,9 +661,9 @@ namespace CursorStudioComplete
                         case "bworm":
                             {
                                 double arc = trArc[index - 1];
-                                double size = ((double)Settings.Width * 0.45 + 5.0) * 1.45;
-                                double dirX = endX - (double)history[Math.Min(history.Count - 1, index + 4)].P.X;
-                                double dirY = endY - (double)history[Math.Min(history.Count - 1, index + 4)].P.Y;
+                                double size = (Settings.Width * 0.45 + 5.0) * 1.45;
+                                double dirX = endX - history[Math.Min(history.Count - 1, index + 4)].P.X;
+                                double dirY = endY - history[Math.Min(history.Count - 1, index + 4)].P.Y;
                                 double dirLen = Math.Sqrt(dirX * dirX + dirY * dirY);
                                 if (dirLen < 1.5)
                                 {
@@ -699,10 +699,10 @@ namespace CursorStudioComplete
                                         // Raising the clipped sine to the fourth power gives
                                         // short, sharp flashes over a 0.3 floor, rather than a
                                         // smooth pulse.
-                                        CxEllS(g, secondary, bodyAlpha * (0.3 + 0.7 * Math.Pow(Math.Max(0.0, Math.Sin((double)end.N * 0.3 + clock * 0.01)), 4.0)), 0.5, endX - ux * radius * 0.2, endY - uy * radius * 0.2, angle, radius * 0.2, radius * 0.85);
+                                        CxEllS(g, secondary, bodyAlpha * (0.3 + 0.7 * Math.Pow(Math.Max(0.0, Math.Sin(end.N * 0.3 + clock * 0.01)), 4.0)), 0.5, endX - ux * radius * 0.2, endY - uy * radius * 0.2, angle, radius * 0.2, radius * 0.85);
                                         for (int side = -1; side <= 1; side += 2)
                                         {
-                                            CxSeg(g, primary, bodyAlpha * 0.7, 0.42, endX + nx * (double)side * radius * 0.95, endY + ny * (double)side * radius * 0.95, endX + nx * (double)side * radius * 1.25 - ux * radius * 0.2, endY + ny * (double)side * radius * 1.25 - uy * radius * 0.2);
+                                            CxSeg(g, primary, bodyAlpha * 0.7, 0.42, endX + nx * side * radius * 0.95, endY + ny * side * radius * 0.95, endX + nx * side * radius * 1.25 - ux * radius * 0.2, endY + ny * side * radius * 1.25 - uy * radius * 0.2);
                                         }
                                     }
                                     if (end.N % 9 == 0)
@@ -710,10 +710,10 @@ namespace CursorStudioComplete
                                         // Gems sit on every ninth N, spread sideways by Sin(N *
                                         // 1.9) * 2.4 size and sinking by up to 1.2 size as they
                                         // fade.
-                                        double gemX = endX + nx * Math.Sin((double)end.N * 1.9) * size * 2.4;
-                                        double gemY = endY + ny * Math.Sin((double)end.N * 1.9) * size * 2.4 + fade * size * 1.2;
+                                        double gemX = endX + nx * Math.Sin(end.N * 1.9) * size * 2.4;
+                                        double gemY = endY + ny * Math.Sin(end.N * 1.9) * size * 2.4 + fade * size * 1.2;
                                         double gemSize = size * (0.18 + 0.15 * Hh(end.N, 3.0));
-                                        CxNeonPoly(g, secondary, bodyAlpha, 0.55, gemX, gemY, 5, gemSize, clock * 0.003 + (double)end.N);
+                                        CxNeonPoly(g, secondary, bodyAlpha, 0.55, gemX, gemY, 5, gemSize, clock * 0.003 + end.N);
                                         CxDisc(g, Color.FromArgb(12, 10, 24), bodyAlpha * 0.8, gemX, gemY, gemSize * 0.7);
                                     }
                                 }
@@ -735,7 +735,7 @@ namespace CursorStudioComplete
                                 double fwdY = headDy / headLen;
                                 double sideX = -fwdY;
                                 double sideY = fwdX;
-                                double headSize = ((double)Settings.Width * 0.45 + 5.0) * 1.45;
+                                double headSize = (Settings.Width * 0.45 + 5.0) * 1.45;
                                 double headX = history[0].P.X;
                                 double headY = history[0].P.Y;
                                 double headAlpha = Math.Min(1.0, alpha * 1.5);
@@ -751,7 +751,7 @@ namespace CursorStudioComplete
                                 // Changing a count needs a matching step.
                                 for (int tooth = 0; tooth < 16; tooth++)
                                 {
-                                    double toothAngle = clock * 0.002 + (double)tooth * 0.3927;
+                                    double toothAngle = clock * 0.002 + tooth * 0.3927;
                                     double cosA = Math.Cos(toothAngle);
                                     double sinA = Math.Sin(toothAngle);
                                     // Each tooth has a base 0.18 headSize wide on its ring radius
@@ -763,14 +763,14 @@ namespace CursorStudioComplete
                                 {
                                     // The middle ring turns the opposite way and faster than the
                                     // outer ring, so neighbouring rings counter-rotate.
-                                    double toothAngle = clock * -0.003 + (double)tooth * 0.5236;
+                                    double toothAngle = clock * -0.003 + tooth * 0.5236;
                                     double cosA = Math.Cos(toothAngle);
                                     double sinA = Math.Sin(toothAngle);
                                     CxNeonTri(g, secondary, headAlpha, 0.42, mawX + (cosA * 0.7 - sinA * 0.09) * headSize, mawY + (sinA * 0.7 + cosA * 0.09) * headSize, mawX + (cosA * 0.7 + sinA * 0.09) * headSize, mawY + (sinA * 0.7 - cosA * 0.09) * headSize, mawX + cosA * headSize * 0.48, mawY + sinA * headSize * 0.48);
                                 }
                                 for (int tooth = 0; tooth < 9; tooth++)
                                 {
-                                    double toothAngle = clock * 0.004 + (double)tooth * 0.698133;
+                                    double toothAngle = clock * 0.004 + tooth * 0.698133;
                                     double cosA = Math.Cos(toothAngle);
                                     double sinA = Math.Sin(toothAngle);
                                     CxNeonTri(g, Color.White, headAlpha, 0.42, mawX + (cosA * 0.46 - sinA * 0.09) * headSize, mawY + (sinA * 0.46 + cosA * 0.09) * headSize, mawX + (cosA * 0.46 + sinA * 0.09) * headSize, mawY + (sinA * 0.46 - cosA * 0.09) * headSize, mawX + cosA * headSize * 0.24, mawY + sinA * headSize * 0.24);

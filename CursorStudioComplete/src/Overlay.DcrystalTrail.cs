@@ -124,8 +124,8 @@ namespace CursorStudioComplete
                             }
                             // Every sixth sample gets a twinkling star. Its alpha swings between 0
                             // and the segment alpha.
-                            if(pb.N%6==3) CxStar4(g,Color.White,alpha*(0.5+0.5*Math.Sin(frame.clock*0.02+pb.N)),body.dzx1+Math.Sin((double)pb.N)*bw*2.6,body.dzy1+Math.Cos((double)pb.N)*bw*2.6,3.6,0.4);
-                            if(pb.N%5==2) CxNeonPoly(g,Hsv(270+Math.Sin((double)pb.N)*60,0.5,1),alpha*0.8,0.55,body.dzx1-nx*bw*2,body.dzy1-ny*bw*2,6,2,pb.N);
+                            if(pb.N%6==3) CxStar4(g,Color.White,alpha*(0.5+0.5*Math.Sin(frame.clock*0.02+pb.N)),body.dzx1+Math.Sin(pb.N)*bw*2.6,body.dzy1+Math.Cos(pb.N)*bw*2.6,3.6,0.4);
+                            if(pb.N%5==2) CxNeonPoly(g,Hsv(270+Math.Sin(pb.N)*60,0.5,1),alpha*0.8,0.55,body.dzx1-nx*bw*2,body.dzy1-ny*bw*2,6,2,pb.N);
                         }
                         // The tail sits on the oldest drawn segment, and only while that segment
                         // is still alive.

@@ -32,10 +32,10 @@ namespace CursorStudioComplete
             timing.clock = (DateTime.UtcNow - born).TotalMilliseconds;
             // Lifetime in ms. With Length 10 it is (120 + 140) = 260 ms, times the per-style
             // multiplier.
-            double life = (120.0 + (double)Settings.Length * 14.0) * TrailMul(trail);
-            double opacity = (double)Settings.TrailOpacity / 100.0;
-            double glow = (double)Settings.Glow / 100.0;
-            double hueSpeed = (double)Settings.ColorSpeed / 100.0;
+            double life = (120.0 + Settings.Length * 14.0) * TrailMul(trail);
+            double opacity = Settings.TrailOpacity / 100.0;
+            double glow = Settings.Glow / 100.0;
+            double hueSpeed = Settings.ColorSpeed / 100.0;
             Settings.EffSpeed();
             Color color = CycCol(Settings.TrailColor, timing.clock);
             Color color2 = CycCol(Settings.TrailColor2, timing.clock);
@@ -49,7 +49,7 @@ namespace CursorStudioComplete
                 Overlay.PointAge prev = history[i - 1];
                 // Stopwatch ticks converted to milliseconds: ticks * 1000 / Frequency. Age is
                 // taken from the newer end of the segment.
-                double ageMs = (double)(timestamp2 - prev.Time) * 1000.0 / (double)Stopwatch.Frequency;
+                double ageMs = (timestamp2 - prev.Time) * 1000.0 / Stopwatch.Frequency;
                 // fade is 1 for a brand-new point and reaches 0 when the age equals life. It goes
                 // negative beyond that.
                 double fade = 1.0 - ageMs / life;
@@ -62,7 +62,7 @@ namespace CursorStudioComplete
                 {
                     // Width shrinks with age but never below 0.6 px, so old segments stay visible
                     // until they expire.
-                    double width = Math.Max(0.6, (double)Settings.Width * fade);
+                    double width = Math.Max(0.6, Settings.Width * fade);
                     // fade * 1.2 is capped at 1, so a segment keeps full opacity until fade drops
                     // below about 0.83 (the first sixth of its life). After that it fades
                     // linearly.

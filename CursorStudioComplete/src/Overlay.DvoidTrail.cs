@@ -16,7 +16,7 @@ namespace CursorStudioComplete
             string tk = Settings.Trail;
             // At least two points are needed to form a segment.
             if (tk == "none" || IsParticleTrail(tk) || history.Count < 2) return;
-            double freq = (double)System.Diagnostics.Stopwatch.Frequency;
+            double freq = System.Diagnostics.Stopwatch.Frequency;
             long nowTs = System.Diagnostics.Stopwatch.GetTimestamp();
             double clock = (DateTime.UtcNow - born).TotalMilliseconds;
             double fadeMs = (120.0 + Settings.Length * 14.0) * TrailMul(tk);

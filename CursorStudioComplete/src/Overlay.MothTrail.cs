@@ -34,10 +34,10 @@ namespace CursorStudioComplete
                 double elapsed = (DateTime.UtcNow - born).TotalMilliseconds;
                 // Example: with Length 20 and a multiplier of 1, a segment lives (120 + 20 * 14) *
                 // 1 = 400 ms.
-                double lifeMs = (120.0 + (double)Settings.Length * 14.0) * TrailMul(trail);
-                double opacity = (double)Settings.TrailOpacity / 100.0;
-                double glow = (double)Settings.Glow / 100.0;
-                double speed = (double)Settings.ColorSpeed / 100.0;
+                double lifeMs = (120.0 + Settings.Length * 14.0) * TrailMul(trail);
+                double opacity = Settings.TrailOpacity / 100.0;
+                double glow = Settings.Glow / 100.0;
+                double speed = Settings.ColorSpeed / 100.0;
                 Settings.EffSpeed();
                 Color baseColor = CycCol(Settings.TrailColor, elapsed);
                 Color altColor = CycCol(Settings.TrailColor2, elapsed);
@@ -50,7 +50,7 @@ namespace CursorStudioComplete
                     PointAge prev = history[i - 1];
                     // Converts Stopwatch ticks to milliseconds. Example: at 10,000,000 ticks per
                     // second, a difference of 2,500,000 ticks gives 250 ms.
-                    double age = (double)(timestamp - prev.Time) * 1000.0 / (double)Stopwatch.Frequency;
+                    double age = (timestamp - prev.Time) * 1000.0 / Stopwatch.Frequency;
                     // life runs from 1 for a brand-new sample down to 0 at lifeMs. Example: age
                     // 100 ms with lifeMs 400 gives 0.75. It is negative once the sample is older
                     // than lifeMs.
@@ -95,7 +95,7 @@ namespace CursorStudioComplete
                     }
                     // Width shrinks with life but is floored at 0.6. Example: Width 8 at life 0.05
                     // gives 0.4, which is raised to 0.6.
-                    double width = Math.Max(0.6, (double)Settings.Width * life);
+                    double width = Math.Max(0.6, Settings.Width * life);
                     // The 1.2 factor holds full opacity until life falls below about 0.83, and
                     // then the segment fades linearly. Example: opacity 0.8 at life 0.5 gives
                     // 0.48.
@@ -112,7 +112,7 @@ namespace CursorStudioComplete
                         // Each step in N shifts the first Hsl argument by 5, and the whole band
                         // drifts with elapsed time scaled by ColorSpeed. Example: elapsed 6000 ms
                         // at speed 1 gives 1000 + N * 5.
-                        clr = Hsl(elapsed * speed / 6.0 + (double)prev.N * 5.0, 0.9, 0.62);
+                        clr = Hsl(elapsed * speed / 6.0 + prev.N * 5.0, 0.9, 0.62);
                     }
                     else if (trail == "gradient")
                     {
@@ -135,12 +135,12 @@ namespace CursorStudioComplete
                         // least history.Count - 1 entries.
                         double arc = trArc[i - 1];
                         // Example: Width 10 gives (4.2 + 4.6) * 1.38 = 12.144.
-                        double size = ((double)Settings.Width * 0.42 + 4.6) * 1.38;
+                        double size = (Settings.Width * 0.42 + 4.6) * 1.38;
                         // The direction is measured over up to four samples past prev, clamped to
                         // the last index, to steady it against jitter. It points from the older
                         // sample toward index 0.
-                        double dx = x - (double)history[Math.Min(history.Count - 1, i + 4)].P.X;
-                        double dy = y - (double)history[Math.Min(history.Count - 1, i + 4)].P.Y;
+                        double dx = x - history[Math.Min(history.Count - 1, i + 4)].P.X;
+                        double dy = y - history[Math.Min(history.Count - 1, i + 4)].P.Y;
                         double len = Math.Sqrt(dx * dx + dy * dy);
                         // When the samples are bunched within 1.5 px, the code falls back to the
                         // single cur-to-prev segment.
@@ -177,8 +177,8 @@ namespace CursorStudioComplete
                                 // is ±0.8 * size plus up to ±0.35 * size of sine sway. Each end
                                 // takes the sine phase from its own point's N, so the two strokes
                                 // meeting at a point share the same phase there.
-                                double off0 = (double)j * size * (0.55 + 0.25 * spread) + Math.Sin((double)prev.N * 0.5 - elapsed * 0.01 + (double)j) * size * 0.35 * spread;
-                                double off1 = (double)j * size * (0.55 + 0.25 * spread) + Math.Sin((double)cur.N * 0.5 - elapsed * 0.01 + (double)j) * size * 0.35 * spread;
+                                double off0 = j * size * (0.55 + 0.25 * spread) + Math.Sin(prev.N * 0.5 - elapsed * 0.01 + j) * size * 0.35 * spread;
+                                double off1 = j * size * (0.55 + 0.25 * spread) + Math.Sin(cur.N * 0.5 - elapsed * 0.01 + j) * size * 0.35 * spread;
                                 double wx1 = curX + nx * off1;
                                 double wy1 = curY + ny * off1;
                                 double wx0 = x + nx * off0;
@@ -208,9 +208,9 @@ namespace CursorStudioComplete
                             // downward. Its brightness pulses between 0 and full wingAlpha.
                             if (prev.N % 4 == 0)
                             {
-                                double sx = x + nx * Math.Sin((double)prev.N * 1.9) * size * 1.8;
-                                double sy = y + ny * Math.Sin((double)prev.N * 1.9) * size * 1.8 + spread * size * 1.5;
-                                CxDisc(g, altColor, wingAlpha * (0.5 + 0.5 * Math.Sin(elapsed * 0.02 + (double)prev.N)), sx, sy, 0.5);
+                                double sx = x + nx * Math.Sin(prev.N * 1.9) * size * 1.8;
+                                double sy = y + ny * Math.Sin(prev.N * 1.9) * size * 1.8 + spread * size * 1.5;
+                                CxDisc(g, altColor, wingAlpha * (0.5 + 0.5 * Math.Sin(elapsed * 0.02 + prev.N)), sx, sy, 0.5);
                             }
                         }
                         // The moth head is drawn once per frame, at history[0], on the last pass
@@ -239,7 +239,7 @@ namespace CursorStudioComplete
                             double hzny = hzux;
                             // The head scale is bodySize * 1.38 * 1.3, which is about 1.794 *
                             // bodySize. Example: Width 10 gives 8.8 * 1.794, about 15.79.
-                            double bodySize = (double)Settings.Width * 0.42 + 4.6;
+                            double bodySize = Settings.Width * 0.42 + 4.6;
                             double hzs = bodySize * 1.38;
                             // The head brightens faster than the trail and saturates once alpha
                             // reaches about 0.67. Example: alpha 0.5 gives 0.75.
@@ -357,7 +357,7 @@ namespace CursorStudioComplete
                             // reaching half length at t = 1.
                             for (int k = 1; k < 9; k++)
                             {
-                                double t = (double)k / 9.0;
+                                double t = k / 9.0;
                                 double vx = hzcx + hzux * hzs * (0.2 + t * 1.6) + hznx * hzs * (1.0 * (0.12 + t * 0.75 + Math.Sin(t * 2.4) * 0.15));
                                 double vy = hzcy + hzuy * hzs * (0.2 + t * 1.6) + hzny * hzs * (1.0 * (0.12 + t * 0.75 + Math.Sin(t * 2.4) * 0.15));
                                 CxSeg(g, altColor, fade * 0.6, 0.35, vx, vy, vx - hzux * hzs * 0.22 * (1.0 - t * 0.5) + hznx * 1.0 * hzs * 0.18, vy - hzuy * hzs * 0.22 * (1.0 - t * 0.5) + hzny * 1.0 * hzs * 0.18);
@@ -447,7 +447,7 @@ namespace CursorStudioComplete
                             // outward tick still points away from the body.
                             for (int k = 1; k < 9; k++)
                             {
-                                double t = (double)k / 9.0;
+                                double t = k / 9.0;
                                 double vx = hzcx + hzux * hzs * (0.2 + t * 1.6) + hznx * hzs * (-1.0 * (0.12 + t * 0.75 + Math.Sin(t * 2.4) * 0.15));
                                 double vy = hzcy + hzuy * hzs * (0.2 + t * 1.6) + hzny * hzs * (-1.0 * (0.12 + t * 0.75 + Math.Sin(t * 2.4) * 0.15));
                                 CxSeg(g, altColor, fade * 0.6, 0.35, vx, vy, vx - hzux * hzs * 0.22 * (1.0 - t * 0.5) + hznx * -1.0 * hzs * 0.18, vy - hzuy * hzs * 0.22 * (1.0 - t * 0.5) + hzny * -1.0 * hzs * 0.18);

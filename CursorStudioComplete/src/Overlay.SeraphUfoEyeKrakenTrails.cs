@@ -351,7 +351,7 @@ namespace CursorStudioComplete {
                 CxRing(g, Color.White, op * 0.7, 0.42, x2 + prX * Math.Sin(n.N * 1.9) * czs * 1.2, y2 + prY * Math.Sin(n.N * 1.9) * czs * 1.2 - rise * czs * 2.4, czs * (0.1 + 0.18 * Hh(n.N, 2)) * (1 + rise));
               }
               if (n.N % 13 == 6) {    // small drifting shell
-                double nsx = x2 + prX * czs * 1.3 * Math.Sin((double)n.N), nsy = y2 + prY * czs * 1.3 * Math.Sin((double)n.N), nsr = clock * 0.002 + n.N;
+                double nsx = x2 + prX * czs * 1.3 * Math.Sin(n.N), nsy = y2 + prY * czs * 1.3 * Math.Sin(n.N), nsr = clock * 0.002 + n.N;
                 CxCurve(g, cyc2, op, 0.55, 18, false,
                   t => nsx + Math.Cos(nsr + t * 12.566) * czs * 0.04 * Math.Pow(1.1972, t * 12.566),
                   t => nsy + Math.Sin(nsr + t * 12.566) * czs * 0.04 * Math.Pow(1.1972, t * 12.566));

@@ -313,7 +313,7 @@ namespace CursorStudioComplete
                             // Lead glyph is full strength; trailing rows fade from 0.72 down to
                             // 0.20.
                             double ga = gr == 0 ? 1.0 : (0.85 - gr * 0.13);
-                            PointF tp = E((float)((double)i * 4.4 - 1), (float)(gy - 1.2));
+                            PointF tp = E((float)(i * 4.4 - 1), (float)(gy - 1.2));
                             g.FillRectangle(SB(Al(gc, ga * op)), tp.X, tp.Y, 2 * cS, 2.4f * cS);
                         }
                     }

@@ -858,7 +858,7 @@ internal sealed class StudioForm : Form {
   void KickCursor() {
     // The first refresh runs after the current message; the timers below repeat it at 140 and 420
     // ms.
-    try { BeginInvoke((Action)Native.RefreshCursor); } catch {}
+    try { BeginInvoke(Native.RefreshCursor); } catch {}
     foreach (int ms in new int[] { 140, 420 }) {
       // Each timer stops and disposes itself after its single tick.
       Timer t = new Timer { Interval = ms };
