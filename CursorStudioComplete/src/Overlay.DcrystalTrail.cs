@@ -33,10 +33,10 @@ namespace CursorStudioComplete
                 // Converts the Stopwatch tick gap to milliseconds. With a Frequency of 10,000,000,
                 // a gap of 2,500,000 ticks is 250 ms.
                 double age=(_now-pb.Time)*1000.0/System.Diagnostics.Stopwatch.Frequency;
-                // life2 is 1 for a fresh point and reaches 0 when the point is a full lifetime
+                // lifeLeft is 1 for a fresh point and reaches 0 when the point is a full lifetime
                 // old. This uses continue rather than break, so an expired newest segment also
                 // suppresses the head and an expired oldest segment suppresses the tail.
-                double life2=1-age/life; if(life2<=0) continue;
+                double lifeLeft=1-age/life; if(lifeLeft<=0) continue;
                 // Pattern filters key on the sample counter N. For dash, N 0–2 draw and N 3–5
                 // skip, in runs of three. For morse, only N%6 of 3 or 5 survive.
                 if(trTrail=="dash" && (pb.N/3)%2==1) continue;
@@ -48,14 +48,14 @@ namespace CursorStudioComplete
                 {
                     // The 0.6 floor keeps old segments visible as hairlines instead of vanishing
                     // at zero width.
-                    double w=Math.Max(0.6,Settings.Width*life2);
-                    // Stays at full opacity until life2 drops below 1/1.2 ≈ 0.83. At life2=0.5 it
+                    double w=Math.Max(0.6,Settings.Width*lifeLeft);
+                    // Stays at full opacity until lifeLeft drops below 1/1.2 ≈ 0.83. At lifeLeft=0.5 it
                     // is 0.6*baseOp.
-                    double opacity=baseOp*Math.Min(1,life2*1.2);
+                    double opacity=baseOp*Math.Min(1,lifeLeft*1.2);
                     seg.x0=pa.P.X; seg.y0=pa.P.Y; double x1=pb.P.X,y1=pb.P.Y;
                     Color segCol=c1;
                     if(trMode=="rainbow") segCol=Hsl(frame.clock*sp/6.0 + pb.N*5, .9,.62);
-                    else if(trMode=="gradient") segCol=Mix(c1,c2,1-life2);
+                    else if(trMode=="gradient") segCol=Mix(c1,c2,1-lifeLeft);
                     // A wider, dimmer underlay produces the glow. It is skipped for comet and in
                     // low detail.
                     if(glow>0 && trTrail!="comet" && !lowDetail) Seg(g,segCol,opacity*glow*0.4,w*2.8+2,seg.x0,seg.y0,x1,y1);

@@ -10,19 +10,19 @@ namespace CursorStudioComplete {
     // on the newest segment, a large animated head at the cursor.
     private void DrawTrailList_12(Graphics g, List<PointAge> history) {
       double radBack = TrailBack(Settings.Shape);
-      string shape = Settings.Trail;
+      string trail = Settings.Trail;
       // Each step needs a pair of points, so fewer than two means nothing to draw.
-      if (shape == "none" || IsParticleTrail(shape) || history.Count < 2) return;
+      if (trail == "none" || IsParticleTrail(trail) || history.Count < 2) return;
       long now = Stopwatch.GetTimestamp();
       double clock = (DateTime.UtcNow - born).TotalMilliseconds;
       // Lifetime in ms. For example, Length 10 gives (120 + 140) = 260 ms before the style's
       // TrailMul factor.
-      double ttl = (120 + Settings.Length * 14) * TrailMul(shape);
+      double ttl = (120 + Settings.Length * 14) * TrailMul(trail);
       double trOpacity = Settings.TrailOpacity / 100.0, glow = Settings.Glow / 100.0;
       double baseHue = Settings.TrailColor.GetHue();
       double cycPh = (Settings.Cycle ? clock * Settings.ColorSpeed / 900.0 : 0);
       double sp = Settings.ColorSpeed / 100.0, spd = Settings.EffSpeed();
-      bool rainbow = shape == "line" || shape == "gradient" || shape == "rainbow" || shape == "wave" || shape == "dash";
+      bool rainbow = trail == "line" || trail == "gradient" || trail == "rainbow" || trail == "wave" || trail == "dash";
       Color cyc = CycCol(Settings.TrailColor, clock), cyc2 = CycCol(Settings.TrailColor2, clock);
       // The loop walks from the oldest pair to the newest, so newer segments paint over older ones
       // and the head, drawn at i == 1, lands on top of the whole trail. history[0] is the cursor
@@ -36,23 +36,23 @@ namespace CursorStudioComplete {
         double life = 1 - ageMs / ttl; if (life <= 0) continue;
         // Runs of three points on, then three off. For example, N 3 to 5 are skipped and N 6 to 8
         // drawn.
-        if (shape == "dash" && (n.N / 3) % 2 == 1) continue; // gaps
-        if (shape == "echo" && n.N % 4 != 0) continue; // skip
-        if (shape == "beads" && n.N % 2 != 0) continue;
-        if (shape == "footprints" && n.N % 3 != 0) continue;
-        if (shape == "stitch" && n.N % 3 != 0) continue;
-        if (shape == "morse" && (n.N % 6 == 3 || n.N % 6 == 5)) continue;
+        if (trail == "dash" && (n.N / 3) % 2 == 1) continue; // gaps
+        if (trail == "echo" && n.N % 4 != 0) continue; // skip
+        if (trail == "beads" && n.N % 2 != 0) continue;
+        if (trail == "footprints" && n.N % 3 != 0) continue;
+        if (trail == "stitch" && n.N % 3 != 0) continue;
+        if (trail == "morse" && (n.N % 6 == 3 || n.N % 6 == 5)) continue;
         // Width never drops below 0.6 px. Opacity stays at the full trOpacity while life is at
         // least about 0.83; at life 0.5 it is 0.6 × trOpacity.
         double w = Math.Max(0.6, Settings.Width * life), op = trOpacity * Math.Min(1.0, life * 1.2);
         double x1 = p.P.X, y1 = p.P.Y, x2 = n.P.X, y2 = n.P.Y;
         Color segCol = cyc;
-        if (shape == "rainbow") segCol = Hsl(clock * sp / 6.0 + n.N * 5, 0.9, 0.62);
-        else if (shape == "gradient") segCol = Mix(cyc, cyc2, 1 - life);
+        if (trail == "rainbow") segCol = Hsl(clock * sp / 6.0 + n.N * 5, 0.9, 0.62);
+        else if (trail == "gradient") segCol = Mix(cyc, cyc2, 1 - life);
         // The glow underlay goes first so the style's own strokes sit over it. It is skipped for
         // comet and in low detail.
-        if (glow > 0 && shape != "comet" && !lowDetail) Seg(g, segCol, op * glow * 0.4, w * 2.8 + 2, x1, y1, x2, y2);
-        switch (shape) {
+        if (glow > 0 && trail != "comet" && !lowDetail) Seg(g, segCol, op * glow * 0.4, w * 2.8 + 2, x1, y1, x2, y2);
+        switch (trail) {
           case "aseraph": {   // Ancient Seraph — wind-haloed arcs with drifting eyes; a six-winged head ringed by orbiting eyes
             double arcP = trArc[i - 1];
             // Ornament size. For example, Width 10 gives (4.5 + 5) × 1.45 ≈ 13.8 px.

@@ -29,7 +29,7 @@ namespace CursorStudioComplete
             double glow = Settings.Glow / 100.0;
             double baseHue = Settings.TrailColor.GetHue();
             double cycTime = Settings.Cycle ? nowMs * Settings.ColorSpeed / 900.0 : 0;
-            double flick = Settings.ColorSpeed / 100.0;
+            double colorSpeed = Settings.ColorSpeed / 100.0;
             double flames = Settings.EffSpeed();
             // Both trail colours are worked out once per frame, so every segment in the frame
             // shares them.
@@ -68,7 +68,7 @@ namespace CursorStudioComplete
                 Color c = cb;
                 // Hue moves 5 units per point along the trail and drifts over time. With
                 // ColorSpeed 100 it drifts one unit every 6 ms.
-                if (trail == "rainbow") c = Hsl((nowMs * flick / 6.0) + b.N * 5, 0.9, 0.62);
+                if (trail == "rainbow") c = Hsl((nowMs * colorSpeed / 6.0) + b.N * 5, 0.9, 0.62);
                 else if (trail == "gradient") c = Mix(cb, cb2, 1.0 - fade);
                 // The glow underlay is drawn before the style's own strokes so it sits beneath
                 // them. It is skipped for comet and in low-detail mode.
