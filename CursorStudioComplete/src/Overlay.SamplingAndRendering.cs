@@ -8,9 +8,6 @@ using System.Windows.Forms;
 using System.Web.Script.Serialization;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
-using DS = System.Drawing.Drawing2D.SmoothingMode;
-using SP = System.Drawing.StringFormat;
-using FS = System.Drawing.StringFormatFlags;
 using System.Diagnostics.CodeAnalysis;
 namespace CursorStudioComplete {
 sealed partial class Overlay:Form{
