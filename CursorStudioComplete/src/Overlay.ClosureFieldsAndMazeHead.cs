@@ -5,12 +5,15 @@ namespace CursorStudioComplete
 {
     sealed partial class Overlay : Form
     {
-        // Closure fields and methods that the partial classes of Overlay.DfireAndSacredCurves.cs, Overlay.DfairyClosures.cs,
-        // Overlay.DfrostDcrystalDsolarClosures.cs and Overlay.ClickCurvesAndWin32Structs.cs read but do
-        // not declare, and the closures of the "mazerunner" head in Overlay.RewardAndArcadeTrails.cs.
-        // DrawTrailList_21 (Overlay.DfairyTrail.cs) uses the Fairy* classes of Overlay.DfairyClosures.cs;
-        // DrawTrailList_24 (Overlay.DcrystalTrail.cs) uses the Shared* classes of Overlay.DfrostDcrystalDsolarClosures.cs, and
-        // DrawTrailList_25 (Overlay.DsolarTrail.cs) uses SharedClockState..SharedWingSide there (SolarTailStrand instead of SharedTailStrand) and its own SolarWingPath..SolarStrandPath.
+        // Closure fields and methods that the partial classes of Overlay.DfireAndSacredCurves.cs,
+        // Overlay.DfairyClosures.cs, Overlay.DfrostDcrystalDsolarClosures.cs and
+        // Overlay.ClickCurvesAndWin32Structs.cs read but do not declare, and the closures of the
+        // "mazerunner" head in Overlay.RewardAndArcadeTrails.cs. DrawTrailList_21
+        // (Overlay.DfairyTrail.cs) uses the Fairy* classes of Overlay.DfairyClosures.cs;
+        // DrawTrailList_24 (Overlay.DcrystalTrail.cs) uses the Shared* classes of
+        // Overlay.DfrostDcrystalDsolarClosures.cs, and DrawTrailList_25 (Overlay.DsolarTrail.cs)
+        // uses SharedClockState..SharedWingSide there (SolarTailStrand instead of SharedTailStrand)
+        // and its own SolarWingPath..SolarStrandPath.
 
         /// <summary>
         /// Fields of the wing blade of DrawTrailList_25, as in SharedWingPath: SpanX/SpanY read the side, head and

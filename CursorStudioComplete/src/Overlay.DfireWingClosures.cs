@@ -5,11 +5,12 @@ namespace CursorStudioComplete
 {
     sealed partial class Overlay : Form
     {
-        // Closures of DrawTrailList_17 (Overlay.DfireTrail.cs) past the head: wing, petal, vein and breath.
-        // Its clock, origin, band, flare, flame, tail, head and wing side are the Body/Flare/Flame/
-        // Tail/Hair classes of Overlay.DfireAndSacredCurves.cs, and its vein side, breath frame and wisp index are
-        // VeinSide, SegmentFrame and StrandIndex of Overlay.DshadowClosures.cs. The formulas are those of the
-        // Overlay.DshadowClosures.cs classes named in each summary.
+        // Closures of DrawTrailList_17 (Overlay.DfireTrail.cs) past the head: wing, petal, vein and
+        // breath. Its clock, origin, band, flare, flame, tail, head and wing side are the
+        // Body/Flare/Flame/Tail/Hair classes of Overlay.DfireAndSacredCurves.cs, and its vein
+        // side, breath frame and wisp index are VeinSide, SegmentFrame and StrandIndex of
+        // Overlay.DshadowClosures.cs. The formulas are those of the Overlay.DshadowClosures.cs
+        // classes named in each summary.
 
         /// <summary>
         /// Wing of the jewel head in DrawTrailList_17. Same formulas as WingPath: SpanX/SpanY run the
